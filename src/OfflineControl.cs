@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityPluginForWindowsPhone;
+
+public class OfflineControl : MonoBehaviour {
+	
+	public static bool initcontrol;
+	private float lasttimetcpsyn;
+	
+		// Use this for initialization
+	void Start () {
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+		
+		ShareNetWork.iscalldrawiconpublicinvite = true;
+		initcontrol = true;
+		// Starting below zero makes the first frame with a live session send a status message at
+		// once.
+		lasttimetcpsyn = -1;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// && binds tighter than ||, so once five seconds pass this branch runs even without a
+		// session or after a disconnect.
+		if(ShareNetWork.session != null && !ShareNetWork.disconnect && lasttimetcpsyn < 0 || Time.time - lasttimetcpsyn > 5){
+			lasttimetcpsyn = Time.time;
+			Message message = new Message((byte)105);
+
+			myIO.writeByte(1,message);
+		
+			// Checked again because the timed branch above can run with no session.
+			if(ShareNetWork.session != null){
+				ShareNetWork.session.sendMessageTCP(message);
+			}
+		}
+		
+	}
+	
+}

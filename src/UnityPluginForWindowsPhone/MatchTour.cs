@@ -1,0 +1,25 @@
+namespace UnityPluginForWindowsPhone
+{
+    /// <summary>
+    /// A single tournament pairing. "iwin" is stored as given and is not checked against the two
+    /// players.
+    /// </summary>
+    public class MatchTour
+    {
+        public Player player1;
+
+        public Player player2;
+
+        public string status;
+
+        public int iwin;
+
+        public MatchTour(Player player1, Player player2, string status, int iwin)
+        {
+            this.player1 = player1;
+            this.player2 = player2;
+            this.status = status;
+            this.iwin = iwin;
+        }
+    }
+}
