@@ -1,5 +1,5 @@
 using UnityEngine;
-using LitJSON;
+using LitJson;
 using System;
 
 public class MuaKimCuong : MonoBehaviour , UnityPluginForWindowsPhone.naptheListener {

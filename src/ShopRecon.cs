@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityPluginForWindowsPhone;
-using LitJSON;
+using LitJson;
 
 public class ShopRecon : MonoBehaviour , UnityPluginForWindowsPhone.disvaolaiListner {
 
