@@ -115,6 +115,7 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
             this.last_doccong = UnityEngine.Time.time;
             this.PanelLoading.SetActive(true);
             this.DisButton();
+            this.StartCoroutine(this.doccong());
         }
         this.login.text = LanguageScene.login;
         this.accountlogin.text = LanguageScene.account;
@@ -151,7 +152,7 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
         catch (Exception ex)
         {
         }
-        if (PlayerPrefs.GetInt("stylelogin") > 0 && !ShareNetWork.isBackLogin && ShareNetWork.session != null)
+        if (PlayerPrefs.GetInt("stylelogin") > 0 && !ShareNetWork.isBackLogin && (ShareNetWork.session != null || this.ischuadocxongcong))
         {
             this.issansanglogin = true;
             this.PanelLoading.SetActive(true);
@@ -1030,17 +1031,8 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
     }
     private IEnumerator doWWW()
     {
-        ShareNetWork.port = PlayerPrefs.GetInt("_port", 1919);
-        string url = "http://203.0.113.10:8080/CollectionServices/readFile.jsp";
-        WWW www = new WWW(url);
-        yield return www;
-        if (www != null && www.text != null && !www.text.Equals(string.Empty))
-        {
-            ShareNetWork.defIP = www.text.Split(':') [0].Trim();
-            ShareNetWork.port = int.Parse(www.text.Split(':') [1]);
-            PlayerPrefs.SetInt("_port", ShareNetWork.port);
-        }
-        if (ShareNetWork.connectServer())
+        yield return this.StartCoroutine(this.doccong());
+        if (ShareNetWork.isConnect)
         {
             this.isreconnectyes = true;
             Debug.Log("ket noi server thanh cong");
@@ -1056,6 +1048,21 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
             PublicControl.tvmessage = VN.ketnoithatbai;
             PublicControl.iscallmessage = true;
         }
+    }
+    /// <summary>Reads the server's address and connects; the login screen waits for it at the start.</summary>
+    private IEnumerator doccong()
+    {
+        ShareNetWork.port = PlayerPrefs.GetInt("_port", 1919);
+        string url = "http://203.0.113.10:8080/CollectionServices/readFile.jsp";
+        WWW www = new WWW(url);
+        yield return www;
+        if (www != null && www.text != null && !www.text.Equals(string.Empty))
+        {
+            ShareNetWork.defIP = www.text.Split(':') [0].Trim();
+            ShareNetWork.port = int.Parse(www.text.Split(':') [1]);
+            PlayerPrefs.SetInt("_port", ShareNetWork.port);
+        }
+        ShareNetWork.connectServer();
     }
     public void CallNoReConnect()
     {

@@ -115,6 +115,20 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>The components of type T already on this object (no placeholder is made).</summary>
+        public T[] GetComponents<T>() where T : Component
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in components)
+            {
+                if (c is T t)
+                {
+                    list.Add(t);
+                }
+            }
+            return list.ToArray();
+        }
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -171,6 +185,12 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Transform parent;
+
+        public Vector3 position { get; set; }
+
+        public Vector3 localScale { get; set; } = Vector3.one;
+
+        public Vector3 eulerAngles { get; set; }
     }
 
     public class Behaviour : Component

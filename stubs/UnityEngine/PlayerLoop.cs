@@ -149,6 +149,7 @@ namespace UnityEngine
                     }
                 }
                 coroutines.RemoveAll(c => c.done);
+                Input.EndFrame();
             }
         }
 
@@ -198,22 +199,46 @@ namespace UnityEngine
                         continue;
                     }
                     ParameterInfo[] ps = method.GetParameters();
-                    object result;
-                    if (ps.Length == 0)
-                    {
-                        result = method.Invoke(m, null);
-                    }
-                    else if (ps.Length == 1)
-                    {
-                        result = method.Invoke(m, new[] { arg });
-                    }
-                    else
+                    if (ps.Length > 1)
                     {
                         continue;
+                    }
+                    object result;
+                    try
+                    {
+                        result = method.Invoke(m, ps.Length == 0 ? null : new[] { arg });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        // As in Unity, a script's exception is logged and the frame goes on.
+                        Debug.LogError(m.GetType().Name + "." + methodName + ": " + e.InnerException);
+                        return;
                     }
                     if (result is IEnumerator routine)
                     {
                         StartCoroutine(m, routine, methodName);
+                    }
+                    return;
+                }
+            }
+        }
+
+        /// <summary>Calls a script's method of that name that takes two arguments.</summary>
+        public static void Invoke(MonoBehaviour m, string methodName, object arg1, object arg2)
+        {
+            for (Type t = m.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                MethodInfo method = Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly),
+                    x => x.Name == methodName && x.GetParameters().Length == 2);
+                if (method != null)
+                {
+                    try
+                    {
+                        method.Invoke(m, new[] { arg1, arg2 });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        Debug.LogError(m.GetType().Name + "." + methodName + ": " + e.InnerException);
                     }
                     return;
                 }
@@ -361,7 +386,17 @@ namespace UnityEngine
             while (c.stack.Count > 0)
             {
                 IEnumerator top = c.stack.Peek();
-                if (!top.MoveNext())
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(c.owner.GetType().Name + " coroutine: " + e);
+                    break;
+                }
+                if (!more)
                 {
                     c.stack.Pop();
                     continue;

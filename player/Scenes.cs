@@ -1,0 +1,135 @@
+// The start's scene table: what each scene file would hold. A scene lists its scripts (each on an object of
+// its own name) and its layout: "Parent: child child" places objects under a parent, a leading "-" makes an
+// object start inactive. A public field of an engine or NGUI type that the scene would have wired gets a
+// placeholder object named after the field; within one scene, fields of the same name share one object.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        private static readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>
+        {
+            { "Game", new[] { "LoginControl", "PublicControl" } },
+        };
+
+        private static readonly Dictionary<string, string> layouts = new Dictionary<string, string>
+        {
+            { "Game", @"
+FrameLogin: LogoPublic ButtonLogin -DialogLoginUser -DialogSignUp -sBack sQuit sTroGiup sShare
+ButtonLogin: sButtonFace sButtonUser sButtonQuest sButtonGoogle
+DialogLoginUser: login accountlogin passlogin inputaccountherelogin inputpasswordherelogin sUserName sPass remembertlogin Note NoteBut sButtonLogin
+DialogSignUp: register accountregister passwordregister retypasswordgegister inputaccounthereregister inputpasswordhereregister inputretypasswordhereregister sRUserName sRPass sRRePass sButtonRegister
+-DialogPlayOffline: gamemode entryfee50
+-PanelBaotri: tvminbaotri
+sFrameMessage: stvMessage
+-FrameMenu: moiban nhanngay thanhtich nhanthuong gopy tvFreeGold sDefaultButtonAnimation sButtonInviteBonusAchi
+sDefaultButtonAnimation: scontentInviteFriend scontentthuong scontentthanhtich sbgnenthanhtich tvnamethanhtichanimetion
+scontentthuong: tvmoneythuongbuttonanimation tvcontentthuongbuttionanimation
+scontentthanhtich: tvmoneythanhtichbuttonanimation tvcontentthanhtichbuttionanimation
+-TotalMoney: tvMoney
+sFrameMoiDau: tvnamemoidau tvchipmoidau
+sFrameMoiDauTatTay: cshowinvitetattay
+sFrameMoiDauTour: tvtitleinvitetour tvcointour schiptourmoney schiptourjewel tvfreetour tvthuphitour sicontour
+sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
+-Pivots: sBotton sPivotBotton sPivotOnMessage sPivotOffMessage spivotonmoidau spivotoffmoidau spivotonmoidautattay spivotoffmoidautaytay
+-ScrollMenu -Bottom -TopTotalMoney -PublicBottom -FrameSimple -ScrollSimple -FrameWorld -ScrollWorld -FrameGameOver -FrameLuckyBox -FrameGameOverTatTay
+-FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameLevelUp -FrameUpdateVersion -FrameRate -FrameBaoTri
+-FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
+-PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
+" },
+        };
+
+        /// <summary>Builds the named scene; a scene whose scripts are not in this code is empty.</summary>
+        public static void Build(string scene)
+        {
+            Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
+            GameObject Named(string name)
+            {
+                if (!named.TryGetValue(name, out GameObject go))
+                {
+                    go = new GameObject(name);
+                    named[name] = go;
+                }
+                return go;
+            }
+
+            if (layouts.TryGetValue(scene, out string layout))
+            {
+                foreach (string line in layout.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+                {
+                    string[] halves = line.Split(':');
+                    GameObject parent = null;
+                    if (halves.Length > 1)
+                    {
+                        parent = Place(Named, halves[0].Trim());
+                    }
+                    foreach (string child in halves[halves.Length - 1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        GameObject go = Place(Named, child);
+                        if (parent != null)
+                        {
+                            go.transform.parent = parent.transform;
+                        }
+                    }
+                }
+            }
+
+            List<MonoBehaviour> placed = new List<MonoBehaviour>();
+            if (scripts.TryGetValue(scene, out string[] names))
+            {
+                foreach (string entry in names)
+                {
+                    string[] parts = entry.Split('=');
+                    Type type = typeof(LoginControl).Assembly.GetType(parts[parts.Length - 1], true);
+                    placed.Add((MonoBehaviour)Named(parts[0]).AddComponent(type));
+                }
+            }
+            foreach (MonoBehaviour script in placed)
+            {
+                Wire(script, Named, placed);
+            }
+        }
+
+        private static GameObject Place(Func<string, GameObject> named, string entry)
+        {
+            bool inactive = entry.StartsWith("-");
+            GameObject go = named(inactive ? entry.Substring(1) : entry);
+            if (inactive)
+            {
+                go.SetActive(false);
+            }
+            return go;
+        }
+
+        /// <summary>Fills the script's unset public fields as the scene file would.</summary>
+        private static void Wire(MonoBehaviour script, Func<string, GameObject> named, List<MonoBehaviour> placed)
+        {
+            foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = field.FieldType;
+                if (field.GetValue(script) != null)
+                {
+                    continue;
+                }
+                if (t == typeof(GameObject))
+                {
+                    field.SetValue(script, named(field.Name));
+                }
+                else if (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(GameObject).Assembly)
+                {
+                    GameObject go = named(field.Name);
+                    Component existing = Array.Find(go.GetComponents<Component>(), c => t.IsInstanceOfType(c));
+                    field.SetValue(script, existing ?? go.AddComponent(t));
+                }
+                else if (typeof(MonoBehaviour).IsAssignableFrom(t))
+                {
+                    field.SetValue(script, placed.Find(p => t.IsInstanceOfType(p)));
+                }
+            }
+        }
+    }
+}
