@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. It holds the loaded scene's objects, loads scenes through
-// the host's scene table, sends the lifecycle messages (Awake, OnEnable, Start, Update, OnDisable,
+// the host's scene table, sends the lifecycle messages (Awake, OnEnable, Start, FixedUpdate, Update, OnDisable,
 // OnApplicationPause) by reflection and runs coroutines, one frame at a time.
 using System;
 using System.Collections;
@@ -109,7 +109,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs one frame: a pending scene load, Start, Update, then the coroutines.</summary>
+        /// <summary>Runs one frame: a pending scene load, Start, FixedUpdate and Update, then the coroutines.</summary>
         public static void Frame()
         {
             lock (sync)
@@ -131,6 +131,7 @@ namespace UnityEngine
                 {
                     if (m.started)
                     {
+                        Invoke(m, "FixedUpdate", null);
                         Invoke(m, "Update", null);
                     }
                 }
