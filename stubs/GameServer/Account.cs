@@ -79,5 +79,8 @@ namespace GameServer
         public bool[] isdcchoichungkettour = new bool[5];
 
         public List<Reward> rewards = new List<Reward>();
+
+        /// <summary>The userids of the account's friends, in the order they were added.</summary>
+        public List<int> friends = new List<int>();
     }
 }

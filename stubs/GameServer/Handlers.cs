@@ -51,6 +51,10 @@ namespace GameServer
             {
                 return "127.0.0.1:" + this.server.TcpPort;
             }
+            if (path.EndsWith("GetListFriendsOldVer"))
+            {
+                return this.Friends(body);
+            }
             return null;
         }
 
@@ -172,6 +176,7 @@ namespace GameServer
             c.userid = a.userid;
             this.server.Online[a.userid] = c;
             this.server.Log("login " + a.nick + " (" + a.userid + ")");
+            c.Send(LobbyInfo());
             c.Send(this.DoneLogin(a, "Welcome, " + a.name + "!"));
             c.Send(new Message(MessageId.EXCEPTIONVAOLAI));
         }
@@ -223,6 +228,35 @@ namespace GameServer
             }
             myIO.writeShort(0, m);
             myIO.writeString(mess, m);
+            return m;
+        }
+
+        /// <summary>LOBBYINFO: the stakes of the tables 0..6 and the cue sticks (id 1 is every new account's cue).</summary>
+        private static Message LobbyInfo()
+        {
+            Message m = new Message(MessageId.LOBBYINFO);
+            long[] stakes = { 500, 1000, 2500, 5000, 10000, 25000, 50000 };
+            myIO.writeShort(stakes.Length, m);
+            foreach (long stake in stakes)
+            {
+                myIO.writeLong(stake, m);
+            }
+            // id, name, gold, diamonds, image, force, aim, spin, level.
+            string[] sticks = { "1 Standard 0 0 1_tieu_chuan 1 1 1 1", "2 Bronze 20000 0 2_dong 2 2 1 3", "3 Silver 0 50 3_bac 3 2 2 6", "4 Gold 0 150 4_vang 4 3 3 10" };
+            myIO.writeShort(sticks.Length, m);
+            foreach (string stick in sticks)
+            {
+                string[] f = stick.Split(' ');
+                myIO.writeInt(int.Parse(f[0]), m);
+                myIO.writeString(f[1], m);
+                myIO.writeLong(long.Parse(f[2]), m);
+                myIO.writeLong(long.Parse(f[3]), m);
+                myIO.writeString(f[4], m);
+                for (int i = 5; i < 9; i++)
+                {
+                    myIO.writeInt(int.Parse(f[i]), m);
+                }
+            }
             return m;
         }
 
