@@ -89,7 +89,7 @@ namespace Host
             Console.WriteLine("? no active handler " + handler);
         }
 
-        /// <summary>The screen as text: each active object, indented under its parent, with its label or input.</summary>
+        /// <summary>The screen as text: each active object, indented under its parent, with its label, 3D text, sprite name or input.</summary>
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
@@ -116,6 +116,20 @@ namespace Host
                 if (!string.IsNullOrEmpty(label.text))
                 {
                     sb.Append(": ").Append(label.text.Replace("\n", " / "));
+                }
+            }
+            foreach (TextMesh mesh in go.GetComponents<TextMesh>())
+            {
+                if (!string.IsNullOrEmpty(mesh.text))
+                {
+                    sb.Append(": ").Append(mesh.text);
+                }
+            }
+            foreach (UISprite sprite in go.GetComponents<UISprite>())
+            {
+                if (!string.IsNullOrEmpty(sprite.spriteName))
+                {
+                    sb.Append(" <").Append(sprite.spriteName).Append('>');
                 }
             }
             foreach (UIInput input in go.GetComponents<UIInput>())

@@ -4,6 +4,7 @@
 // placeholder object named after the field; within one scene, fields of the same name share one object.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ namespace Host
         private static readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>
         {
             { "Game", new[] { "LoginControl", "PublicControl" } },
+            { "Info", new[] { "PublicInfo", "Info=InfoPlayer", "PublicControl" } },
         };
 
         private static readonly Dictionary<string, string> layouts = new Dictionary<string, string>
@@ -40,6 +42,36 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
 -FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameLevelUp -FrameUpdateVersion -FrameRate -FrameBaoTri
 -FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
 -PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
+" },
+            { "Info", @"
+PublicInfo: camInfo uigame
+-Info: Header Record Badges Friends Achievements
+Header: sAvatar tvName tvLevel sStar sXp sBlue tvMoney Chip sCue
+Record: rank tvtrinhdo winthebiggest tienthanglonnhat chipthanglonnhat totalwinnings tongtienlonnhat chiptongtienlonnhat earnwinnings sotienkiemdc chipsotienkiemdc
+Record: tournamentwon wintour gamewon chienthang winpercentage tile winstreak thanglientiep ballsintothehole bongvaolo
+Badges: shuyhieuvietnam tvnumhuyhieuvietnam shuyhieuchina tvnumhuyhieuchina shuyhieuindia tvnumhuyhieuindia shuyhieugerman tvnumhuyhieugerman shuyhieuamerica tvnumhuyhieuamerica
+Friends: newestfriends -arrObjectFriend0 -arrObjectFriend1 -arrObjectFriend2 -arrObjectFriend3 -arrObjectFriend4
+Achievements: newestachievement -arrObjectAchi0 -arrObjectAchi1 -arrObjectAchi2 -arrObjectAchi3 -arrObjectAchi4
+arrObjectAchi0: -arrtvNumAchi0
+arrObjectAchi1: -arrtvNumAchi1
+arrObjectAchi2: -arrtvNumAchi2
+arrObjectAchi3: -arrtvNumAchi3
+arrObjectAchi4: -arrtvNumAchi4
+sFrameMessage: stvMessage
+sDefaultButtonAnimation -sButtonInviteBonusAchi
+sButtonInviteBonusAchi: -scontentInviteFriend -scontentthuong -scontentthanhtich -sbgnenthanhtich -tvnamethanhtichanimetion
+scontentthuong: tvmoneythuongbuttonanimation tvcontentthuongbuttionanimation
+scontentthanhtich: tvmoneythanhtichbuttonanimation tvcontentthanhtichbuttionanimation
+-PublicBottom: moiban nhanngay thanhtich nhanthuong gopy tvFreeGold
+-FrameMenu -ScrollMenu -FrameSimple -ScrollSimple -FrameWorld -ScrollWorld -LogoPublic -TotalMoney -FrameGameOver -FrameLuckyBox -FrameGameOverTatTay
+-FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameLevelUp -FrameUpdateVersion -FrameRate -FrameBaoTri
+-FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
+-PanelBaotri: tvminbaotri
+-Pivots: sPivotOnMessage sPivotOffMessage spivotonmoidau spivotoffmoidau spivotonmoidautattay spivotoffmoidautaytay
+sFrameMoiDau: tvnamemoidau tvchipmoidau
+sFrameMoiDauTatTay: cshowinvitetattay
+sFrameMoiDauTour: tvtitleinvitetour tvcointour schiptourmoney schiptourjewel tvfreetour tvthuphitour sicontour
+sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
 " },
         };
 
@@ -124,6 +156,16 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
                     GameObject go = named(field.Name);
                     Component existing = Array.Find(go.GetComponents<Component>(), c => t.IsInstanceOfType(c));
                     field.SetValue(script, existing ?? go.AddComponent(t));
+                }
+                else if (t == typeof(GameObject[]))
+                {
+                    // The scene's objects named after the field with an index: arrObjectFriend0, arrObjectFriend1, ...
+                    List<GameObject> items = new List<GameObject>();
+                    while (PlayerLoop.sceneObjects.Any(go => go.name == field.Name + items.Count))
+                    {
+                        items.Add(named(field.Name + items.Count));
+                    }
+                    field.SetValue(script, items.ToArray());
                 }
                 else if (typeof(MonoBehaviour).IsAssignableFrom(t))
                 {

@@ -125,6 +125,7 @@ public class InfoPlayer : MonoBehaviour {
 			}
 		}
 		// xp
+		tvLevel.GetComponent<UILabel>().text=""+ShareNetWork.player.getLevel();
 		float sScaleXp = (float)(ShareNetWork.player.record.getXp() - ShareNetWork.player.MaxOldXp)/(ShareNetWork.player.MaxXp - ShareNetWork.player.MaxOldXp);
 		sBlue.transform.localScale = new Vector3(sScaleXp,sBlue.transform.localScale.y,sBlue.transform.localScale.z);
 		sXp.GetComponent<TextMesh>().text = ShareNetWork.player.record.getXp()+"/"+ShareNetWork.player.MaxXp ; 
@@ -146,7 +147,6 @@ public class InfoPlayer : MonoBehaviour {
 		tvMoney.GetComponent<TextMesh>().text=""+ShareNetWork.player.moneys;
 		Chip.transform.position = new Vector3(tvMoney.transform.position.x+tvMoney.GetComponent<Renderer>().bounds.size.x+0.2f,Chip.transform.position.y,Chip.transform.position.z);
 		tvName.GetComponent<UILabel>().text=""+ShareNetWork.player.name;
-		tvLevel.GetComponent<UILabel>().text=""+ShareNetWork.player.getLevel();
 		// stick
 		for (int i = 0; i < ShareNetWork.arrStick.Count; i++) {
 			// shopstick entries look like "id&flag" separated by ':'; flag 1 marks the equipped
@@ -231,7 +231,7 @@ public class InfoPlayer : MonoBehaviour {
 		for (int i = count; i < ShareNetWork.player.vFriends.Count; i++) {
 			arrObjectFriend[i1].SetActive(true);
 			i1++;
-			if(ShareNetWork.player.vFriends[i].ilogin==1){
+			if(ShareNetWork.player.vFriends[i].ilogin==0){
 				StartCoroutine(LoadAvatarFriend(ShareNetWork.player.vFriends[i].nick,arrObjectFriend[i1-1]));
 			}
 		}
