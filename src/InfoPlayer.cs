@@ -231,7 +231,7 @@ public class InfoPlayer : MonoBehaviour {
 		for (int i = count; i < ShareNetWork.player.vFriends.Count; i++) {
 			arrObjectFriend[i1].SetActive(true);
 			i1++;
-			if(ShareNetWork.player.vFriends[i].ilogin==0){
+			if(ShareNetWork.player.vFriends[i].ilogin==1){
 				StartCoroutine(LoadAvatarFriend(ShareNetWork.player.vFriends[i].nick,arrObjectFriend[i1-1]));
 			}
 		}

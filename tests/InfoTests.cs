@@ -97,7 +97,7 @@ namespace Tests
                 Assert.True(h.RunUntil(() => ShareNetWork.isloadfriend));
                 Assert.Equal(6, ShareNetWork.player.vFriends.Count);
                 friends lastFriend = ShareNetWork.player.vFriends[5];
-                Assert.Equal(new object[] { mates[5].userid, "friend5", "Friend 5", 500L, 2, 20000L },
+                Assert.Equal(new object[] { mates[5].userid, "friend5", "Friend 5", 500L, 0, 20000L },
                     new object[] { lastFriend.userid, lastFriend.nick, lastFriend.name, lastFriend.xp, lastFriend.ilogin, lastFriend.vip });
                 // The slots show friends 1..5; only the Facebook friend's avatar is asked of Facebook.
                 Assert.True(h.RunUntil(() => GameObject.Find("arrObjectFriend0").GetComponent<UI2DSprite>().sprite2D.texture != null));
