@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: WWW and WWWForm, real HTTP. The setting WWW_URL_MAP
 // ("prefix=replacement;prefix2=replacement2") rewrites URL prefixes, so the code's fixed addresses reach the
-// stand-in server; a URL to a literal IP address that no prefix maps fails at once and is never contacted.
+// stand-in server; a URL that does not lead to this machine fails at once and is never contacted.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -41,10 +41,9 @@ namespace UnityEngine
         {
             this.url = url;
             string target = Map(url, out bool mapped);
-            if (!mapped && Uri.TryCreate(target, UriKind.Absolute, out Uri uri)
-                && (uri.HostNameType == UriHostNameType.IPv4 || uri.HostNameType == UriHostNameType.IPv6))
+            if (!Uri.TryCreate(target, UriKind.Absolute, out Uri uri) || !uri.IsLoopback)
             {
-                err = "unmapped fixed address (set WWW_URL_MAP): " + url;
+                err = "not on this machine (map it with WWW_URL_MAP): " + url;
                 Debug.LogError(err);
                 done = true;
                 return;
