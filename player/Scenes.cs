@@ -1,7 +1,9 @@
 // The start's scene table: what each scene file would hold. A scene lists its scripts (each on an object of
-// its own name) and its layout: "Parent: child child" places objects under a parent, a leading "-" makes an
-// object start inactive. A public field of an engine or NGUI type that the scene would have wired gets a
-// placeholder object named after the field; within one scene, fields of the same name share one object.
+// its own name, or "Object=Script") and its layout: "Parent: child child" places objects under a parent, a leading
+// "-" makes an object start inactive, "A=B" makes A another name of object B, and "S/name" is an object called name
+// that only the script on object S gets for its field of that name. A public field of an engine or NGUI type that
+// the scene would have wired gets a placeholder object named after the field; within one scene, fields of the same
+// name share one object.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -14,6 +16,8 @@ namespace Host
         private static readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>
         {
             { "Game", new[] { "LoginControl", "PublicControl" } },
+            // The panels come before ShopControl, whose OnEnable opens the one asked for.
+            { "Shop", new[] { "FrameMuaGold=MuaGoldControl", "FrameKimCuong=MuaKimCuong", "PanelRecon=ShopRecon", "ShopPublic", "RootShop", "MessagePublic", "FrameShop=ShopControl" } },
         };
 
         private static readonly Dictionary<string, string> layouts = new Dictionary<string, string>
@@ -41,7 +45,36 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
 -FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
 -PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
 " },
+            { "Shop", @"
+sTotalMoneyPublic: tvTotalMoney totalJewel
+FrameShop
+-FrameBuyStick: force aim spin
+" + ShopPanel("FrameMuaGold", "", "gold") + ShopPanel("FrameKimCuong", "FrameKimCuong/", "jewel") + @"
+PanelShop=FrameShop PanelMuaGold=FrameMuaGold PanelGold=FrameMuaGold FrameJewel=FrameKimCuong PanelMuaJewel=FrameKimCuong PanelKimCuong=FrameKimCuong
+tvMoneyTotal=tvTotalMoney FrameKimCuong/tvMoneyTotal=totalJewel
+-PanelRecon -uigame
+MessagePublic: stvMessage
+" },
         };
+
+        /// <summary>The Shop's gold or diamond panel (one is a copy of the other); p scopes its objects to its script.</summary>
+        private static string ShopPanel(string frame, string p, string s)
+        {
+            string prices = string.Empty;
+            foreach (string n in new[] { "099", "999", "2999", "4999" })
+            {
+                prices += $"\n{p}Button{n}: -{p}sSale{n} {p}tvprice{n} -{p}tvsaleprice{n}\n{p}tvsaleprice{n}: {p}tvsale{n}";
+            }
+            return $@"
+-{frame}: {p}FrameMainGold -{p}FrameDialogInfoVip -{p}FrameGiftCodeDialog -{p}Frameloading
+{p}FrameMainGold: buygolds{s} buydiamond{s} freegold{s} earnvippointsbuypurchasingdiamondsor{s} {p}ButtonBack {p}sVip -{p}sSaleimage {p}ButtonVip {p}ButtonSendGiftCode {p}Button099 {p}Button999 {p}Button2999 {p}Button4999
+{p}sVip: {p}sStar {p}tvvaluevip
+{p}sSaleimage: {p}tvsale{prices}
+{p}FrameDialogInfoVip: youare{s} {p}tvyournamvip vippoint{s} {p}tvyourvaluevip {p}pivotcurrentvip01 {p}pivotcurrentvip02 {p}pivotcurrentvip03 {p}pivotcurrentvip04 {p}pivotcurrentvip05 {p}scurrvip
+{p}FrameGiftCodeDialog: {p}sMaSoGiftCode
+{p}sMaSoGiftCode: {p}tvmasogiftcodedefalut
+";
+        }
 
         /// <summary>Builds the named scene; a scene whose scripts are not in this code is empty.</summary>
         public static void Build(string scene)
@@ -51,7 +84,7 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
             {
                 if (!named.TryGetValue(name, out GameObject go))
                 {
-                    go = new GameObject(name);
+                    go = new GameObject(name.Substring(name.IndexOf('/') + 1));
                     named[name] = go;
                 }
                 return go;
@@ -69,6 +102,12 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
                     }
                     foreach (string child in halves[halves.Length - 1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     {
+                        string[] alias = child.Split('=');
+                        if (alias.Length > 1)
+                        {
+                            named[alias[0]] = Named(alias[1]);
+                            continue;
+                        }
                         GameObject go = Place(Named, child);
                         if (parent != null)
                         {
@@ -79,6 +118,7 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
             }
 
             List<MonoBehaviour> placed = new List<MonoBehaviour>();
+            List<string> on = new List<string>();
             if (scripts.TryGetValue(scene, out string[] names))
             {
                 foreach (string entry in names)
@@ -86,11 +126,12 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
                     string[] parts = entry.Split('=');
                     Type type = typeof(LoginControl).Assembly.GetType(parts[parts.Length - 1], true);
                     placed.Add((MonoBehaviour)Named(parts[0]).AddComponent(type));
+                    on.Add(parts[0] + "/");
                 }
             }
-            foreach (MonoBehaviour script in placed)
+            for (int i = 0; i < placed.Count; i++)
             {
-                Wire(script, Named, placed);
+                Wire(placed[i], field => Named(named.ContainsKey(on[i] + field) ? on[i] + field : field), placed);
             }
         }
 
