@@ -79,5 +79,8 @@ namespace GameServer
         public bool[] isdcchoichungkettour = new bool[5];
 
         public List<Reward> rewards = new List<Reward>();
+
+        /// <summary>The gift codes this account has used.</summary>
+        public List<string> giftcodes = new List<string>();
     }
 }

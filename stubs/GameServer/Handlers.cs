@@ -25,6 +25,9 @@ namespace GameServer
             this.Tcp[MessageId.OFFLINEMONEY] = this.OfflineMoney;
             this.Tcp[MessageId.PING] = (c, m) => { };
             this.Udp[MessageId.PING] = this.Ping;
+            this.Tcp[MessageId.RELOGIN] = this.Relogin;
+            this.Udp[MessageId.PURCHASE] = this.Purchase;
+            this.Udp[MessageId.GIFTCODE] = this.GiftCode;
         }
 
         internal void Handle<T>(Dictionary<int, Action<T, Message>> table, T from, Message m)

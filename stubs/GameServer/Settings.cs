@@ -1,5 +1,5 @@
 // Stand-in game server: its settings, from GAMESERVER_* environment variables, overridden by "--key value"
-// arguments (--port, --http-port, --data, --min-version, --maintenance).
+// arguments (--port, --http-port, --data, --min-version, --maintenance, --gift-codes).
 using System;
 
 namespace GameServer
@@ -21,6 +21,9 @@ namespace GameServer
         /// <summary>Minutes until the end of maintenance; -1 when there is none.</summary>
         public int Maintenance = -1;
 
+        /// <summary>The gift codes and what each gives, e.g. "WELCOME=gold:10000,SHINY=jewel:20"; each once per player.</summary>
+        public string GiftCodes = string.Empty;
+
         public static Settings Parse(string[] args)
         {
             Settings s = new Settings();
@@ -29,6 +32,7 @@ namespace GameServer
             s.DataFile = Get(args, "data");
             s.MinVersion = Int(Get(args, "min-version"), s.MinVersion);
             s.Maintenance = Int(Get(args, "maintenance"), s.Maintenance);
+            s.GiftCodes = Get(args, "gift-codes") ?? s.GiftCodes;
             return s;
         }
 
