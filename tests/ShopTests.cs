@@ -39,8 +39,8 @@ namespace Tests
         {
             using (Harness h = new Harness())
             {
-                EnterShop(h, 0);
-                Assert.True(h.Active("FrameShop"));
+                EnterShop(h, 1);
+                Assert.True(h.Active("FrameMuaGold"));
                 Assert.Equal("5000", h.Label("tvTotalMoney"));
                 Assert.Equal("0", h.Label("totalJewel"));
                 Assert.True(h.RunUntil(() => ShareNetWork.gui105 == 1));
@@ -48,18 +48,23 @@ namespace Tests
                 Assert.True(h.RunUntil(() => ShareNetWork.gui105 == 3 && ShareNetWork.nhan105 == 3));
                 Assert.InRange(Time.time - first, 4f, 4.3f);
 
+                h.Do("key Escape");
+                Assert.True(h.RunUntil(() => h.Active("FrameShop")));
+                Assert.False(h.Active("FrameMuaGold"));
                 h.Do("click CallBack");
                 Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "Game"));
                 Assert.Equal(2, ShareNetWork.iGameOver);
 
-                string[] frames = { "FrameMuaGold", "FrameKimCuong", "FrameBuyStick" };
-                for (int i = 0; i < frames.Length; i++)
+                string[] frames = { "FrameShop", "FrameMuaGold", "FrameKimCuong", "FrameBuyStick" };
+                foreach (int i in new[] { 0, 2, 3 })
                 {
-                    ShareNetWork.iCallShop = i + 1;
+                    ShareNetWork.iCallShop = i;
                     h.Do("scene Shop");
                     Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "Shop"));
-                    Assert.True(h.Active(frames[i]));
-                    Assert.False(h.Active("FrameShop"));
+                    foreach (string frame in frames)
+                    {
+                        Assert.Equal(frame == frames[i], h.Active(frame));
+                    }
                 }
                 Assert.Equal("Force", h.Label("force"));
             }
@@ -147,8 +152,8 @@ namespace Tests
 
                 h.Do("click CallMuaKimCuong");
                 h.Do("click CallGiftCode");
-                SendGiftCode(h, "shiny");
-                Assert.True(h.RunUntil(() => h.Message == "Gift code shiny: +20 diamonds."));
+                SendGiftCode(h, "SHINY");
+                Assert.True(h.RunUntil(() => h.Message == "Gift code SHINY: +20 diamonds."));
                 Assert.Equal(20, ShareNetWork.player.jewel);
                 Assert.Equal("20", h.Label("totalJewel"));
                 Assert.Equal(20, Account(h).jewel);

@@ -87,7 +87,7 @@ namespace GameServer
             int userid = withUserid ? myIO.readInt(m) : 0;
             myIO.readByte(m);
             string nick = myIO.readString(m);
-            string code = myIO.readString(m).Trim();
+            string code = myIO.readString(m);
             Account a = this.server.Accounts.ByNick(nick);
             if (a == null || withUserid && a.userid != userid)
             {
@@ -97,14 +97,14 @@ namespace GameServer
             foreach (string entry in this.server.Settings.GiftCodes.Split(',', StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] kv = entry.Trim().Split('=', ':');
-                if (kv.Length == 3 && string.Equals(kv[0], code, StringComparison.OrdinalIgnoreCase))
+                if (kv.Length == 3 && kv[0] == code)
                 {
-                    if (a.giftcodes.Contains(kv[0]))
+                    if (a.giftcodes.Contains(code))
                     {
                         this.server.SendUdp(from, Text(MessageId.EXCEPTIONNAPTHE, "You have already used the gift code " + code + "."));
                         return;
                     }
-                    a.giftcodes.Add(kv[0]);
+                    a.giftcodes.Add(code);
                     this.Grant(from, a, kv[1] == "jewel" ? 1 : 0, long.Parse(kv[2]), "Gift code " + code);
                     this.server.Accounts.Save();
                     return;
