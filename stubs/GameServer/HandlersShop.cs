@@ -10,7 +10,7 @@ namespace GameServer
     public partial class Handlers
     {
         /// <summary>The price list: product id -> 0 gold / 1 diamonds, the amount at VIP tier 0, the VIP points it earns.</summary>
-        public static readonly Dictionary<string, long[]> Prices = new Dictionary<string, long[]>
+        private static readonly Dictionary<string, long[]> Prices = new Dictionary<string, long[]>
         {
             { "gold099", new long[] { 0, 25000, 1 } }, { "gold299", new long[] { 0, 80000, 3 } },
             { "gold699", new long[] { 0, 200000, 7 } }, { "gold999", new long[] { 0, 300000, 10 } },
