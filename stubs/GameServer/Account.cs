@@ -82,5 +82,8 @@ namespace GameServer
 
         /// <summary>The userids of the account's friends, in the order they were added.</summary>
         public List<int> friends = new List<int>();
+
+        /// <summary>The gift codes this account has used.</summary>
+        public List<string> giftcodes = new List<string>();
     }
 }
