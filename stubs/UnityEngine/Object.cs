@@ -91,8 +91,12 @@ namespace UnityEngine
             {
                 return;
             }
+            bool was = activeInHierarchy;
             active = value;
-            PlayerLoop.ActiveChanged(this, value);
+            if (activeInHierarchy != was)
+            {
+                PlayerLoop.ActiveChanged(this, value);
+            }
         }
 
         /// <summary>

@@ -282,6 +282,14 @@ namespace UnityEngine
                     }
                 }
             }
+            // The children that are active themselves go on or off with their parent.
+            foreach (GameObject child in objects.ToArray())
+            {
+                if (child.transform.parent == go.transform && child.activeSelf)
+                {
+                    ActiveChanged(child, active);
+                }
+            }
         }
 
         internal static void Destroy(Object obj)
