@@ -10,7 +10,9 @@ export GAMESERVER_DATA="${GAMESERVER_DATA:-play-data/accounts.json}"
 export PLAYERPREFS_FILE="${PLAYERPREFS_FILE:-play-data/playerprefs.txt}"
 export WWW_URL_MAP="http://203.0.113.10:8080=http://127.0.0.1:$GAMESERVER_HTTP_PORT"
 if [ "${NO_SERVER:-}" != 1 ]; then
-    dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll < /dev/null > play-data/server.log 2>&1 &
+    # Operator commands reach the server through this FIFO (fd 3 keeps it open, so it never sees its end).
+    rm -f play-data/server.in && mkfifo play-data/server.in && exec 3<>play-data/server.in
+    dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll < play-data/server.in > play-data/server.log 2>&1 &
     server=$!
     trap 'kill $server 2>/dev/null' EXIT
     until grep -q listening play-data/server.log 2>/dev/null; do sleep 0.2; done

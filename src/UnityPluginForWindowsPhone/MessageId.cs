@@ -93,5 +93,9 @@ namespace UnityPluginForWindowsPhone
         public const int TOURINFO = 68;                     // bool vaoscenetournament, i stagetournament, int[] numwin (5) -> those, issetnumwintour = true (and the logged-in player's numwin)
         public const int MATCHINFO = 69;                    // str ratio ("nick:a:b"), i virratio1, i virratio2 -> ShareNetWork.ratio/virratio1/virratio2
         public const int REVINVITE = 70;                    // i userid, str name, i simpleid -> player.vRevInvite, ShareNetWork.issreadyhowinvitefriend = true
+
+        // Issue 4. Incoming, statics only; each is sent just before the reply that shows the money.
+        public const int MONEY = 80;                        // l moneys, l jewel -> ShareNetWork.player.moneys/jewel
+        public const int INVITEBONUS = 81;                  // l moneys -> ShareNetWork.player.moneys, isvuacongtieninvite = true
     }
 }

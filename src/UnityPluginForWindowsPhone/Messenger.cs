@@ -480,6 +480,14 @@ namespace UnityPluginForWindowsPhone
                         }
                         break;
                     }
+                case MessageId.MONEY:
+                    ShareNetWork.player.moneys = myIO.readLong(m);
+                    ShareNetWork.player.jewel = myIO.readLong(m);
+                    break;
+                case MessageId.INVITEBONUS:
+                    ShareNetWork.player.moneys = myIO.readLong(m);
+                    ShareNetWork.isvuacongtieninvite = true;
+                    break;
                 default:
                     myDebug.mDebug(1, "unknown message " + m.id);
                     break;

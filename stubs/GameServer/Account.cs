@@ -80,6 +80,12 @@ namespace GameServer
 
         public List<Reward> rewards = new List<Reward>();
 
+        /// <summary>The day (days since year 1) of the last login, for the daily reward.</summary>
+        public int lastLoginDay;
+
+        /// <summary>Unix seconds of the last free-gold claim.</summary>
+        public long lastFreeGold;
+
         /// <summary>The userids of the account's friends, in the order they were added.</summary>
         public List<int> friends = new List<int>();
 

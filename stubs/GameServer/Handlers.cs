@@ -23,11 +23,15 @@ namespace GameServer
             this.Tcp[MessageId.LOGIN] = this.Login;
             this.Tcp[MessageId.REGISTER] = this.Register;
             this.Tcp[MessageId.OFFLINEMONEY] = this.OfflineMoney;
-            this.Tcp[MessageId.PING] = (c, m) => { };
+            this.Tcp[MessageId.PING] = this.KeepAlive;
             this.Udp[MessageId.PING] = this.Ping;
             this.Tcp[MessageId.RELOGIN] = this.Relogin;
             this.Udp[MessageId.PURCHASE] = this.Purchase;
             this.Udp[MessageId.GIFTCODE] = this.GiftCode;
+            this.Tcp[MessageId.FREEGOLD] = this.FreeGold;
+            this.Tcp[MessageId.CLAIMREWARD] = this.ClaimReward;
+            this.Tcp[MessageId.FBINVITE] = this.FbInvite;
+            this.Tcp[MessageId.OUTHOME] = this.OutHome;
         }
 
         internal void Handle<T>(Dictionary<int, Action<T, Message>> table, T from, Message m)
@@ -180,6 +184,7 @@ namespace GameServer
             this.server.Online[a.userid] = c;
             this.server.Log("login " + a.nick + " (" + a.userid + ")");
             c.Send(LobbyInfo());
+            this.DailyReward(a);
             c.Send(this.DoneLogin(a, "Welcome, " + a.name + "!"));
             c.Send(new Message(MessageId.EXCEPTIONVAOLAI));
         }

@@ -1,5 +1,5 @@
 // Stand-in game server: the console program. Prints "listening tcp=<port> udp=<port> http=<port>" first, then reads
-// operator commands on stdin, one a line ("quit" stops it). The end of stdin does not stop it.
+// operator commands on stdin, one a line ("quit" stops it; the others in Handlers.Operator). The end of stdin does not stop it.
 using System;
 using System.Threading;
 
@@ -38,7 +38,10 @@ namespace GameServer
                 case "":
                     return false;
                 default:
-                    Console.WriteLine("unknown command: " + line);
+                    if (!server.Operator(line))
+                    {
+                        Console.WriteLine("unknown command: " + line);
+                    }
                     return false;
             }
         }

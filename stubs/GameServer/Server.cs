@@ -102,6 +102,15 @@ namespace GameServer
             }
         }
 
+        /// <summary>An operator's command line (Handlers.Operator); false when it is not one.</summary>
+        public bool Operator(string line)
+        {
+            lock (this.gate)
+            {
+                return this.handlers.Operator(line);
+            }
+        }
+
         /// <summary>Marks the account on this connection offline.</summary>
         public void LogOut(Conn conn)
         {
