@@ -1,11 +1,12 @@
 // The start's scene table: what each scene file would hold. A scene lists its scripts (each on an object of
 // its own name, or "Object=Script") and its layout: "Parent: child child" places objects under a parent, a leading
-// "-" makes an object start inactive, "A=B" makes A another name of object B, and "S/name" is an object called name
-// that only the script on object S gets for its field of that name. A public field of an engine or NGUI type that
-// the scene would have wired gets a placeholder object named after the field; within one scene, fields of the same
-// name share one object.
+// "-" makes an object start inactive, "name@x" places it at that x, "A=B" makes A another name of object B, and
+// "S/name" is an object called name that only the script on object S gets for its field of that name. A public
+// field of an engine or NGUI type that the scene would have wired gets a placeholder object named after the field;
+// within one scene, fields of the same name share one object.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -16,7 +17,7 @@ namespace Host
     {
         private static readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>
         {
-            { "Game", new[] { "LoginControl", "PublicControl" } },
+            { "Game", new[] { "FrameLogin=LoginControl", "PublicControl", "MessagePublic", "OfflineControl", "OfflineDisConnectManager", "FrameMenu=MenuControl", "PanelTour=SelectSimpleTour", "FrameLevelUp=LevelUp" } },
             { "Info", new[] { "PublicInfo", "Info=InfoPlayer", "PublicControl" } },
             // The panels come before ShopControl, whose OnEnable opens the one asked for.
             { "Shop", new[] { "FrameMuaGold=MuaGoldControl", "FrameKimCuong=MuaKimCuong", "PanelRecon=ShopRecon", "ShopPublic", "RootShop", "MessagePublic", "FrameShop=ShopControl" } },
@@ -25,25 +26,59 @@ namespace Host
         private static readonly Dictionary<string, string> layouts = new Dictionary<string, string>
         {
             { "Game", @"
-FrameLogin: LogoPublic ButtonLogin -DialogLoginUser -DialogSignUp -sBack sQuit sTroGiup sShare
+FrameLogin: ButtonLogin -DialogLoginUser -DialogSignUp -sBack sQuit sTroGiup sShare
 ButtonLogin: sButtonFace sButtonUser sButtonQuest sButtonGoogle
 DialogLoginUser: login accountlogin passlogin inputaccountherelogin inputpasswordherelogin sUserName sPass remembertlogin Note NoteBut sButtonLogin
 DialogSignUp: register accountregister passwordregister retypasswordgegister inputaccounthereregister inputpasswordhereregister inputretypasswordhereregister sRUserName sRPass sRRePass sButtonRegister
 -DialogPlayOffline: gamemode entryfee50
 -PanelBaotri: tvminbaotri
+LogoPublic
 sFrameMessage: stvMessage
--FrameMenu: moiban nhanngay thanhtich nhanthuong gopy tvFreeGold sDefaultButtonAnimation sButtonInviteBonusAchi
-sDefaultButtonAnimation: scontentInviteFriend scontentthuong scontentthanhtich sbgnenthanhtich tvnamethanhtichanimetion
+-TopTotalMoney: tvMoney tvJewel
+-FrameMenu: moiban nhanngay thanhtich nhanthuong gopy tvFreeGold sDefaultButtonAnimation -sButtonInviteBonusAchi
+sButtonInviteBonusAchi: -scontentInviteFriend -scontentthuong -scontentthanhtich -sbgnenthanhtich -tvnamethanhtichanimetion
 scontentthuong: tvmoneythuongbuttonanimation tvcontentthuongbuttionanimation
 scontentthanhtich: tvmoneythanhtichbuttonanimation tvcontentthanhtichbuttionanimation
--TotalMoney: tvMoney
+-ScrollMenu
+-Bottom: OfflineDisConnectManager
+TotalMoney=TopTotalMoney PublicBottom=Bottom BottomPublic=Bottom TopLogo=LogoPublic PanelMenu=FrameMenu ScrollMenuView=ScrollMenu
+-PanelTour: ViewCamera sFrofile ScrollTour -sFrameReq -sDialogRate sgoogleanalytics
+FrameSimple=PanelTour ScrollSimple=ScrollTour scrollsimple=ScrollTour
+sFrofile: tvName tvLevel sBlue sAvatar
+sFrameReq: tvReqContent tvReqMoney tvReqStar sYes sNo sAccept
+ScrollTour: sHochiMinh@0 sToRonTo@10 sJakarta@20 sMoscow@30 sLasVeGas@40 sToKyO@50 sLonDon@60 sMonaco@70
+sHochiMinh: sHoChiMinhContent -sHoChiMinhInfo
+sToRonTo: sWorldContent -sWorldInfo
+sJakarta: sJakataContent -sJakataInfo sStarJakata
+sMoscow: sMoscowContent -sMoscowInfo sStarMoscow
+sLasVeGas: sLasvegasContent -sLasvegasInfo sStarLasVeGas
+sToKyO: sTokyoContent -sTokyoInfo sStarTokyo
+sLonDon: sLondonContent -sLodonInfo sStarLondon
+sMonaco: sMonacoContent -sMonacoInfo sStarMonaco
+sHoChiMinhContent: NumPlayer7
+sHoChiMinhInfo: prizehcm playeronlinehcm entryfeehcm tylegamehcm luatchoitomtathcm luatchoilonghcm
+sWorldContent: NumPlayer0
+sWorldInfo: prizehanoi playeronlinehanoi entryfeehanoi tylegamehanoi luatchoitomtathanoi luatchoilonghanoi
+sJakataContent: NumPlayer1
+sJakataInfo: prizejakatar playeronlinejakatar entryfeejakatar tylegamejakatar luatchoitomtatjakatar luatchoilongjakatar
+sMoscowContent: NumPlayer2
+sMoscowInfo: prizemoscow playeronlinemoscow entryfeemoscow tylegamemoscow luatchoitomtatmoscow luatchoilongmoscow
+sLasvegasContent: NumPlayer3
+sLasvegasInfo: prizelasvegas playeronlinelasvegas entryfeelasvegas tylegamelasvegas luatchoitomtatlasvegas luatchoilonglasvegas
+sTokyoContent: NumPlayer4
+sTokyoInfo: prizetokyo playeronlinetokyo entryfeetokyo tylegametokyo luatchoitomtattokyo luatchoilongtokyo
+sLondonContent: NumPlayer5
+sLodonInfo: prizelondon playeronlinelondon entryfeelondon tylegamelondon luatchoitomtatlondon luatchoilonglondon
+sMonacoContent: NumPlayer6
+sMonacoInfo: prizemonaco playeronlinemonaco entryfeemonaco tylegamemonaco luatchoitomtatmonaco luatchoilongmonaco
 sFrameMoiDau: tvnamemoidau tvchipmoidau
 sFrameMoiDauTatTay: cshowinvitetattay
 sFrameMoiDauTour: tvtitleinvitetour tvcointour schiptourmoney schiptourjewel tvfreetour tvthuphitour sicontour
 sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
 -Pivots: sBotton sPivotBotton sPivotOnMessage sPivotOffMessage spivotonmoidau spivotoffmoidau spivotonmoidautattay spivotoffmoidautaytay
--ScrollMenu -Bottom -TopTotalMoney -PublicBottom -FrameSimple -ScrollSimple -FrameWorld -ScrollWorld -FrameGameOver -FrameLuckyBox -FrameGameOverTatTay
--FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameLevelUp -FrameUpdateVersion -FrameRate -FrameBaoTri
+-FrameWorld -ScrollWorld -FrameGameOver -FrameLuckyBox -FrameGameOverTatTay -FrameLevelUp
+sDialogLevelup=FrameLevelUp FrameGameover=FrameGameOver FrameGameoverTatTay=FrameGameOverTatTay
+-FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameUpdateVersion -FrameRate -FrameBaoTri
 -FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
 -PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
 " },
@@ -169,8 +204,13 @@ MessagePublic: stvMessage
 
         private static GameObject Place(Func<string, GameObject> named, string entry)
         {
-            bool inactive = entry.StartsWith("-");
-            GameObject go = named(inactive ? entry.Substring(1) : entry);
+            string[] at = entry.Split('@');
+            bool inactive = at[0].StartsWith("-");
+            GameObject go = named(inactive ? at[0].Substring(1) : at[0]);
+            if (at.Length > 1)
+            {
+                go.transform.position = new Vector3(float.Parse(at[1], CultureInfo.InvariantCulture), 0, 0);
+            }
             if (inactive)
             {
                 go.SetActive(false);

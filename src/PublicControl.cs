@@ -756,6 +756,7 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 				if (ShareNetWork.iscallfreegold) {
 					tvFreeGold.GetComponent<UILabel> ().text = ShareNetWork.minfreegold + ":" + ShareNetWork.secfreegold;
 				} else {
+					ShareNetWork.isdonefreegold = true;
 					long mon = 500;
 					if(ShareNetWork.getVip(ShareNetWork.player.vip) == 0){
 						mon = 500;
@@ -964,6 +965,11 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 		}
 
 
+		if (ShareNetWork.baotri == 1 && ShareNetWork.isLogin && !isbaotri) {
+			isbaotri = true;
+			StartCoroutine ("CallBaotri");
+		}
+
 		//gui data invite friend len server
 		if (ShareNetWork.isinvitecommit) {
 			ShareNetWork.isinvitecommit = false;
@@ -999,6 +1005,7 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 		// Server confirmed the free gold. The new stamp starts the next hour from now.
 		if (isdonefreegold) {
 			isdonefreegold = false;
+			ShareNetWork.isdonefreegold = false;
 			DateTime theBaseTime = new DateTime (1990, 10, 20);
 			DateTime currentTime = DateTime.Now;
 			

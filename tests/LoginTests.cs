@@ -70,7 +70,7 @@ namespace Tests
                 h.Do("click CallNote");
                 h.Login("dave", "secret");
                 Assert.True(h.InMenu());
-                Assert.Equal("Welcome, dave!", h.Message);
+                Assert.True(h.RunUntil(() => h.Message == "Welcome, dave!"));
                 Assert.True(h.RunUntil(() => h.Label("tvFreeGold") == "59:58"));
 
                 h.Start();

@@ -1,7 +1,8 @@
 // Stand-in for the Facebook sign-in and sharing (the SDK is not here). It signs in only as the identity in
 // the setting FACE_IDENTITY ("uid:name"); with none set the sign-in is cancelled. As the SDK's callbacks
 // would, the result reaches the calling script by method name a frame later: CallLoginFaceToServer(uid, name)
-// after a plain sign-in, CallCancelLoginFace() on a cancel. A post only prints.
+// after a plain sign-in, CallCancelLoginFace() on a cancel. A post only prints. The friend selector picks the friends
+// named in FACE_FRIENDS.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -52,9 +53,18 @@ public class Face
         Console.WriteLine("[facebook] post: " + caption + " | " + description + (picture == null ? string.Empty : " | " + picture));
     }
 
+    /// <summary>The friends chosen are those in FACE_FRIENDS (comma-separated); the request's result goes where the game
+    /// reads it (ShareNetWork.datainvitefriend {"to":[...]}, isinvitecommit). With none chosen nothing is sent.</summary>
     public void CallAppRequestAsFriendSelector()
     {
-        Console.WriteLine("[facebook] friend selector: no friends chosen");
+        string[] to = (Environment.GetEnvironmentVariable("FACE_FRIENDS") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        Console.WriteLine("[facebook] friend selector: " + (to.Length == 0 ? "no friends chosen" : string.Join(", ", to)));
+        if (to.Length > 0)
+        {
+            Type share = caller.GetType().Assembly.GetType("UnityPluginForWindowsPhone.ShareNetWork");
+            share.GetField("datainvitefriend").SetValue(null, "{\"to\":[\"" + string.Join("\",\"", to) + "\"]}");
+            share.GetField("isinvitecommit").SetValue(null, true);
+        }
     }
 
     private IEnumerator SignIn()
