@@ -352,7 +352,10 @@ namespace UnityEngine
                 m.awoken = true;
                 Invoke(m, "Awake", null);
             }
-            Invoke(m, "OnEnable", null);
+            if (c.gameObject.activeInHierarchy)
+            {
+                Invoke(m, "OnEnable", null);
+            }
         }
 
         private static List<MonoBehaviour> Running()
