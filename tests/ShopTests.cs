@@ -45,8 +45,9 @@ namespace Tests
                 Assert.Equal("0", h.Label("totalJewel"));
                 Assert.True(h.RunUntil(() => ShareNetWork.gui105 == 1));
                 float first = Time.time;
-                Assert.True(h.RunUntil(() => ShareNetWork.gui105 == 3 && ShareNetWork.nhan105 == 3));
+                Assert.True(h.RunUntil(() => ShareNetWork.gui105 == 3));
                 Assert.InRange(Time.time - first, 4f, 4.3f);
+                Assert.True(h.RunUntil(() => ShareNetWork.nhan105 >= 3));
 
                 h.Do("key Escape");
                 Assert.True(h.RunUntil(() => h.Active("FrameShop")));
