@@ -108,6 +108,16 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
     }
     private void Awake()
     {
+        if (ShareNetWork.isLogin && ShareNetWork.player != null)
+        {
+            // Back from another scene while logged in (ShareNetWork.iGameOver tells from where): the menu shows, not the login frame.
+            this.FrameLogin.SetActive(false);
+            this.FrameMenu.SetActive(true);
+            this.ScrollMenu.SetActive(true);
+            this.Bottom.SetActive(true);
+            this.TopTotalMoney.SetActive(true);
+            return;
+        }
         this.ischuadocxongcong = false;
         if (!ShareNetWork.isdoccongxong)
         {
