@@ -1,4 +1,5 @@
-// The start's typed commands: type, click, key, wait, pause, resume, scene, show.
+// The start's typed commands: type, click, key, wait, pause, resume, scene, show, and the shot input: aim, spin,
+// power, place, pocket, shoot.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -49,6 +50,17 @@ namespace Host
                     case "quit":
                         PlayerLoop.quitRequested = true;
                         return 0;
+                    case "aim":
+                    case "spin":
+                    case "power":
+                    case "place":
+                    case "pocket":
+                    case "shoot":
+                        if (Shot(words[0], Array.ConvertAll(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries), w => double.Parse(w, CultureInfo.InvariantCulture))))
+                        {
+                            return 0;
+                        }
+                        break;
                 }
             }
             Console.WriteLine("? " + line);
@@ -89,6 +101,96 @@ namespace Host
             Console.WriteLine("? no active handler " + handler);
         }
 
+        /// <summary>The cue held back by "power", let go by "shoot".</summary>
+        private static GameObject held;
+
+        /// <summary>
+        /// The shot input, as touches on the table's pieces: aim (degrees, 0 along +x, 90 towards the rack: a touch on
+        /// the table that far from the cue ball), spin (x y in ball radii: a touch on the hit point), power (0..1: the
+        /// cue at the side pulled back and held), place (x y in metres: the cue ball in hand dragged there), pocket
+        /// (1..6: a tap on the pocket), shoot (the held cue let go).
+        /// </summary>
+        private static bool Shot(string what, double[] a)
+        {
+            if (ClientMoveBall.current == null || !ClientMoveBall.current.gameObject.activeInHierarchy)
+            {
+                return false;
+            }
+            Vector3 cue = ClientMoveBall.Ball[0].transform.position;
+            switch (what)
+            {
+                case "aim":
+                    double r = a[0] * Math.PI / 180;
+                    return Touch(typeof(ClientClickManager), false, new Vector3(cue.x + ClientClickManager.CUR_MAGNITUDE * (float)Math.Cos(r), cue.y + ClientClickManager.CUR_MAGNITUDE * (float)Math.Sin(r), 0f));
+                case "spin":
+                    Vector3 h = Piece(typeof(HitPoint))?.transform.position ?? Vector3.zero;
+                    return Touch(typeof(HitPoint), false, new Vector3(h.x + HitPoint.RADIUS * (float)a[0], h.y + HitPoint.RADIUS * (float)a[1], 0f));
+                case "power":
+                    Vector3 s = Piece(typeof(Stick))?.transform.position ?? Vector3.zero;
+                    return Touch(typeof(Stick), true, s, new Vector3(s.x, s.y - Stick.LENGTH * (float)a[0], 0f));
+                case "place":
+                    return Touch(typeof(EightBallMoveCueBall), false, cue, new Vector3((float)(a[0] * 10 + 1.25), (float)(a[1] * 10), 0f));
+                case "pocket":
+                    return Touch(typeof(CallHole), false, CallHole.hole((int)a[0]));
+                default:
+                    if (held == null)
+                    {
+                        return false;
+                    }
+                    Send(held, "OnMouseUp");
+                    held = null;
+                    return true;
+            }
+        }
+
+        private static MonoBehaviour Piece(Type type)
+        {
+            foreach (GameObject go in new List<GameObject>(PlayerLoop.sceneObjects))
+            {
+                foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+                {
+                    if (type.IsInstanceOfType(m) && go.activeInHierarchy)
+                    {
+                        return m;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>A touch on the piece's object, as Unity delivers it: down at the first point, dragged through the rest, up (unless held), a frame each.</summary>
+        private static bool Touch(Type type, bool hold, params Vector3[] points)
+        {
+            MonoBehaviour piece = Piece(type);
+            if (piece == null)
+            {
+                return false;
+            }
+            for (int i = 0; i < points.Length; i++)
+            {
+                Input.Touch(points[i]);
+                Send(piece.gameObject, i == 0 ? "OnMouseDown" : "OnMouseDrag");
+            }
+            if (hold)
+            {
+                held = piece.gameObject;
+            }
+            else
+            {
+                Send(piece.gameObject, "OnMouseUp");
+            }
+            return true;
+        }
+
+        private static void Send(GameObject go, string message)
+        {
+            foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+            {
+                PlayerLoop.Invoke(m, message, null);
+            }
+            PlayerLoop.Frame();
+        }
+
         /// <summary>The screen as text: each active object, indented under its parent, with its label or input.</summary>
         public static string Show()
         {
@@ -100,6 +202,17 @@ namespace Host
                 {
                     Show(go, 0, sb);
                 }
+            }
+            if (ClientMoveBall.current != null && ClientMoveBall.current.gameObject.activeInHierarchy)
+            {
+                // The table: each ball's place in metres (x across, y along the cloth) or its pocket, then the cue.
+                for (int i = 0; i < 16; i++)
+                {
+                    AssemblyCSharp.myProgram.ballinfo b = AssemblyCSharp.myProgram.balls.ball[i];
+                    sb.Append("ball ").Append(i).Append(b.in_game != 0 ? string.Format(CultureInfo.InvariantCulture, ": {0:0.0000} {1:0.0000}", b.r.x, b.r.y) : ": pocketed").Append('\n');
+                }
+                sb.Append(string.Format(CultureInfo.InvariantCulture, "cue: aim {0:0.0} spin {1:0.00} {2:0.00} power {3:0.00}{4}\n", ClientClickManager.alpha * 180 / Math.PI, HitPoint.hitx,
+                    HitPoint.hity, Stick.power, ClientMoveBall.shoted ? " (balls rolling)" : string.Empty));
             }
             return sb.ToString();
         }

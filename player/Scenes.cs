@@ -4,6 +4,7 @@
 // placeholder object named after the field; within one scene, fields of the same name share one object.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -14,7 +15,33 @@ namespace Host
         private static readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>
         {
             { "Game", new[] { "LoginControl", "PublicControl" } },
+            { "GamePlayScene", new[] { "GamePlay=EightBallClientGamePlay", "GamePlay=ClientMoveBall", "GamePlay=MainListAudio", "GamePlay=ChatInGameControl",
+                "table=ClientClickManager", "ball0=EightBallMoveCueBall", "StickScene=Stick", "HitPoint=HitPoint", "poker=CallHole",
+                "Clocks=TotalTimer", "Clocks=EightBallTimeLine", "Messages=MessageManager", "BallMenuScript=BallMenuManager", "GoiY=GoiYChat" } },
+            { "GamePlayVirUserComputerScene", new[] { "GamePlay=OfflineVirUserControl", "GamePlay=OfflineVirUserEightBallClientGamePlay",
+                "GamePlay=OfflineVirUserClientMoveBall", "GamePlay=OfflineVirUserCallHoleAI", "GamePlay=OfflineVirUserListAudio", "GamePlay=ChatInGameControl",
+                "GamePlay=WindownControl", "table=OfflineVirUserClientClickManager", "ball0=OfflineVirUserEightBallMoveCueBall", "StickScene=OfflineVirUserStick",
+                "HitPoint=OfflineVirUserHitPoint", "poker=OfflineVirUserCallHole", "Clocks=OfflineVirUserTotalTimer", "Clocks=OfflineVirUserEightBallTimeLine",
+                "BallMesScript=OfflineVirUserMessageManager", "BallMenuScript=OfflineVirUserBallMenuManager", "GoiY=OfflineVirUserGoiYChat" } },
         };
+
+        // The table of both game scenes: the cloth with its balls, pockets and cue, the clocks, the cue at the side, the
+        // hit point, the pocketed-ball strip (its object is "Messages" online), the group menus, chat and messages.
+        private static readonly string gameTable = @"
+-loadingObject
+totalObject: table Clocks StickScene HitPoint BallMesScript BallMenuScript GoiY -chatother -bgwinmes -scriptdisable
+table: -poker -callpoker1 -callpoker2 -callpoker3 -callpoker4 -callpoker5 -callpoker6 cue guideline -hand stick_bg
+poker: p1 p2 p3 p4 p5 p6
+Clocks: tvtimeline tvtotaltime1 tvtotaltime2
+BallMenuScript: -menu1 -menu2
+menu1: -menu1eight
+menu2: -menu2eight
+GoiY: goiy0 goiy1 goiy2 goiy3
+sFrameMessage: stvMessage mesarraytexture mesicontexture
+-Pivots: sPivotOnMessage sPivotOffMessage
+-Assets: mesatlas
+" + Row("table", "ball", 16) + Row("table", "ballshadow", 16) + Row("BallMesScript", "-ballmenu", 6) + Row("BallMesScript", "-ballicon", 16)
+            + Row("menu1", "menu1ball", 7) + Row("menu2", "menu2ball", 7);
 
         private static readonly Dictionary<string, string> layouts = new Dictionary<string, string>
         {
@@ -41,7 +68,23 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
 -FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
 -PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
 " },
+            { "GamePlayScene", gameTable.Replace("BallMesScript", "Messages") },
+            { "GamePlayVirUserComputerScene", gameTable + @"
+totalObject: Players
+Players: savataryou sstaryou tvNameMaster tvLevelMaster savatarother sstarother tvNameOther tvLevelOther coin coinlb tvTiencuoc ratiolb tvRatio -cup -tourlb
+-FrameInfo: sProAvatar sstarinfo tvname tvlevel tvachi sproStick saddfriend rank totalwinnings earnwinnings winthebiggest tournamentwon gamewon winpercentage
+FrameInfo: winstreak ballsintothehole moneymax chipmoneymax moneyearn chipmoneyearn moneywin chipmoneywin totalball win wintour tilethang winconsec
+FrameInfo: shuyhieuvietnam shuyhieuchina shuyhieuindia shuyhieugerman shuyhieuamerica
+FrameInfo: tvnumhuyhieuvietnam tvnumhuyhieuchina tvnumhuyhieuindia tvnumhuyhieugerman tvnumhuyhieuamerica
+Assets: a1 a2 a3 a4 txt debugtext doyouwanttoquit
+" },
         };
+
+        /// <summary>A layout line placing the objects prefix0..prefix(n-1) under the parent.</summary>
+        private static string Row(string parent, string prefix, int n)
+        {
+            return parent + ":" + string.Concat(Enumerable.Range(0, n).Select(i => " " + prefix + i)) + "\n";
+        }
 
         /// <summary>Builds the named scene; a scene whose scripts are not in this code is empty.</summary>
         public static void Build(string scene)
@@ -124,6 +167,16 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
                     GameObject go = named(field.Name);
                     Component existing = Array.Find(go.GetComponents<Component>(), c => t.IsInstanceOfType(c));
                     field.SetValue(script, existing ?? go.AddComponent(t));
+                }
+                else if (t == typeof(GameObject[]))
+                {
+                    // The scene's objects named after the field with an index: arrObjectFriend0, arrObjectFriend1, ...
+                    List<GameObject> items = new List<GameObject>();
+                    while (PlayerLoop.sceneObjects.Any(go => go.name == field.Name + items.Count))
+                    {
+                        items.Add(named(field.Name + items.Count));
+                    }
+                    field.SetValue(script, items.ToArray());
                 }
                 else if (typeof(MonoBehaviour).IsAssignableFrom(t))
                 {

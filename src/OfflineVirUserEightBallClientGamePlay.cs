@@ -894,7 +894,7 @@ public class OfflineVirUserEightBallClientGamePlay : MonoBehaviour, goitin74List
 		{
 			localbih = new int[6];
 		}
-		OfflineEightBallTimeLine.resettimeline = true;
+		OfflineVirUserEightBallTimeLine.resettimeline = true;
 		isrecv = false;
 		doneaftershot(actioncode, actioncode2, gamerule.getshottype(), endgameplayer1, endgameplayer2, decision, oldshottype, 1);
 	}

@@ -42,6 +42,10 @@ namespace UnityPluginForWindowsPhone
         public const int PURCHASE = 119;
         public const int ACCEPTINVITE = 120;
 
+        // Outgoing, issue 7 (table play).
+        public const int SHOT = 100;            // UDP: i userid, i turnnum, d dx, d dy, d dz, d hitx, d hity, d power, d cuex, d cuey -> the opponent's SHOOTBALL
+        public const int HOLECALL = 101;        // UDP: i userid, i turnnum, i hole (1..6) -> both players' CALLHOLE
+
         // Incoming, one per listener callback.
         public const int DONELOGIN = 1;                     // Player (layout above), str mess
         public const int EXCEPTIONLOGIN = 2;                // str mess

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the device. SystemInfo reports this machine (the setting DEVICE_ID, if set,
-// is the device's unique id); the keys come from the host through Input.Press.
+// is the device's unique id); the keys and touches come from the host through Input.Press and Input.Touch.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +15,15 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+
+        /// <summary>Where the host's last touch is (a screen point; see Camera.ScreenToWorldPoint).</summary>
+        public static Vector3 mousePosition { get; private set; }
+
+        /// <summary>The host touches the screen at that point; it sends OnMouseDown/Drag/Up to the touched object itself.</summary>
+        public static void Touch(Vector3 point)
+        {
+            mousePosition = point;
+        }
 
         /// <summary>The host presses a key: GetKeyDown sees it during the next frame.</summary>
         public static void Press(KeyCode key)

@@ -14,7 +14,11 @@ public class UIInput : Behaviour
 
 public class UISprite : Behaviour
 {
+    public UIAtlas atlas;
+
     public string spriteName = string.Empty;
+
+    public Color color = new Color(1f, 1f, 1f);
 
     public int width;
 
@@ -30,6 +34,10 @@ public class UISprite : Behaviour
 public class UI2DSprite : Behaviour
 {
     public Sprite sprite2D = new Sprite();
+}
+
+public class UIAtlas : Behaviour
+{
 }
 
 public class UIRoot : Behaviour

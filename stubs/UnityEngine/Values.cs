@@ -63,6 +63,10 @@ namespace UnityEngine
 
         public float a;
 
+        public Color(float r, float g, float b) : this(r, g, b, 1f)
+        {
+        }
+
         public Color(float r, float g, float b, float a)
         {
             this.r = r;
