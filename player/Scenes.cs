@@ -1,7 +1,9 @@
 // The start's scene table: what each scene file would hold. A scene lists its scripts (each on an object of
-// its own name) and its layout: "Parent: child child" places objects under a parent, a leading "-" makes an
-// object start inactive. A public field of an engine or NGUI type that the scene would have wired gets a
-// placeholder object named after the field; within one scene, fields of the same name share one object.
+// its own name, or "Object=Script") and its layout: "Parent: child child" places objects under a parent, a leading
+// "-" makes an object start inactive, "A=B" makes A another name of object B, and "S/name" is an object called name
+// that only the script on object S gets for its field of that name. A public field of an engine or NGUI type that
+// the scene would have wired gets a placeholder object named after the field; within one scene, fields of the same
+// name share one object.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +17,9 @@ namespace Host
         private static readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>
         {
             { "Game", new[] { "LoginControl", "PublicControl" } },
+            { "Info", new[] { "PublicInfo", "Info=InfoPlayer", "PublicControl" } },
+            // The panels come before ShopControl, whose OnEnable opens the one asked for.
+            { "Shop", new[] { "FrameMuaGold=MuaGoldControl", "FrameKimCuong=MuaKimCuong", "PanelRecon=ShopRecon", "ShopPublic", "RootShop", "MessagePublic", "FrameShop=ShopControl" } },
             { "GamePlayScene", new[] { "GamePlay=EightBallClientGamePlay", "GamePlay=ClientMoveBall", "GamePlay=MainListAudio", "GamePlay=ChatInGameControl",
                 "table=ClientClickManager", "ball0=EightBallMoveCueBall", "StickScene=Stick", "HitPoint=HitPoint", "poker=CallHole",
                 "Clocks=TotalTimer", "Clocks=EightBallTimeLine", "Messages=MessageManager", "BallMenuScript=BallMenuManager", "GoiY=GoiYChat" } },
@@ -68,6 +73,46 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
 -FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
 -PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
 " },
+            { "Info", @"
+PublicInfo: camInfo uigame
+-Info: Header Record Badges Friends Achievements
+Header: sAvatar tvName tvLevel sStar sXp sBlue tvMoney Chip sCue
+Record: rank tvtrinhdo winthebiggest tienthanglonnhat chipthanglonnhat totalwinnings tongtienlonnhat chiptongtienlonnhat earnwinnings sotienkiemdc chipsotienkiemdc
+Record: tournamentwon wintour gamewon chienthang winpercentage tile winstreak thanglientiep ballsintothehole bongvaolo
+Badges: shuyhieuvietnam tvnumhuyhieuvietnam shuyhieuchina tvnumhuyhieuchina shuyhieuindia tvnumhuyhieuindia shuyhieugerman tvnumhuyhieugerman shuyhieuamerica tvnumhuyhieuamerica
+Friends: newestfriends -arrObjectFriend0 -arrObjectFriend1 -arrObjectFriend2 -arrObjectFriend3 -arrObjectFriend4
+Achievements: newestachievement -arrObjectAchi0 -arrObjectAchi1 -arrObjectAchi2 -arrObjectAchi3 -arrObjectAchi4
+arrObjectAchi0: -arrtvNumAchi0
+arrObjectAchi1: -arrtvNumAchi1
+arrObjectAchi2: -arrtvNumAchi2
+arrObjectAchi3: -arrtvNumAchi3
+arrObjectAchi4: -arrtvNumAchi4
+sFrameMessage: stvMessage
+sDefaultButtonAnimation -sButtonInviteBonusAchi
+sButtonInviteBonusAchi: -scontentInviteFriend -scontentthuong -scontentthanhtich -sbgnenthanhtich -tvnamethanhtichanimetion
+scontentthuong: tvmoneythuongbuttonanimation tvcontentthuongbuttionanimation
+scontentthanhtich: tvmoneythanhtichbuttonanimation tvcontentthanhtichbuttionanimation
+-PublicBottom: moiban nhanngay thanhtich nhanthuong gopy tvFreeGold
+-FrameMenu -ScrollMenu -FrameSimple -ScrollSimple -FrameWorld -ScrollWorld -LogoPublic -TotalMoney -FrameGameOver -FrameLuckyBox -FrameGameOverTatTay
+-FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameLevelUp -FrameUpdateVersion -FrameRate -FrameBaoTri
+-FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
+-PanelBaotri: tvminbaotri
+-Pivots: sPivotOnMessage sPivotOffMessage spivotonmoidau spivotoffmoidau spivotonmoidautattay spivotoffmoidautaytay
+sFrameMoiDau: tvnamemoidau tvchipmoidau
+sFrameMoiDauTatTay: cshowinvitetattay
+sFrameMoiDauTour: tvtitleinvitetour tvcointour schiptourmoney schiptourjewel tvfreetour tvthuphitour sicontour
+sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
+" },
+            { "Shop", @"
+sTotalMoneyPublic: tvTotalMoney totalJewel
+FrameShop
+-FrameBuyStick: force aim spin
+" + ShopPanel("FrameMuaGold", "", "gold") + ShopPanel("FrameKimCuong", "FrameKimCuong/", "jewel") + @"
+PanelShop=FrameShop PanelMuaGold=FrameMuaGold PanelGold=FrameMuaGold FrameJewel=FrameKimCuong PanelMuaJewel=FrameKimCuong PanelKimCuong=FrameKimCuong
+tvMoneyTotal=tvTotalMoney FrameKimCuong/tvMoneyTotal=totalJewel
+-PanelRecon -uigame
+MessagePublic: stvMessage
+" },
             { "GamePlayScene", gameTable.Replace("BallMesScript", "Messages") },
             { "GamePlayVirUserComputerScene", gameTable + @"
 totalObject: Players
@@ -86,6 +131,25 @@ Assets: a1 a2 a3 a4 txt debugtext doyouwanttoquit
             return parent + ":" + string.Concat(Enumerable.Range(0, n).Select(i => " " + prefix + i)) + "\n";
         }
 
+        /// <summary>The Shop's gold or diamond panel (one is a copy of the other); p scopes its objects to its script.</summary>
+        private static string ShopPanel(string frame, string p, string s)
+        {
+            string prices = string.Empty;
+            foreach (string n in new[] { "099", "999", "2999", "4999" })
+            {
+                prices += $"\n{p}Button{n}: -{p}sSale{n} {p}tvprice{n} -{p}tvsaleprice{n}\n{p}tvsaleprice{n}: {p}tvsale{n}";
+            }
+            return $@"
+-{frame}: {p}FrameMainGold -{p}FrameDialogInfoVip -{p}FrameGiftCodeDialog -{p}Frameloading
+{p}FrameMainGold: buygolds{s} buydiamond{s} freegold{s} earnvippointsbuypurchasingdiamondsor{s} {p}ButtonBack {p}sVip -{p}sSaleimage {p}ButtonVip {p}ButtonSendGiftCode {p}Button099 {p}Button999 {p}Button2999 {p}Button4999
+{p}sVip: {p}sStar {p}tvvaluevip
+{p}sSaleimage: {p}tvsale{prices}
+{p}FrameDialogInfoVip: youare{s} {p}tvyournamvip vippoint{s} {p}tvyourvaluevip {p}pivotcurrentvip01 {p}pivotcurrentvip02 {p}pivotcurrentvip03 {p}pivotcurrentvip04 {p}pivotcurrentvip05 {p}scurrvip
+{p}FrameGiftCodeDialog: {p}sMaSoGiftCode
+{p}sMaSoGiftCode: {p}tvmasogiftcodedefalut
+";
+        }
+
         /// <summary>Builds the named scene; a scene whose scripts are not in this code is empty.</summary>
         public static void Build(string scene)
         {
@@ -94,7 +158,7 @@ Assets: a1 a2 a3 a4 txt debugtext doyouwanttoquit
             {
                 if (!named.TryGetValue(name, out GameObject go))
                 {
-                    go = new GameObject(name);
+                    go = new GameObject(name.Substring(name.IndexOf('/') + 1));
                     named[name] = go;
                 }
                 return go;
@@ -112,6 +176,12 @@ Assets: a1 a2 a3 a4 txt debugtext doyouwanttoquit
                     }
                     foreach (string child in halves[halves.Length - 1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     {
+                        string[] alias = child.Split('=');
+                        if (alias.Length > 1)
+                        {
+                            named[alias[0]] = Named(alias[1]);
+                            continue;
+                        }
                         GameObject go = Place(Named, child);
                         if (parent != null)
                         {
@@ -122,6 +192,7 @@ Assets: a1 a2 a3 a4 txt debugtext doyouwanttoquit
             }
 
             List<MonoBehaviour> placed = new List<MonoBehaviour>();
+            List<string> on = new List<string>();
             if (scripts.TryGetValue(scene, out string[] names))
             {
                 foreach (string entry in names)
@@ -129,11 +200,12 @@ Assets: a1 a2 a3 a4 txt debugtext doyouwanttoquit
                     string[] parts = entry.Split('=');
                     Type type = typeof(LoginControl).Assembly.GetType(parts[parts.Length - 1], true);
                     placed.Add((MonoBehaviour)Named(parts[0]).AddComponent(type));
+                    on.Add(parts[0] + "/");
                 }
             }
-            foreach (MonoBehaviour script in placed)
+            for (int i = 0; i < placed.Count; i++)
             {
-                Wire(script, Named, placed);
+                Wire(placed[i], field => Named(named.ContainsKey(on[i] + field) ? on[i] + field : field), placed);
             }
         }
 
