@@ -25,10 +25,14 @@ public class ClientClickManager : MonoBehaviour
 	/// <summary>The aims the player's touches asked for, taken in order.</summary>
 	public static List<float> listalphaprocess = new List<float>();
 
+	/// <summary>A new table: the first aim, towards the rack.</summary>
 	private void Awake()
 	{
 		cuestick = cue;
 		guide = guideline;
+		alpha = (float)Math.PI / 2;
+		listalphaprocess.Clear();
+		batmesbatgl = true;
 	}
 
 	private void OnMouseDown()

@@ -30,6 +30,7 @@ public class ClientMoveBall : MonoBehaviour
 	private void OnEnable()
 	{
 		current = this;
+		shoted = shotdeal = false;
 		Ball = ball;
 		BallShadow = ballshadow;
 		myProgram.rack();
@@ -137,18 +138,18 @@ public class ClientMoveBall : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Before the shot: the game clears the last turn's marks; the shooter's client counts the shot and hands it to
-	/// the server for the opponent.
+	/// Before the shot: the game clears the last turn's marks and counts the shot; the shooter's client hands it to the
+	/// server for the opponent.
 	/// </summary>
 	protected virtual void beforeshot(double dx, double dy, double dz, double hitx, double hity, double power, double cuex, double cuey)
 	{
 		EightBallClientGamePlay.khongphaicophabong = !EightBallClientGamePlay.checkcophabong();
 		EightBallClientGamePlay.setparabeforeshot();
+		EightBallClientGamePlay.hitnum++;
 		if (!EightBallClientGamePlay.isshootable)
 		{
 			return;
 		}
-		EightBallClientGamePlay.hitnum++;
 		Message M = new Message(MessageId.SHOT);
 		myIO.writeInt(ShareNetWork.player.userid, M);
 		myIO.writeInt(EightBallClientGamePlay.turnnum, M);

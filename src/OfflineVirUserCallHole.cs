@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Calling a pocket in the game against the virtual user: the call is the game's at once, marked green on the table.
+/// Calling a pocket in the game against the virtual user: the call is the game's at once, marked green on the table,
+/// and the cue, kept down while the table waited for the call, comes up.
 /// </summary>
 public class OfflineVirUserCallHole : CallHole
 {
@@ -20,5 +21,10 @@ public class OfflineVirUserCallHole : CallHole
 		marker.GetComponent<SpriteRenderer>().color = Color.green;
 		marker.SetActive(true);
 		gameObject.SetActive(false);
+		if (OfflineVirUserStick.isindown || OfflineVirUserStick.ismovedown)
+		{
+			OfflineVirUserStick.ismovedown = false;
+			OfflineVirUserStick.moveupstick();
+		}
 	}
 }
