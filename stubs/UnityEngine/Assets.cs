@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: assets. Resources reads the data files of src/Resources (copied to the
-// output folder as Resources/); any art asked for is a blank placeholder.
+// output folder as Resources/); any art asked for is a blank placeholder, and an art folder the game lists (LoadAll)
+// has a placeholder file per asset in stubs/UnityEngine/Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
