@@ -21,7 +21,33 @@ namespace Host
             { "Info", new[] { "PublicInfo", "Info=InfoPlayer", "PublicControl" } },
             // The panels come before ShopControl, whose OnEnable opens the one asked for.
             { "Shop", new[] { "FrameMuaGold=MuaGoldControl", "FrameKimCuong=MuaKimCuong", "PanelRecon=ShopRecon", "ShopPublic", "RootShop", "MessagePublic", "FrameShop=ShopControl" } },
+            { "GamePlayScene", new[] { "GamePlay=EightBallClientGamePlay", "GamePlay=ClientMoveBall", "GamePlay=MainListAudio", "GamePlay=ChatInGameControl",
+                "table=ClientClickManager", "ball0=EightBallMoveCueBall", "StickScene=Stick", "HitPoint=HitPoint", "poker=CallHole",
+                "Clocks=TotalTimer", "Clocks=EightBallTimeLine", "Messages=MessageManager", "BallMenuScript=BallMenuManager", "GoiY=GoiYChat" } },
+            { "GamePlayVirUserComputerScene", new[] { "GamePlay=OfflineVirUserControl", "GamePlay=OfflineVirUserEightBallClientGamePlay",
+                "GamePlay=OfflineVirUserClientMoveBall", "GamePlay=OfflineVirUserCallHoleAI", "GamePlay=OfflineVirUserListAudio", "GamePlay=ChatInGameControl",
+                "GamePlay=WindownControl", "table=OfflineVirUserClientClickManager", "ball0=OfflineVirUserEightBallMoveCueBall", "StickScene=OfflineVirUserStick",
+                "HitPoint=OfflineVirUserHitPoint", "poker=OfflineVirUserCallHole", "Clocks=OfflineVirUserTotalTimer", "Clocks=OfflineVirUserEightBallTimeLine",
+                "BallMesScript=OfflineVirUserMessageManager", "BallMenuScript=OfflineVirUserBallMenuManager", "GoiY=OfflineVirUserGoiYChat" } },
         };
+
+        // The table of both game scenes: the cloth with its balls, pockets and cue, the clocks, the cue at the side, the
+        // hit point, the pocketed-ball strip (its object is "Messages" online), the group menus, chat and messages.
+        private static readonly string gameTable = @"
+-loadingObject
+totalObject: table Clocks StickScene HitPoint BallMesScript BallMenuScript GoiY -chatother -bgwinmes -scriptdisable
+table: -poker -callpoker1 -callpoker2 -callpoker3 -callpoker4 -callpoker5 -callpoker6 cue guideline -hand stick_bg
+poker: p1 p2 p3 p4 p5 p6
+Clocks: tvtimeline tvtotaltime1 tvtotaltime2
+BallMenuScript: -menu1 -menu2
+menu1: -menu1eight
+menu2: -menu2eight
+GoiY: goiy0 goiy1 goiy2 goiy3
+sFrameMessage: stvMessage mesarraytexture mesicontexture
+-Pivots: sPivotOnMessage sPivotOffMessage
+-Assets: mesatlas
+" + Row("table", "ball", 16) + Row("table", "ballshadow", 16) + Row("BallMesScript", "-ballmenu", 6) + Row("BallMesScript", "-ballicon", 16)
+            + Row("menu1", "menu1ball", 7) + Row("menu2", "menu2ball", 7);
 
         private static readonly Dictionary<string, string> layouts = new Dictionary<string, string>
         {
@@ -122,7 +148,23 @@ tvMoneyTotal=tvTotalMoney FrameKimCuong/tvMoneyTotal=totalJewel
 -PanelRecon -uigame
 MessagePublic: stvMessage
 " },
+            { "GamePlayScene", gameTable.Replace("BallMesScript", "Messages") },
+            { "GamePlayVirUserComputerScene", gameTable + @"
+totalObject: Players
+Players: savataryou sstaryou tvNameMaster tvLevelMaster savatarother sstarother tvNameOther tvLevelOther coin coinlb tvTiencuoc ratiolb tvRatio -cup -tourlb
+-FrameInfo: sProAvatar sstarinfo tvname tvlevel tvachi sproStick saddfriend rank totalwinnings earnwinnings winthebiggest tournamentwon gamewon winpercentage
+FrameInfo: winstreak ballsintothehole moneymax chipmoneymax moneyearn chipmoneyearn moneywin chipmoneywin totalball win wintour tilethang winconsec
+FrameInfo: shuyhieuvietnam shuyhieuchina shuyhieuindia shuyhieugerman shuyhieuamerica
+FrameInfo: tvnumhuyhieuvietnam tvnumhuyhieuchina tvnumhuyhieuindia tvnumhuyhieugerman tvnumhuyhieuamerica
+Assets: a1 a2 a3 a4 txt debugtext doyouwanttoquit
+" },
         };
+
+        /// <summary>A layout line placing the objects prefix0..prefix(n-1) under the parent.</summary>
+        private static string Row(string parent, string prefix, int n)
+        {
+            return parent + ":" + string.Concat(Enumerable.Range(0, n).Select(i => " " + prefix + i)) + "\n";
+        }
 
         /// <summary>The Shop's gold or diamond panel (one is a copy of the other); p scopes its objects to its script.</summary>
         private static string ShopPanel(string frame, string p, string s)
