@@ -33,6 +33,10 @@ public class ClientMoveBall : MonoBehaviour
 		Ball = ball;
 		BallShadow = ballshadow;
 		myProgram.rack();
+		if (ShareNetWork.player != null && ShareNetWork.player.numvaolai != 0)
+		{
+			playcontrol.vaolai();
+		}
 		setVisibleAllBallAndShadow(true);
 		init = true;
 	}
@@ -170,14 +174,14 @@ public class ClientMoveBall : MonoBehaviour
 		EightBallClientGamePlay.setparaaftershot(ballfirsttouch, ballfirstcontactinwall, newballinhole, ball0inhole, numberballinhole, ball8inhole, bih, numberballinwall, smallballinwall, bigballinwall, holeball8in, selectholehasball, selectholehasbigball, selectholehassmallball, 0, new int[0]);
 	}
 
-	/// <summary>Between shots: the watcher replays the shot the server relays for this turn.</summary>
+	/// <summary>Between shots: the watcher replays the shot the server relays for this turn; after a rejoin, either player replays the shot that was under way.</summary>
 	protected virtual void poll()
 	{
-		if (!Messenger.isrecvforshootball || EightBallClientGamePlay.isshootable)
+		if (!Messenger.isrecvforshootball || !gamestarted || EightBallClientGamePlay.isshootable && !playcontrol.iscasereconnectshouldshot)
 		{
 			return;
 		}
-		Messenger.isrecvforshootball = false;
+		Messenger.isrecvforshootball = playcontrol.iscasereconnectshouldshot = false;
 		if (Messenger.shootturnnum == EightBallClientGamePlay.turnnum)
 		{
 			shoot(Messenger.dx, Messenger.dy, Messenger.dz, Messenger.hitx, Messenger.hity, Messenger.power, Messenger.cuex, Messenger.cuey);

@@ -1933,11 +1933,12 @@ public class EightBallClientGamePlay : MonoBehaviour, actioncodeListener, chinhb
             // The last end-shot message is kept in endshotmessage, and needsendendshotmes is set
             // to 1, so the same bytes can be sent again.
             endshotmessage = M;
+            // The answer may come back before the send returns, so the wait is marked first.
+            iswaitingaftershot = true;
             UnityPluginForWindowsPhone.ShareNetWork.session.sendMessageUDP(M, UnityPluginForWindowsPhone.ConnectionUDP.BIT_udp);
         }
         timeneedsendendshotmes = -1f;
         needsendendshotmes = 1;
-        iswaitingaftershot = true;
     }
 
     /// <summary>

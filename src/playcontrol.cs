@@ -1,3 +1,6 @@
+using AssemblyCSharp;
+using UnityPluginForWindowsPhone;
+
 /// <summary>
 /// The online game as it is handed to the game scene, by the finding of the game (a new game: who breaks) or by a
 /// rejoin (the whole state of the game under way, from the server's reconnect messages). The host is player 1 and
@@ -39,6 +42,68 @@ public class playcontrol
 	public static bool myselectholehasball;
 	public static bool myselectholehasbigball;
 	public static bool myselectholehassmallball;
+
+	/// <summary>
+	/// A rejoin (ShareNetWork.player.numvaolai 17, or 19 while the balls were still racked) takes the game as the server's
+	/// reconnect messages left it in ShareNetWork (the counters came before, in their own message) and puts the balls
+	/// where they lie. A shot that was under way is handed to the table to replay (Messenger.isrecvforshootball).
+	/// </summary>
+	public static void vaolai()
+	{
+		bool racked = ShareNetWork.player.numvaolai == 19;
+		ShareNetWork.player.numvaolai = 0;
+		initbyotherplayer = true;
+		hostplayer = ShareNetWork.hostplayerin;
+		isshootable = ShareNetWork.sishootable;
+		isnewshot = ShareNetWork.sisnewshot;
+		mypenalty = ShareNetWork.spenalty;
+		myfirstmove = ShareNetWork.sfirstmove;
+		mypenaltyadv = ShareNetWork.spenaltyadv;
+		myfirstmoveadv = ShareNetWork.sfirstmoveadv;
+		iscasereconnectshouldshot = racked ? ShareNetWork.hasshoted : ShareNetWork.isaftershot != 0;
+		if (!racked)
+		{
+			for (int i = 0; i < 16; i++)
+			{
+				myProgram.balls.ball[i].r = new vmath.vec { x = ShareNetWork.sposx[i], y = ShareNetWork.sposy[i] };
+				myProgram.balls.ball[i].in_game = ShareNetWork.singame[i];
+			}
+			mysmallball = ShareNetWork.ssmallball;
+			mybigball = ShareNetWork.sbigball;
+			mynbih = ShareNetWork.snbih;
+			mylocalbih = ShareNetWork.slocalbih;
+			mys1 = ShareNetWork.sselectballforfirstplayer;
+			mys2 = ShareNetWork.sselectballforsecondplayer;
+			mye1 = ShareNetWork.sendgameplayer1;
+			mye2 = ShareNetWork.sendgameplayer2;
+			isselectball = ShareNetWork.sisselectball;
+			hasselecthole = ShareNetWork.hasselectholerecv;
+			myfirsttouch = ShareNetWork.slocalballfirsttouch;
+			myfirstcontactinwall = ShareNetWork.localfirstcontactinwall;
+			mynewbih = ShareNetWork.localnewballinhole;
+			myball0inhole = ShareNetWork.localball0inhole;
+			myball8inhole = ShareNetWork.localball8inhole;
+			mynumbinwall = ShareNetWork.localnumberballinwall;
+			mysmallballinwall = ShareNetWork.localsmallballinwall;
+			mybigballinwall = ShareNetWork.localbigballinwall;
+			myselectholehasball = ShareNetWork.localselectholehasball;
+			myselectholehasbigball = ShareNetWork.localselectholehasbigball;
+			myselectholehassmallball = ShareNetWork.localselectholehassmallball;
+		}
+		if (iscasereconnectshouldshot)
+		{
+			Messenger.shootturnnum = turnnum;
+			Messenger.dx = ShareNetWork.dx;
+			Messenger.dy = ShareNetWork.dy;
+			Messenger.dz = ShareNetWork.dz;
+			Messenger.hitx = ShareNetWork.hitx;
+			Messenger.hity = ShareNetWork.hity;
+			Messenger.power = ShareNetWork.power;
+			Messenger.cuex = ShareNetWork.cuex;
+			Messenger.cuey = ShareNetWork.cuey;
+			Messenger.isrecvforshootball = true;
+		}
+	}
 
 	/// <summary>A game is over: nothing is handed on.</summary>
 	public static void resetstaticvar()

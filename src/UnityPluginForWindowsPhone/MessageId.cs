@@ -101,5 +101,11 @@ namespace UnityPluginForWindowsPhone
         // Issue 4. Incoming, statics only; each is sent just before the reply that shows the money.
         public const int MONEY = 80;                        // l moneys, l jewel -> ShareNetWork.player.moneys/jewel
         public const int INVITEBONUS = 81;                  // l moneys -> ShareNetWork.player.moneys, isvuacongtieninvite = true
+
+        // Issue 9. Incoming, statics only.
+        public const int RECORD = 130;                      // i win, i total, i giveup, i winconsec, l xp, l totalball, l bestmoney, l moneyearn, l moneymax, i addxp
+                                                            // -> ShareNetWork.player.record, moneyearn, moneymax, ShareNetWork.addxp (a game's end, after MONEY)
+        public const int GAMECOUNT = 131;                   // i turnnum, i hitnum, b totaltime1, b totaltime2 (the host's first) -> playcontrol (a rejoin's
+                                                            // counters, which DONERECONNECTSTARTGAME* lack; sent just before it)
     }
 }

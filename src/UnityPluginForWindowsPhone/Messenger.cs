@@ -488,6 +488,22 @@ namespace UnityPluginForWindowsPhone
                     ShareNetWork.player.moneys = myIO.readLong(m);
                     ShareNetWork.isvuacongtieninvite = true;
                     break;
+                case MessageId.RECORD:
+                    {
+                        Record r = ShareNetWork.player.record;
+                        r.setWin(myIO.readInt(m)); r.setTotal(myIO.readInt(m)); r.setGiveup(myIO.readInt(m)); r.setWinconsec(myIO.readInt(m));
+                        r.setXp(myIO.readLong(m)); r.setTotalball(myIO.readLong(m)); r.setBestmoney(myIO.readLong(m));
+                        ShareNetWork.player.moneyearn = myIO.readLong(m);
+                        ShareNetWork.player.moneymax = myIO.readLong(m);
+                        ShareNetWork.addxp = myIO.readInt(m);
+                        break;
+                    }
+                case MessageId.GAMECOUNT:
+                    playcontrol.turnnum = myIO.readInt(m);
+                    playcontrol.hitnum = myIO.readInt(m);
+                    playcontrol.totaltime1 = myIO.readByte(m);
+                    playcontrol.totaltime2 = myIO.readByte(m);
+                    break;
                 default:
                     myDebug.mDebug(1, "unknown message " + m.id);
                     break;

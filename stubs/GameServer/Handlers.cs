@@ -32,6 +32,12 @@ namespace GameServer
             this.Tcp[MessageId.CLAIMREWARD] = this.ClaimReward;
             this.Tcp[MessageId.FBINVITE] = this.FbInvite;
             this.Tcp[MessageId.OUTHOME] = this.OutHome;
+            this.Udp[MessageId.SHOT] = this.Shot;
+            this.Udp[MessageId.HOLECALL] = this.PocketCall;
+            this.Udp[MessageId.PRESHOT] = this.PreShot;
+            this.Udp[MessageId.ENDSHOT] = this.EndShot;
+            this.Udp[MessageId.CHINHBONGACK] = this.Corrected;
+            this.Udp[MessageId.ACHIEVEMENT] = this.Award;
         }
 
         internal void Handle<T>(Dictionary<int, Action<T, Message>> table, T from, Message m)
@@ -186,7 +192,10 @@ namespace GameServer
             c.Send(LobbyInfo());
             this.DailyReward(a);
             c.Send(this.DoneLogin(a, "Welcome, " + a.name + "!"));
-            c.Send(new Message(MessageId.EXCEPTIONVAOLAI));
+            if (!this.Rejoin(c, a))
+            {
+                c.Send(new Message(MessageId.EXCEPTIONVAOLAI));
+            }
         }
 
         private Message DoneLogin(Account a, string mess)

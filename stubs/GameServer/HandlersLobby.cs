@@ -99,6 +99,7 @@ namespace GameServer
             }
             else if (this.away.Add(c))
             {
+                this.Leave(c.userid);
                 this.server.Log("away " + c.userid);
                 c.Send(Bool(MessageId.DONEDISCONNECT, true));
             }
@@ -119,6 +120,10 @@ namespace GameServer
         internal bool Operator(string line)
         {
             string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 5 && w[0] == "game")
+            {
+                return this.SeatGame(w);
+            }
             long[] n = new long[w.Length];
             for (int i = 1; i < w.Length; i++)
             {

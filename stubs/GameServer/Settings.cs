@@ -1,6 +1,7 @@
 // Stand-in game server: its settings, from GAMESERVER_* environment variables, overridden by "--key value"
-// arguments (--port, --http-port, --data, --min-version, --maintenance, --gift-codes).
+// arguments (--port, --http-port, --data, --min-version, --maintenance, --gift-codes, --turn-seconds, --grace).
 using System;
+using System.Globalization;
 
 namespace GameServer
 {
@@ -24,6 +25,12 @@ namespace GameServer
         /// <summary>The gift codes and what each gives, e.g. "WELCOME=gold:10000,SHINY=jewel:20"; each once per player.</summary>
         public string GiftCodes = string.Empty;
 
+        /// <summary>Seconds a turn of the online game lasts.</summary>
+        public double TurnSeconds = 30;
+
+        /// <summary>Seconds a player who left an online game has to come back before he loses it.</summary>
+        public double Grace = 30;
+
         public static Settings Parse(string[] args)
         {
             Settings s = new Settings();
@@ -33,6 +40,8 @@ namespace GameServer
             s.MinVersion = Int(Get(args, "min-version"), s.MinVersion);
             s.Maintenance = Int(Get(args, "maintenance"), s.Maintenance);
             s.GiftCodes = Get(args, "gift-codes") ?? s.GiftCodes;
+            s.TurnSeconds = double.Parse(Get(args, "turn-seconds") ?? "30", CultureInfo.InvariantCulture);
+            s.Grace = double.Parse(Get(args, "grace") ?? "30", CultureInfo.InvariantCulture);
             return s;
         }
 
