@@ -101,5 +101,8 @@ namespace UnityPluginForWindowsPhone
         // Issue 4. Incoming, statics only; each is sent just before the reply that shows the money.
         public const int MONEY = 80;                        // l moneys, l jewel -> ShareNetWork.player.moneys/jewel
         public const int INVITEBONUS = 81;                  // l moneys -> ShareNetWork.player.moneys, isvuacongtieninvite = true
+
+        // Issue 8. Incoming, statics only; sent with MONEY just before DONEQUITGAME (the game against the virtual user is over).
+        public const int RECORD = 120;                      // i win, i total, i winconsec, l xp, l totalball, l bestmoney, l moneyearn, l moneymax -> ShareNetWork.player.record, moneyearn, moneymax
     }
 }

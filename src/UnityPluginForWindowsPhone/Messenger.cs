@@ -488,6 +488,15 @@ namespace UnityPluginForWindowsPhone
                     ShareNetWork.player.moneys = myIO.readLong(m);
                     ShareNetWork.isvuacongtieninvite = true;
                     break;
+                case MessageId.RECORD:
+                    {
+                        Record r = ShareNetWork.player.record;
+                        r.setWin(myIO.readInt(m)); r.setTotal(myIO.readInt(m)); r.setWinconsec(myIO.readInt(m));
+                        r.setXp(myIO.readLong(m)); r.setTotalball(myIO.readLong(m)); r.setBestmoney(myIO.readLong(m));
+                        ShareNetWork.player.moneyearn = myIO.readLong(m);
+                        ShareNetWork.player.moneymax = myIO.readLong(m);
+                        break;
+                    }
                 default:
                     myDebug.mDebug(1, "unknown message " + m.id);
                     break;

@@ -91,5 +91,8 @@ namespace GameServer
 
         /// <summary>The gift codes this account has used.</summary>
         public List<string> giftcodes = new List<string>();
+
+        /// <summary>The last game against a virtual user (running while its outcome is 0); null before the first.</summary>
+        public VirtualGame virtualgame;
     }
 }

@@ -32,6 +32,10 @@ namespace GameServer
             this.Tcp[MessageId.CLAIMREWARD] = this.ClaimReward;
             this.Tcp[MessageId.FBINVITE] = this.FbInvite;
             this.Tcp[MessageId.OUTHOME] = this.OutHome;
+            this.Udp[MessageId.VIRTUALINFO] = this.VirtualInfo;
+            this.Udp[MessageId.VIRTUALEND] = this.VirtualEnd;
+            this.Udp[MessageId.PROFILE] = this.Profile;
+            this.Udp[MessageId.ADDFRIEND] = this.AddFriend;
         }
 
         internal void Handle<T>(Dictionary<int, Action<T, Message>> table, T from, Message m)
@@ -186,7 +190,7 @@ namespace GameServer
             c.Send(LobbyInfo());
             this.DailyReward(a);
             c.Send(this.DoneLogin(a, "Welcome, " + a.name + "!"));
-            c.Send(new Message(MessageId.EXCEPTIONVAOLAI));
+            c.Send(a.virtualgame != null && a.virtualgame.outcome == 0 ? this.VirtualSeat(a) : new Message(MessageId.EXCEPTIONVAOLAI));
         }
 
         private Message DoneLogin(Account a, string mess)
