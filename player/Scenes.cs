@@ -17,7 +17,7 @@ namespace Host
     {
         private static readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>
         {
-            { "Game", new[] { "FrameLogin=LoginControl", "PublicControl", "MessagePublic", "OfflineControl", "OfflineDisConnectManager", "FrameMenu=MenuControl", "PanelTour=SelectSimpleTour", "FrameLevelUp=LevelUp" } },
+            { "Game", new[] { "FrameLogin=LoginControl", "PublicControl", "MessagePublic", "OfflineControl", "OfflineDisConnectManager", "FrameMenu=MenuControl", "PanelTour=SelectSimpleTour", "FrameLevelUp=LevelUp", "FrameGameOver=GameOverControl" } },
             { "Info", new[] { "PublicInfo", "Info=InfoPlayer", "PublicControl" } },
             // The panels come before ShopControl, whose OnEnable opens the one asked for.
             { "Shop", new[] { "FrameMuaGold=MuaGoldControl", "FrameKimCuong=MuaKimCuong", "PanelRecon=ShopRecon", "ShopPublic", "RootShop", "MessagePublic", "FrameShop=ShopControl" } },
@@ -28,7 +28,7 @@ namespace Host
                 "GamePlay=OfflineVirUserClientMoveBall", "GamePlay=OfflineVirUserCallHoleAI", "GamePlay=OfflineVirUserListAudio", "GamePlay=ChatInGameControl",
                 "GamePlay=WindownControl", "table=OfflineVirUserClientClickManager", "ball0=OfflineVirUserEightBallMoveCueBall", "StickScene=OfflineVirUserStick",
                 "HitPoint=OfflineVirUserHitPoint", "poker=OfflineVirUserCallHole", "Clocks=OfflineVirUserTotalTimer", "Clocks=OfflineVirUserEightBallTimeLine",
-                "BallMesScript=OfflineVirUserMessageManager", "BallMenuScript=OfflineVirUserBallMenuManager", "GoiY=OfflineVirUserGoiYChat" } },
+                "BallMesScript=OfflineVirUserMessageManager", "BallMenuScript=OfflineVirUserBallMenuManager", "GoiY=OfflineVirUserGoiYChat", "loadingObject=OfflineVirUserLoadingControl" } },
         };
 
         // The table of both game scenes: the cloth with its balls, pockets and cue, the clocks, the cue at the side, the
@@ -104,6 +104,7 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
 -Pivots: sBotton sPivotBotton sPivotOnMessage sPivotOffMessage spivotonmoidau spivotoffmoidau spivotonmoidautattay spivotoffmoidautaytay
 -FrameWorld -ScrollWorld -FrameGameOver -FrameLuckyBox -FrameGameOverTatTay -FrameLevelUp
 sDialogLevelup=FrameLevelUp FrameGameover=FrameGameOver FrameGameoverTatTay=FrameGameOverTatTay
+FrameGameOver: tvgameoverresult tvgameovermoney tvgameovertotal tvgameoverrecord
 -FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameUpdateVersion -FrameRate -FrameBaoTri
 -FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
 -PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
@@ -279,6 +280,11 @@ Assets: a1 a2 a3 a4 txt debugtext doyouwanttoquit
                     GameObject go = named(field.Name);
                     Component existing = Array.Find(go.GetComponents<Component>(), c => t.IsInstanceOfType(c));
                     field.SetValue(script, existing ?? go.AddComponent(t));
+                }
+                else if (t == typeof(Sprite))
+                {
+                    // An art asset the scene would have wired (the default avatar, the table's cue backgrounds): a blank sprite.
+                    field.SetValue(script, new Sprite());
                 }
                 else if (t == typeof(GameObject[]))
                 {

@@ -50,7 +50,7 @@ public class ClientClickManager : MonoBehaviour
 		}
 	}
 
-	private void Update()
+	protected virtual void Update()
 	{
 		Vector3 c = ClientMoveBall.Ball[0].transform.position;
 		if (listalphaprocess.Count > 0 || firstendshot)

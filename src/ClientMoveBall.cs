@@ -32,9 +32,15 @@ public class ClientMoveBall : MonoBehaviour
 		shoted = shotdeal = false;
 		Ball = ball;
 		BallShadow = ballshadow;
-		myProgram.rack();
+		rack();
 		setVisibleAllBallAndShadow(true);
 		init = true;
+	}
+
+	/// <summary>A new table's balls: racked.</summary>
+	protected virtual void rack()
+	{
+		myProgram.rack();
 	}
 
 	/// <summary>The game has begun and is not over.</summary>

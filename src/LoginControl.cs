@@ -7,6 +7,7 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
 {
     public GameObject FrameLogin;
     public GameObject FrameMenu;
+    public GameObject FrameGameOver;
     public GameObject ScrollMenu;
     public GameObject DialogLoginUser;
     public GameObject ButtonLogin;
@@ -110,10 +111,12 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
     {
         if (ShareNetWork.isLogin && ShareNetWork.player != null)
         {
-            // Back from another scene while logged in (ShareNetWork.iGameOver tells from where): the menu shows, not the login frame.
+            // Back from another scene while logged in (ShareNetWork.iGameOver tells from where): the menu shows, not the login frame,
+            // or after a game that ended (1) its game-over frame.
             this.FrameLogin.SetActive(false);
-            this.FrameMenu.SetActive(true);
-            this.ScrollMenu.SetActive(true);
+            this.FrameMenu.SetActive(ShareNetWork.iGameOver != 1);
+            this.ScrollMenu.SetActive(ShareNetWork.iGameOver != 1);
+            this.FrameGameOver.SetActive(ShareNetWork.iGameOver == 1);
             this.Bottom.SetActive(true);
             this.TopTotalMoney.SetActive(true);
             return;

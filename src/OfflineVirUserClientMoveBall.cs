@@ -1,4 +1,7 @@
+using System;
 using AssemblyCSharp;
+using UnityEngine;
+using UnityPluginForWindowsPhone;
 
 /// <summary>
 /// The table of the game against the virtual user: the same balls and shot runner, ruled on by the game on this client.
@@ -29,6 +32,23 @@ public class OfflineVirUserClientMoveBall : ClientMoveBall
 	protected override bool newshot
 	{
 		get { return OfflineVirUserEightBallClientGamePlay.isnewshot; }
+	}
+
+	/// <summary>A game the player left unfinished (the server seats him in it again) goes on with the balls where they were last saved.</summary>
+	protected override void rack()
+	{
+		base.rack();
+		if (ShareNetWork.virtualuser && PlayerPrefs.GetInt("loadvirdata", 0) == 1 && PlayerPrefs.GetInt("loadvirdatafirsttime", 0) == 0)
+		{
+			string[][] saved = Array.ConvertAll(new[] { "ballpositionx", "ballpositiony", "ballingame", "ballinhole" }, k => PlayerPrefs.GetString(k).Split(' '));
+			for (int i = 0; i < 16; i++)
+			{
+				myProgram.ballinfo b = myProgram.balls.ball[i];
+				b.r = new vmath.vec { x = double.Parse(saved[0][i]), y = double.Parse(saved[1][i]) };
+				b.in_game = int.Parse(saved[2][i]);
+				b.in_hole = int.Parse(saved[3][i]);
+			}
+		}
 	}
 
 	/// <summary>Puts the cue ball back on the table now (see callgetballfromhole).</summary>

@@ -1,6 +1,16 @@
+using UnityEngine;
+
 /// <summary>
-/// The loading screen before the table against the virtual user.
+/// The loading screen of the game against the virtual user. The game shows it when it puts its table away (the game
+/// is over, or the connection was lost): then it goes back to the Game scene, which shows how the game ended.
 /// </summary>
 public class OfflineVirUserLoadingControl : LoadingControl
 {
+	private void OnEnable()
+	{
+		if (!vaoscene)
+		{
+			AutoFade.LoadLevel("Game", 0.5f, 0.2f, Color.clear);
+		}
+	}
 }
