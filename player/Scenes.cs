@@ -17,7 +17,8 @@ namespace Host
     {
         private static readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>
         {
-            { "Game", new[] { "FrameLogin=LoginControl", "PublicControl", "MessagePublic", "OfflineControl", "OfflineDisConnectManager", "FrameMenu=MenuControl", "PanelTour=SelectSimpleTour", "FrameLevelUp=LevelUp" } },
+            { "Game", new[] { "FrameLogin=LoginControl", "PublicControl", "MessagePublic", "OfflineControl", "OfflineDisConnectManager", "FrameMenu=MenuControl", "PanelTour=SelectSimpleTour", "FrameLevelUp=LevelUp", "PanelInvite=FindPlayerControl" } },
+            { "FindPlayer", new[] { "FindPlayer=FindPlayerControl" } },
             { "Info", new[] { "PublicInfo", "Info=InfoPlayer", "PublicControl" } },
             // The panels come before ShopControl, whose OnEnable opens the one asked for.
             { "Shop", new[] { "FrameMuaGold=MuaGoldControl", "FrameKimCuong=MuaKimCuong", "PanelRecon=ShopRecon", "ShopPublic", "RootShop", "MessagePublic", "FrameShop=ShopControl" } },
@@ -107,7 +108,9 @@ sDialogLevelup=FrameLevelUp FrameGameover=FrameGameOver FrameGameoverTatTay=Fram
 -FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameUpdateVersion -FrameRate -FrameBaoTri
 -FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
 -PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
+PanelInvite: tvFind
 " },
+            { "FindPlayer", "FindPlayer: tvFind" },
             { "Info", @"
 PublicInfo: camInfo uigame
 -Info: Header Record Badges Friends Achievements

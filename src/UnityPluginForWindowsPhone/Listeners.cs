@@ -148,4 +148,9 @@ namespace UnityPluginForWindowsPhone
         void donepublicsyninvitefriend(byte idmoi, int syninvite, int simpleid, long money, string name, long level, long vip);
         void exceptionsyninvitefriend(string mess);
     }
+
+    public interface findplayerListener
+    {
+        void donefindplayer(bool virtualuser, int hostplayer, bool isshootable, Table table);
+    }
 }

@@ -45,6 +45,11 @@ namespace UnityPluginForWindowsPhone
         // Outgoing, issue 7 (table play).
         public const int SHOT = 100;            // UDP: i userid, i turnnum, d dx, d dy, d dz, d hitx, d hity, d power, d cuex, d cuey -> the opponent's SHOOTBALL
         public const int HOLECALL = 101;        // UDP: i userid, i turnnum, i hole (1..6) -> both players' CALLHOLE
+        public const int FINDGAME = 102;        // TCP: i tourid (the table, player.simpleplayId) -> DONEFINDPLAYER once the table is full
+
+        // Incoming, issue 7.
+        public const int DONEFINDPLAYER = 110;  // i tourid, i tableid, l money, bool simple, bool virtualuser, i hostplayer (the receiver's seat, 1 the host),
+                                                // bool isshootable (the receiver breaks), then each seat's player: i userid, str nick, str name, l xp, i login, i idstick, l vip
 
         // Incoming, one per listener callback.
         public const int DONELOGIN = 1;                     // Player (layout above), str mess

@@ -63,6 +63,7 @@ namespace UnityPluginForWindowsPhone
         private UnityPluginForWindowsPhone.moidauListener moidau;
         private moidautourListener moidautour;
         private publicsyninvitefriendListner syninvite;
+        private findplayerListener findplayer;
 
         private readonly object dispatchlock = new object();
 
@@ -94,6 +95,7 @@ namespace UnityPluginForWindowsPhone
         public void moidauListener(UnityPluginForWindowsPhone.moidauListener l) { this.moidau = l; }
         public void setmoidautourListner(moidautourListener l) { this.moidautour = l; }
         public void setPublicInviteFriend(publicsyninvitefriendListner l) { this.syninvite = l; }
+        public void setFindPlayerListener(findplayerListener l) { this.findplayer = l; }
 
         /// <summary>The login screen: clears what a former login or game left.</summary>
         public static void resetvalue()
@@ -343,6 +345,17 @@ namespace UnityPluginForWindowsPhone
                     {
                         string mess = myIO.readString(m);
                         if (this.syninvite != null) this.syninvite.exceptionsyninvitefriend(mess);
+                        break;
+                    }
+                case MessageId.DONEFINDPLAYER:
+                    {
+                        Table t = new Table { tourid = myIO.readInt(m), tableId = myIO.readInt(m), money = myIO.readLong(m), simple = myIO.readBoolean(m) };
+                        bool virtualuser = myIO.readBoolean(m); int hostplayer = myIO.readInt(m); bool isshootable = myIO.readBoolean(m);
+                        for (int i = 0; i < 2; i++)
+                        {
+                            t.Listlayer.Add(new Player(myIO.readInt(m), myIO.readString(m), myIO.readString(m), myIO.readLong(m), myIO.readInt(m), myIO.readInt(m), myIO.readLong(m)));
+                        }
+                        if (this.findplayer != null) this.findplayer.donefindplayer(virtualuser, hostplayer, isshootable, t);
                         break;
                     }
                 case MessageId.DONEAFTERSHOT:

@@ -32,6 +32,8 @@ namespace GameServer
             this.Tcp[MessageId.CLAIMREWARD] = this.ClaimReward;
             this.Tcp[MessageId.FBINVITE] = this.FbInvite;
             this.Tcp[MessageId.OUTHOME] = this.OutHome;
+            this.Tcp[MessageId.FINDGAME] = this.FindGame;
+            this.Tcp[MessageId.ACCEPTINVITE] = this.AcceptInvite;
         }
 
         internal void Handle<T>(Dictionary<int, Action<T, Message>> table, T from, Message m)
@@ -239,13 +241,15 @@ namespace GameServer
             return m;
         }
 
+        /// <summary>The stakes of the tables 0..6 (table 7 is all-in).</summary>
+        public static readonly long[] Stakes = { 500, 1000, 2500, 5000, 10000, 25000, 50000 };
+
         /// <summary>LOBBYINFO: the stakes of the tables 0..6 and the cue sticks (id 1 is every new account's cue).</summary>
         private static Message LobbyInfo()
         {
             Message m = new Message(MessageId.LOBBYINFO);
-            long[] stakes = { 500, 1000, 2500, 5000, 10000, 25000, 50000 };
-            myIO.writeShort(stakes.Length, m);
-            foreach (long stake in stakes)
+            myIO.writeShort(Stakes.Length, m);
+            foreach (long stake in Stakes)
             {
                 myIO.writeLong(stake, m);
             }

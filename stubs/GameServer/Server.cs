@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Threading.Tasks;
 using UnityPluginForWindowsPhone;
 
 namespace GameServer
@@ -121,6 +122,18 @@ namespace GameServer
                 Log("offline " + conn.userid);
             }
             conn.userid = 0;
+        }
+
+        /// <summary>Runs the action, under the lock as a message would be, after the given seconds.</summary>
+        public void Later(double seconds, Action action)
+        {
+            Task.Delay(TimeSpan.FromSeconds(seconds)).ContinueWith(_ =>
+            {
+                lock (this.gate)
+                {
+                    action();
+                }
+            });
         }
 
         public void SendUdp(IPEndPoint to, Message m)

@@ -1,6 +1,7 @@
 // Stand-in game server: its settings, from GAMESERVER_* environment variables, overridden by "--key value"
-// arguments (--port, --http-port, --data, --min-version, --maintenance, --gift-codes).
+// arguments (--port, --http-port, --data, --min-version, --maintenance, --gift-codes, --virtual-wait).
 using System;
+using System.Globalization;
 
 namespace GameServer
 {
@@ -24,6 +25,9 @@ namespace GameServer
         /// <summary>The gift codes and what each gives, e.g. "WELCOME=gold:10000,SHINY=jewel:20"; each once per player.</summary>
         public string GiftCodes = string.Empty;
 
+        /// <summary>Seconds a player waits alone at a table before the virtual user takes the other seat.</summary>
+        public double VirtualWait = 15;
+
         public static Settings Parse(string[] args)
         {
             Settings s = new Settings();
@@ -33,6 +37,7 @@ namespace GameServer
             s.MinVersion = Int(Get(args, "min-version"), s.MinVersion);
             s.Maintenance = Int(Get(args, "maintenance"), s.Maintenance);
             s.GiftCodes = Get(args, "gift-codes") ?? s.GiftCodes;
+            s.VirtualWait = double.Parse(Get(args, "virtual-wait") ?? "15", CultureInfo.InvariantCulture);
             return s;
         }
 

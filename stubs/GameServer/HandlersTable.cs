@@ -1,0 +1,178 @@
+// Stand-in game server: the tables. A player asking for a game at a table (msg 102) takes the seat of the one waiting
+// there, or waits: the idle players in the menu are invited (DONEMOIDAU; DONEMOIDAUTATTAY for the all-in table 7) and,
+// after the wait setting, the virtual user takes the other seat. An accepted invitation (msg 120) holds the waiting
+// player's table for the invited player, whose own request then takes the seat.
+using System;
+using System.Collections.Generic;
+using UnityPluginForWindowsPhone;
+
+namespace GameServer
+{
+    public partial class Handlers
+    {
+        private const int AllIn = 7;
+
+        private const long AllInMinimum = 10000;
+
+        private static readonly string[] VirtualNames = { "Alex Moore", "Mia Tran", "Leo Park", "Nora Silva", "Sam Kowalski", "Iris Novak" };
+
+        /// <summary>The table each seated player is at; the end of its game (or the player's next request) frees the seat.</summary>
+        public readonly Dictionary<int, GameTable> Seated = new Dictionary<int, GameTable>();
+
+        private readonly List<Waiter> waiting = new List<Waiter>();
+
+        private readonly Random random = new Random();
+
+        private int lastTableId;
+
+        private class Waiter
+        {
+            public Account a;
+
+            public int tourid;
+
+            /// <summary>The userid of the invited player the seat is held for; 0 when it is free.</summary>
+            public int heldFor;
+
+            /// <summary>Counts the waits started, so that only the last one's end seats the virtual user.</summary>
+            public int wait;
+        }
+
+        /// <summary>Msg 102: int tourid.</summary>
+        private void FindGame(Conn c, Message m)
+        {
+            int tourid = myIO.readInt(m);
+            Account a = this.server.Accounts.ById(c.userid);
+            if (a == null)
+            {
+                return;
+            }
+            this.waiting.RemoveAll(x => x.a == a);
+            this.Seated.Remove(a.userid);
+            Waiter w = this.waiting.Find(x => x.tourid == tourid && x.heldFor == a.userid)
+                ?? this.waiting.Find(x => x.tourid == tourid && x.heldFor == 0 && this.server.Online.ContainsKey(x.a.userid));
+            if (w != null)
+            {
+                this.waiting.Remove(w);
+                this.Seat(tourid, w.a, a);
+                return;
+            }
+            w = new Waiter { a = a, tourid = tourid };
+            this.waiting.Add(w);
+            this.server.Log(a.nick + " waits at table " + tourid);
+            this.Wait(w);
+            Message invite = new Message(tourid == AllIn ? MessageId.DONEMOIDAUTATTAY : MessageId.DONEMOIDAU);
+            if (tourid != AllIn)
+            {
+                myIO.writeString(a.nick, invite);
+                myIO.writeString(a.name, invite);
+                myIO.writeInt(tourid, invite);
+            }
+            foreach (Conn idle in this.server.Online.Values)
+            {
+                Account b = this.server.Accounts.ById(idle.userid);
+                if (b != a && !this.away.Contains(idle) && !this.Seated.ContainsKey(b.userid) && !this.waiting.Exists(x => x.a == b) && b.moneys >= Minimum(tourid))
+                {
+                    idle.Send(invite);
+                }
+            }
+        }
+
+        /// <summary>Msg 120: int tourid, str the waiting player's nick, str his name.</summary>
+        private void AcceptInvite(Conn c, Message m)
+        {
+            int tourid = myIO.readInt(m);
+            string nick = myIO.readString(m);
+            Account a = this.server.Accounts.ById(c.userid);
+            Waiter w = this.waiting.Find(x => x.tourid == tourid && x.a.nick == nick && x.heldFor == 0);
+            if (a == null || w == null || a.moneys < Minimum(tourid))
+            {
+                c.Send(Text(MessageId.EXCEPTIONDAU, w == null ? nick + " is no longer waiting." : "You do not have enough money for this table."));
+                return;
+            }
+            w.heldFor = a.userid;
+            this.Wait(w);
+            Message reply = new Message(MessageId.DONEDAU);
+            myIO.writeInt(tourid, reply);
+            c.Send(reply);
+        }
+
+        private static long Minimum(int tourid)
+        {
+            return tourid == AllIn ? AllInMinimum : Stakes[tourid];
+        }
+
+        /// <summary>Starts the wait; at its end the virtual user takes the other seat, unless the player was seated or waits anew.</summary>
+        private void Wait(Waiter w)
+        {
+            int wait = ++w.wait;
+            this.server.Later(this.server.Settings.VirtualWait, () =>
+            {
+                if (w.wait == wait && this.waiting.Remove(w))
+                {
+                    this.Seat(w.tourid, w.a, this.VirtualUser(w.a));
+                }
+            });
+        }
+
+        /// <summary>An opponent of about the player's level: a name, experience and a cue (ids 1..4) of the server's choosing.</summary>
+        private Account VirtualUser(Account a)
+        {
+            int i = this.random.Next(VirtualNames.Length);
+            if (a.nick == "vu" + (i + 1))
+            {
+                i = (i + 1) % VirtualNames.Length;
+            }
+            return new Account
+            {
+                userid = -1 - i, nick = "vu" + (i + 1), name = VirtualNames[i], login = 1,
+                xp = a.xp / 2 + this.random.Next((int)Math.Min(a.xp + 1000, int.MaxValue)), shopstick = this.random.Next(1, 5) + "&1",
+            };
+        }
+
+        /// <summary>Seats the two at a new table and tells the players (the virtual user has no connection); one breaks, drawn by lot.</summary>
+        private void Seat(int tourid, Account host, Account guest)
+        {
+            GameTable t = new GameTable
+            {
+                tableId = ++this.lastTableId, tourid = tourid, virtualuser = guest.userid < 0, breaker = this.random.Next(1, 3),
+                money = tourid == AllIn ? Math.Min(host.moneys, guest.userid < 0 ? host.moneys : guest.moneys) : Stakes[tourid],
+            };
+            t.players[0] = host;
+            t.players[1] = guest;
+            this.server.Log("table " + t.tableId + " at " + tourid + ": " + host.nick + " and " + guest.nick);
+            for (int seat = 1; seat <= 2; seat++)
+            {
+                Conn c;
+                if (this.server.Online.TryGetValue(t.players[seat - 1].userid, out c))
+                {
+                    this.Seated[t.players[seat - 1].userid] = t;
+                    c.Send(StartGame(t, seat));
+                }
+            }
+        }
+
+        private static Message StartGame(GameTable t, int seat)
+        {
+            Message m = new Message(MessageId.DONEFINDPLAYER);
+            myIO.writeInt(t.tourid, m);
+            myIO.writeInt(t.tableId, m);
+            myIO.writeLong(t.money, m);
+            myIO.writeBoolean(true, m);
+            myIO.writeBoolean(t.virtualuser, m);
+            myIO.writeInt(seat, m);
+            myIO.writeBoolean(t.breaker == seat, m);
+            foreach (Account p in t.players)
+            {
+                myIO.writeInt(p.userid, m);
+                myIO.writeString(p.nick, m);
+                myIO.writeString(p.name, m);
+                myIO.writeLong(p.xp, m);
+                myIO.writeInt(p.login, m);
+                myIO.writeInt(int.Parse((Array.Find(p.shopstick.Split(':'), s => s.EndsWith("&1")) ?? "1").Split('&')[0]), m);
+                myIO.writeLong(p.vip, m);
+            }
+            return m;
+        }
+    }
+}
