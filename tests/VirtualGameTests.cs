@@ -1,7 +1,6 @@
 extern alias server;
 using System;
 using System.Linq;
-using System.Reflection;
 using AssemblyCSharp;
 using UnityEngine;
 using UnityPluginForWindowsPhone;
@@ -15,26 +14,28 @@ namespace Tests
     public class VirtualGameTests
     {
         /// <summary>
-        /// Registers "tina" and seats her at a table (tourid) against the virtual user: the server seats her and gives the
-        /// virtual user, the client is handed the table as the finding of a game does (as TablePlayTests seats).
+        /// Registers "tina", who goes from the menu to the table Toronto (stake 500), where the server seats her against the
+        /// virtual user after its wait; she breaks (the server draws lots for it: the lot is set aside).
         /// </summary>
-        private static Account Seat(Harness h, int tourid = 0)
+        private static Account Seat(Harness h)
         {
+            h.server.Settings.VirtualWait = 0.2;
             h.Start();
             h.Register("tina", "pw", "pw");
             Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "GamePlayHelpScene"));
-            object handlers = typeof(server::GameServer.Server).GetField("handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.server);
-            Account a = h.server.Accounts.ById(ShareNetWork.player.userid);
-            handlers.GetType().GetMethod("SeatVirtual", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handlers, new object[] { a, tourid, 1, 500L });
-            Account v = h.server.Accounts.ById(a.virtualgame.virtualid);
-            Table t = new Table { tourid = tourid, tableId = 1, money = 500 };
-            t.Listlayer.Add(t.you = new Player(a.userid, a.nick, a.name, a.xp, a.login, 1, a.vip));
-            t.Listlayer.Add(t.sale = new Player(v.userid, v.nick, v.name, v.xp, v.login, int.Parse(v.shopstick.Split('&')[0]), v.vip));
-            ShareNetWork.player.table = t;
-            ShareNetWork.virfirstturn = true;
-            h.Do("scene GamePlayVirUserComputerScene");
-            Assert.True(h.RunUntil(() => OfflineVirUserEightBallTimeLine.initflag && Stick.isinup));
-            return a;
+            h.Do("scene Game");
+            Assert.True(h.InMenu());
+            h.Do("click CallPlayWin");
+            h.Run(0.1f);
+            h.Do("click CallToronto");
+            Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "GamePlayVirUserComputerScene" && OfflineVirUserEightBallTimeLine.initflag, 300));
+            if (GP.player2)
+            {
+                GP.player1 = !(GP.player2 = false);
+                OfflineVirUserStick.moveupstick();
+            }
+            Assert.True(h.RunUntil(() => Stick.isinup));
+            return h.server.Accounts.ById(ShareNetWork.player.userid);
         }
 
         private static myProgram.ballinfo B(int i)
@@ -134,8 +135,9 @@ namespace Tests
             using (Harness h = new Harness())
             {
                 // A table with calls (tourid 2), groups set: tina on the solids 1 and 2, the virtual user on the stripe 9, and the 8.
-                Account a = Seat(h, 2);
+                Account a = Seat(h);
                 Account v = h.server.Accounts.ById(a.virtualgame.virtualid);
+                GP.tourid = 2;
                 GP.isselectball = GP.selectballforfirstplayer = true;
                 GP.selectballforsecondplayer = false;
                 GP.gamerule.shottype = OfflineVirUserEightBallShotType.SHOT_BALL_HAS_SPEC;

@@ -1,6 +1,6 @@
 // Stand-in game server: the game against the virtual user. The player's client plays the virtual user's turns and
-// rules on every shot; the server seats the player against a virtual user (an account of its own that nobody logs
-// in as, one of a few of different levels and cues), keeps the game on the player's account, takes the report after
+// rules on every shot; the server, once the tables seat the player against a virtual user (kept as an account of its
+// own that nobody logs in as), keeps the game on the player's account, takes the report after
 // each shot (msg 74: the balls each side potted count in its record), ends the game on the final report (msg 75: the
 // stake goes to the winner, both records move, the player gets his money and record, then the outcome), and gives
 // the profiles (msg 80) and keeps the friend (msg 90) the player asks for at the table. A player who left the game
@@ -13,38 +13,33 @@ namespace GameServer
 {
     public partial class Handlers
     {
-        /// <summary>The virtual users: name, xp (so the level shown) and the cue it plays with.</summary>
-        private static readonly string[] VirtualUsers = { "Lan 0 1", "Minh 1200 1", "Hoa 2600 2", "Tuan 4500 2", "Mai 9000 3", "Duc 20000 4" };
-
         /// <summary>
-        /// Seats the player at the table (tourid, tableid, stake money) against the virtual user nearest his level; the
-        /// match counts in both records' totals from now. Returns the seating for the player (PLAYWITHUSERVIRTUAL).
+        /// The virtual user the tables seat is kept as an account of its own under its userid (below 0), made the first time,
+        /// so that its record, its profile and the friendships with it last; it takes the identity chosen for this seating.
         /// </summary>
-        internal Message SeatVirtual(Account a, int tourid, int tableid, long money)
+        private Account Keep(Account chosen)
         {
-            string[] best = null;
-            foreach (string line in VirtualUsers)
-            {
-                string[] f = line.Split(' ');
-                if (best == null || Math.Abs(long.Parse(f[1]) - a.xp) < Math.Abs(long.Parse(best[1]) - a.xp))
-                {
-                    best = f;
-                }
-            }
-            string nick = "vu_" + best[0].ToLowerInvariant();
-            Account v = this.server.Accounts.ByNick(nick);
+            Account v = this.server.Accounts.ById(chosen.userid);
             if (v == null)
             {
-                v = this.server.Accounts.Create(1, nick, best[0]);
-                v.xp = long.Parse(best[1]);
-                v.shopstick = best[2] + "&1";
+                v = this.server.Accounts.Create(chosen.login, chosen.nick, chosen.name);
+                v.userid = chosen.userid;
             }
-            a.virtualgame = new VirtualGame { virtualid = v.userid, tourid = tourid, tableid = tableid, money = money };
+            v.name = chosen.name;
+            v.xp = chosen.xp;
+            v.shopstick = chosen.shopstick;
+            this.server.Accounts.Save();
+            return v;
+        }
+
+        /// <summary>The player is seated against the virtual user: the game is kept on his account, and counts in both records' totals from now.</summary>
+        private void StartVirtual(GameTable t)
+        {
+            Account a = t.players[0], v = t.players[1];
+            a.virtualgame = new VirtualGame { virtualid = v.userid, tourid = t.tourid, tableid = t.tableId, money = t.money };
             a.total++;
             v.total++;
             this.server.Accounts.Save();
-            this.server.Log("virtual game " + a.nick + " vs " + v.nick + " at stake " + money);
-            return this.VirtualSeat(a);
         }
 
         /// <summary>PLAYWITHUSERVIRTUAL: the player's running game against the virtual user, the player first.</summary>
@@ -126,7 +121,7 @@ namespace GameServer
                 Account v = this.server.Accounts.ById(g.virtualid);
                 bool won = outcome == 1 || outcome == 4;
                 Account winner = won ? a : v, loser = won ? v : a;
-                long stake = Math.Min(g.money, loser.moneys);
+                long stake = won ? g.money : Math.Min(g.money, a.moneys);
                 winner.win++;
                 winner.winconsec++;
                 loser.winconsec = 0;
@@ -141,6 +136,7 @@ namespace GameServer
                     p.moneymax = Math.Max(p.moneymax, p.moneys);
                 }
                 g.outcome = outcome;
+                this.Seated.Remove(a.userid);
                 this.server.Accounts.Save();
                 this.server.Log("virtual game over: " + winner.nick + " wins " + stake + " from " + loser.nick);
             }
