@@ -32,13 +32,19 @@ public class ClientMoveBall : MonoBehaviour
 		shoted = shotdeal = false;
 		Ball = ball;
 		BallShadow = ballshadow;
+		rack();
+		setVisibleAllBallAndShadow(true);
+		init = true;
+	}
+
+	/// <summary>A new table's balls: racked, or on a rejoin where the game left them.</summary>
+	protected virtual void rack()
+	{
 		myProgram.rack();
 		if (ShareNetWork.player != null && ShareNetWork.player.numvaolai != 0)
 		{
 			playcontrol.vaolai();
 		}
-		setVisibleAllBallAndShadow(true);
-		init = true;
 	}
 
 	/// <summary>The game has begun and is not over.</summary>

@@ -7,6 +7,7 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
 {
     public GameObject FrameLogin;
     public GameObject FrameMenu;
+    public GameObject FrameGameOver;
     public GameObject ScrollMenu;
     public GameObject DialogLoginUser;
     public GameObject ButtonLogin;
@@ -110,10 +111,13 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
     {
         if (ShareNetWork.isLogin && ShareNetWork.player != null)
         {
-            // Back from another scene while logged in (ShareNetWork.iGameOver tells from where): the menu shows, not the login frame.
+            // Back from another scene while logged in (ShareNetWork.iGameOver tells from where): the menu shows, not the login frame,
+            // or after a game that ended (1, or an online game's StatusOfStartGame) its game-over frame.
+            bool over = ShareNetWork.iGameOver == 1 || ShareNetWork.iGameOver == StatusOfStartGame.OTHER_FOLD || ShareNetWork.iGameOver == StatusOfStartGame.GAMEOVER_INROUND || ShareNetWork.iGameOver == StatusOfStartGame.GAMEOVER_ERROR;
             this.FrameLogin.SetActive(false);
-            this.FrameMenu.SetActive(true);
-            this.ScrollMenu.SetActive(true);
+            this.FrameMenu.SetActive(!over);
+            this.ScrollMenu.SetActive(!over);
+            this.FrameGameOver.SetActive(over);
             this.Bottom.SetActive(true);
             this.TopTotalMoney.SetActive(true);
             return;

@@ -20,23 +20,33 @@ namespace Tests
     /// </summary>
     public class OnlineGameTests
     {
-        private const long Stake = 2500;
+        /// <summary>The stake of Toronto, the table both players join.</summary>
+        private const long Stake = 500;
 
-        /// <summary>Seats alice and bob at a table of stake 2500 and brings both into the game, as logging in to a seat does.</summary>
-        private static Opponent Seat(Harness h)
+        /// <summary>
+        /// alice (this process, device-1, with that much experience) and bob (device-2), each in the menu, join Toronto
+        /// and are seated together, as the finding of a game does.
+        /// </summary>
+        private static Opponent Seat(Harness h, long xp = 0)
         {
-            foreach (string nick in new[] { "alice", "bob" })
+            foreach ((string device, string name) in new[] { ("device-1", "Alice"), ("device-2", "Bob") })
             {
-                h.server.Accounts.Create(1, nick, nick == "bob" ? "Bob" : "Alice").password = "pw";
+                GameServer.Account a = h.server.Accounts.Create(2, null, name);
+                a.deviceId = device;
+                a.xp = device == "device-1" ? xp : 0;
             }
-            Assert.True(h.server.Operator("game alice bob 2 " + Stake));
             Opponent bob = new Opponent(h);
             h.Start();
-            h.Login("alice", "pw");
-            Assert.True(bob.Until(h, s => s.Contains("ButtonLogin") && !s.Contains("PanelLoading")));
-            bob.Login("bob");
+            PlayerPrefs.SetInt("chaygamelandau", 1);
+            h.Do("click CallLoginQuest");
+            Assert.True(bob.Until(h, s => s.Contains("FrameMenu")) && h.Active("FrameMenu"));
+            bob.Do("click CallPlayWin", "wait 1", "click CallToronto");
+            Assert.True(bob.Until(h, s => s.Contains("== FindPlayer")));
+            h.Do("click CallPlayWin");
+            Live(h, () => false, 0.5);
+            h.Do("click CallToronto");
             Assert.True(bob.Until(h, s => s.Contains("tvtimeline")));
-            Assert.True(Live(h, () => EightBallTimeLine.initsafetime && EightBallClientGamePlay.isshootable));
+            Assert.True(Live(h, () => EightBallTimeLine.initsafetime));
             return bob;
         }
 
@@ -62,11 +72,32 @@ namespace Tests
             return string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("ball ")));
         }
 
-        private static void Shoot(Action<string> player, int aim, double power)
+        /// <summary>A shot by alice (this process) or bob.</summary>
+        private static void Shoot(Harness h, Opponent bob, bool alice, int aim, double power)
         {
-            player("aim " + aim);
-            player("power " + power.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            player("shoot");
+            foreach (string c in new[] { "aim " + aim, "power " + power.ToString(System.Globalization.CultureInfo.InvariantCulture), "shoot" })
+            {
+                if (alice)
+                {
+                    h.Do(c);
+                }
+                else
+                {
+                    bob.Do(c);
+                }
+            }
+        }
+
+        /// <summary>The text is on alice's message banner or waits for its turn there.</summary>
+        private static bool Said(Harness h, string text)
+        {
+            return EightBallClientGamePlay.arraymes.Contains(text) || h.Message == text;
+        }
+
+        /// <summary>The turn is ruled on alice's table.</summary>
+        private static bool Ruled(Harness h, int turnnum)
+        {
+            return Live(h, () => EightBallClientGamePlay.turnnum == turnnum && EightBallClientGamePlay.isnewshot && !EightBallClientGamePlay.isrecv);
         }
 
         [Fact]
@@ -75,21 +106,22 @@ namespace Tests
             using (Harness h = new Harness())
             using (Opponent bob = Seat(h))
             {
-                // A soft break: nothing down, the turn passes.
-                Shoot(h.Do, 90, 0.3);
-                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 1 && EightBallClientGamePlay.isnewshot));
+                // A soft break, by whoever the lot chose: nothing down, the turn passes.
+                bool alice = EightBallClientGamePlay.isshootable;
+                Shoot(h, bob, alice, 90, 0.3);
+                Assert.True(Ruled(h, 1));
                 Assert.Equal(StatusOfCodeAction.END_TURN, EightBallClientGamePlay.actioncode);
-                Assert.False(EightBallClientGamePlay.isshootable);
-                Assert.Contains(VN.banbimatluotdanh, EightBallClientGamePlay.arraymes);
+                Assert.Equal(!alice, EightBallClientGamePlay.isshootable);
+                Assert.True(Said(h, alice ? VN.banbimatluotdanh : VN.denluotban));
                 string table = Balls(h.Screen);
-                Assert.True(bob.Until(h, s => s.Contains("guideline") && Balls(s) == table));
+                Assert.True(bob.Until(h, s => Balls(s) == table && s.Contains("guideline") == alice));
 
-                // Bob's shot comes to alice's table and is ruled on both.
-                Shoot(bob.Do, -80, 0.4);
-                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 2 && EightBallClientGamePlay.isnewshot));
+                // The other's shot comes to the first's table and is ruled on both.
+                Shoot(h, bob, !alice, -80, 0.4);
+                Assert.True(Ruled(h, 2));
                 Assert.NotEqual(table, Balls(h.Screen));
                 table = Balls(h.Screen);
-                Assert.True(bob.Until(h, s => Balls(s) == table && s.Contains("tvtotaltime1")));
+                Assert.True(bob.Until(h, s => Balls(s) == table));
             }
         }
 
@@ -100,16 +132,16 @@ namespace Tests
             using (Opponent bob = Seat(h))
             {
                 h.server.Settings.TurnSeconds = 1;
-                Shoot(h.Do, 90, 0.3);
-                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 2 && EightBallClientGamePlay.isshootable));
-                // Bob's turn ran out: alice's, with the cue ball in hand behind the head string.
+                bool alice = EightBallClientGamePlay.isshootable;
+                Shoot(h, bob, alice, 90, 0.3);
+                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 2 && EightBallClientGamePlay.isshootable == alice));
+                // The second player's turn ran out: the breaker's, with the cue ball in hand behind the head string.
                 Assert.Equal(StatusOfCodeAction.END_TURN_INTIMELINE, EightBallClientGamePlay.actioncode);
-                Assert.True(EightBallClientGamePlay.isshootable);
-                Assert.Equal(StatusOfEightBallTimeLine.ALWAYS_TIMELINE, EightBallMoveCueBall.firstmove);
-                Assert.True(Live(h, () => EightBallClientGamePlay.arraymes.Contains(VN.ketthucbando6luotkodanh), 15));
+                Assert.Equal(StatusOfEightBallTimeLine.ALWAYS_TIMELINE, alice ? EightBallMoveCueBall.firstmove : EightBallClientGamePlay.firstmoveadv);
+                Assert.True(Live(h, () => Said(h, VN.ketthucbando6luotkodanh), 15));
                 Assert.Equal(6, EightBallClientGamePlay.turnnum);
                 Assert.True(bob.Until(h, s => s.Contains(VN.ketthucbando6luotkodanh)));
-                Assert.Equal(GameServer.Accounts.StartMoney, h.server.Accounts.ByNick("alice").moneys);
+                Assert.Equal(GameServer.Accounts.StartMoney, h.server.Accounts.ByDevice("device-1").moneys);
             }
         }
 
@@ -117,19 +149,21 @@ namespace Tests
         public void AnOpponentWhoLeavesAndDoesNotComeBackLosesTheStake()
         {
             using (Harness h = new Harness())
-            using (Opponent bob = Seat(h))
+            using (Opponent bob = Seat(h, 950))
             {
                 h.server.Settings.Grace = 1;
                 bob.Dispose();
                 Assert.True(Live(h, () => h.Active("bgwinmes")));
-                Assert.Contains("Bob" + VN.cachdabocuoc, EightBallClientGamePlay.arraymes);
-                // Three seconds later, back in Game with the money and record the server sent.
-                Assert.True(Live(h, () => PlayerLoop.loadedScene == "Game" && h.Active("FrameMenu")));
+                Assert.True(Said(h, "Bob" + VN.cachdabocuoc));
+                // Three seconds later, back in Game: the win took alice up a level, then the game-over frame.
+                Assert.True(Live(h, () => PlayerLoop.loadedScene == "Game" && h.Active("FrameLevelUp")));
+                h.Do("click CallCloseDialogLevelUp");
                 Assert.Equal(StatusOfStartGame.GAMEOVER_ERROR, ShareNetWork.iGameOver);
-                Assert.Equal(StatusOfWinLose.LOSE, ShareNetWork.player.table.iwin);
-                Assert.Equal(GameServer.Accounts.StartMoney + Stake, ShareNetWork.player.moneys);
-                Assert.Equal((1, 1, 0, Stake / 2), (ShareNetWork.player.record.getWin(), ShareNetWork.player.record.getTotal(), ShareNetWork.player.record.getGiveup(), ShareNetWork.player.record.getXp()));
-                GameServer.Account b = h.server.Accounts.ByNick("bob");
+                Assert.Equal(VN.banthangcuoc, h.Label("tvgameoverresult"));
+                Assert.Equal("+" + Stake, h.Label("tvgameovermoney"));
+                Assert.Equal((GameServer.Accounts.StartMoney + Stake).ToString(), h.Label("tvgameovertotal"));
+                Assert.Equal((1, 1, 1050L), (ShareNetWork.player.record.getWin(), ShareNetWork.player.record.getTotal(), ShareNetWork.player.record.getXp()));
+                GameServer.Account b = h.server.Accounts.ByDevice("device-2");
                 Assert.Equal((GameServer.Accounts.StartMoney - Stake, 0, 1, 1), (b.moneys, b.win, b.total, b.giveup));
             }
         }
@@ -140,23 +174,24 @@ namespace Tests
             using (Harness h = new Harness())
             using (Opponent bob = Seat(h))
             {
-                // The break pots four: alice plays on, then drops.
-                Shoot(h.Do, 90, 0.9);
-                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 1 && EightBallClientGamePlay.isnewshot));
+                // The break pots four: the breaker plays on; alice drops.
+                bool alice = EightBallClientGamePlay.isshootable;
+                Shoot(h, bob, alice, 90, 0.9);
+                Assert.True(Ruled(h, 1));
                 string table = Balls(h.Screen);
                 int[] tray = EightBallClientGamePlay.localbih.Take(EightBallClientGamePlay.nbih).ToArray();
                 h.Start();
-                h.Login("alice", "pw");
+                h.Do("click CallLoginQuest");
                 Assert.True(Live(h, () => PlayerLoop.loadedScene == "GamePlayScene" && EightBallClientGamePlay.initflag && EightBallTimeLine.initsafetime));
                 Assert.Equal(table, Balls(h.Screen));
-                Assert.Equal((1, 1, true, true), (EightBallClientGamePlay.turnnum, EightBallClientGamePlay.hitnum, EightBallClientGamePlay.isshootable, EightBallClientGamePlay.isnewshot));
+                Assert.Equal((1, 1, alice, true), (EightBallClientGamePlay.turnnum, EightBallClientGamePlay.hitnum, EightBallClientGamePlay.isshootable, EightBallClientGamePlay.isnewshot));
                 Assert.Equal(tray, EightBallClientGamePlay.localbih.Take(EightBallClientGamePlay.nbih));
-                Assert.Equal(tray.Length, Enumerable.Range(1, 6).Count(i => h.Active("ballmenu" + (i - 1))));
+                Assert.Equal(tray.Length, Enumerable.Range(0, 6).Count(i => h.Active("ballmenu" + i)));
                 Assert.Equal(Array.ConvertAll(new[] { 1, 2, 3, 4, 5, 6, 7 }, b => !tray.Contains(b)), EightBallClientGamePlay.smallball);
 
-                // The game goes on: alice's next shot reaches bob.
-                Shoot(h.Do, 60, 0.6);
-                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 2 && EightBallClientGamePlay.isnewshot));
+                // The game goes on: the breaker's next shot is ruled on both tables.
+                Shoot(h, bob, alice, 60, 0.6);
+                Assert.True(Ruled(h, 2));
                 table = Balls(h.Screen);
                 Assert.True(bob.Until(h, s => Balls(s) == table));
             }
@@ -168,13 +203,17 @@ namespace Tests
             using (Harness h = new Harness())
             using (Opponent bob = Seat(h))
             {
-                Shoot(h.Do, 90, 0.3);
-                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 1 && EightBallClientGamePlay.isnewshot));
+                if (EightBallClientGamePlay.isshootable)
+                {
+                    Shoot(h, bob, true, 90, 0.3);
+                    Assert.True(Ruled(h, 1));
+                }
+                int turnnum = EightBallClientGamePlay.turnnum;
                 Assert.True(bob.Until(h, s => s.Contains("guideline")));
                 // Alice's 15 has drifted to the side cushion: her replay of bob's shot ends elsewhere.
                 myProgram.balls.ball[15].r = new vmath.vec { x = 0.49, y = 0 };
-                Shoot(bob.Do, 90, 0.5);
-                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 2 && EightBallClientGamePlay.isnewshot));
+                Shoot(h, bob, false, 90, 0.5);
+                Assert.True(Ruled(h, turnnum + 1));
                 string table = Balls(bob.Screen);
                 Live(h, () => Balls(h.Screen) == table, 5);
                 Assert.Equal(table, Balls(h.Screen));
@@ -228,6 +267,7 @@ namespace Tests
 
             public Opponent(Harness h)
             {
+                File.WriteAllText(this.prefs, "chaygamelandau\t1\n");
                 ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "player.dll"))
                 {
                     RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
@@ -246,18 +286,14 @@ namespace Tests
                 this.process.ErrorDataReceived += (s, e) => { };
                 this.process.BeginOutputReadLine();
                 this.process.BeginErrorReadLine();
+                this.Do("wait 2", "click CallLoginQuest");
             }
 
-            public void Do(string command)
+            public void Do(params string[] commands)
             {
-                this.process.StandardInput.WriteLine(command);
-            }
-
-            public void Login(string nick)
-            {
-                foreach (string c in new[] { "click CallDialogLoginUser", "type sUserName " + nick, "type sPass pw", "click CallLogin" })
+                foreach (string c in commands)
                 {
-                    this.Do(c);
+                    this.process.StandardInput.WriteLine(c);
                 }
             }
 

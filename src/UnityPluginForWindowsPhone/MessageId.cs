@@ -45,6 +45,11 @@ namespace UnityPluginForWindowsPhone
         // Outgoing, issue 7 (table play).
         public const int SHOT = 100;            // UDP: i userid, i turnnum, d dx, d dy, d dz, d hitx, d hity, d power, d cuex, d cuey -> the opponent's SHOOTBALL
         public const int HOLECALL = 101;        // UDP: i userid, i turnnum, i hole (1..6) -> both players' CALLHOLE
+        public const int FINDGAME = 102;        // TCP: i tourid (the table, player.simpleplayId) -> DONEFINDPLAYER once the table is full
+
+        // Incoming, issue 7.
+        public const int DONEFINDPLAYER = 110;  // i tourid, i tableid, l money, bool simple, bool virtualuser, i hostplayer (the receiver's seat, 1 the host),
+                                                // bool isshootable (the receiver breaks), then each seat's player: i userid, str nick, str name, l xp, i login, i idstick, l vip
 
         // Incoming, one per listener callback.
         public const int DONELOGIN = 1;                     // Player (layout above), str mess
@@ -102,10 +107,12 @@ namespace UnityPluginForWindowsPhone
         public const int MONEY = 80;                        // l moneys, l jewel -> ShareNetWork.player.moneys/jewel
         public const int INVITEBONUS = 81;                  // l moneys -> ShareNetWork.player.moneys, isvuacongtieninvite = true
 
+        // Issue 8. Incoming, statics only; sent with MONEY just before DONEQUITGAME (the game against the virtual user is over), or the online game's end.
+        public const int RECORD = 120;                      // i win, i total, i winconsec, l xp, l totalball, l bestmoney, l moneyearn, l moneymax -> ShareNetWork.player.record, moneyearn, moneymax,
+                                                            // ShareNetWork.addxp (the experience it adds)
+
         // Issue 9. Incoming, statics only.
-        public const int RECORD = 130;                      // i win, i total, i giveup, i winconsec, l xp, l totalball, l bestmoney, l moneyearn, l moneymax, i addxp
-                                                            // -> ShareNetWork.player.record, moneyearn, moneymax, ShareNetWork.addxp (a game's end, after MONEY)
-        public const int GAMECOUNT = 131;                   // i turnnum, i hitnum, b totaltime1, b totaltime2 (the host's first) -> playcontrol (a rejoin's
+        public const int GAMECOUNT = 130;                   // i turnnum, i hitnum, b totaltime1, b totaltime2 (the host's first) -> playcontrol (a rejoin's
                                                             // counters, which DONERECONNECTSTARTGAME* lack; sent just before it)
     }
 }

@@ -32,6 +32,12 @@ namespace GameServer
             this.Tcp[MessageId.CLAIMREWARD] = this.ClaimReward;
             this.Tcp[MessageId.FBINVITE] = this.FbInvite;
             this.Tcp[MessageId.OUTHOME] = this.OutHome;
+            this.Tcp[MessageId.FINDGAME] = this.FindGame;
+            this.Tcp[MessageId.ACCEPTINVITE] = this.AcceptInvite;
+            this.Udp[MessageId.VIRTUALINFO] = this.VirtualInfo;
+            this.Udp[MessageId.VIRTUALEND] = this.VirtualEnd;
+            this.Udp[MessageId.PROFILE] = this.Profile;
+            this.Udp[MessageId.ADDFRIEND] = this.AddFriend;
             this.Udp[MessageId.SHOT] = this.Shot;
             this.Udp[MessageId.HOLECALL] = this.PocketCall;
             this.Udp[MessageId.PRESHOT] = this.PreShot;
@@ -194,7 +200,7 @@ namespace GameServer
             c.Send(this.DoneLogin(a, "Welcome, " + a.name + "!"));
             if (!this.Rejoin(c, a))
             {
-                c.Send(new Message(MessageId.EXCEPTIONVAOLAI));
+                c.Send(a.virtualgame != null && a.virtualgame.outcome == 0 ? this.VirtualSeat(a) : new Message(MessageId.EXCEPTIONVAOLAI));
             }
         }
 
@@ -248,13 +254,15 @@ namespace GameServer
             return m;
         }
 
+        /// <summary>The stakes of the tables 0..6 (table 7 is all-in).</summary>
+        public static readonly long[] Stakes = { 500, 1000, 2500, 5000, 10000, 25000, 50000 };
+
         /// <summary>LOBBYINFO: the stakes of the tables 0..6 and the cue sticks (id 1 is every new account's cue).</summary>
         private static Message LobbyInfo()
         {
             Message m = new Message(MessageId.LOBBYINFO);
-            long[] stakes = { 500, 1000, 2500, 5000, 10000, 25000, 50000 };
-            myIO.writeShort(stakes.Length, m);
-            foreach (long stake in stakes)
+            myIO.writeShort(Stakes.Length, m);
+            foreach (long stake in Stakes)
             {
                 myIO.writeLong(stake, m);
             }

@@ -21,13 +21,15 @@ namespace GameServer
         /// <summary>The game each seated player is in.</summary>
         private readonly Dictionary<int, Match> games = new Dictionary<int, Match>();
 
-        private int tables;
-
-        /// <summary>Starts the game of two seated players: the breaker's turn opens.</summary>
-        internal void Begin(Match g)
+        /// <summary>Starts the game of two seated players, which counts in both records' totals from now: the breaker's turn opens.</summary>
+        private void Begin(Match g)
         {
-            this.games[g.p[0].userid] = this.games[g.p[1].userid] = g;
-            this.server.Log("game at table " + g.tableId + ": " + g.p[0].nick + " and " + g.p[1].nick);
+            foreach (Account a in g.p)
+            {
+                this.games[a.userid] = g;
+                a.total++;
+            }
+            this.server.Accounts.Save();
             this.Open(g);
         }
 
@@ -143,6 +145,7 @@ namespace GameServer
             Match.Report r = g.reports[g.turn] ?? g.reports[watcher];
             bool differs = g.reports[g.turn] != null && g.reports[watcher] != null && g.reports[watcher].Differs(r);
             int[] c = g.Rule(r);
+            g.p[1 - watcher].totalball += Array.FindAll(r.bih, b => b != 0).Length;
             if (c[4] >= 0)
             {
                 this.Finish(g, c[4], false);
@@ -244,12 +247,15 @@ namespace GameServer
             this.Rule(g);
         }
 
-        /// <summary>The end (winner's seat, -1 for none): the stake goes from the loser to the winner, both records change and each player is told (MONEY, RECORD).</summary>
+        /// <summary>The end (winner's seat, -1 for none): the seats are free, the stake goes from the loser to the winner, both records change and each player is told (MONEY, RECORD).</summary>
         private void Finish(Match g, int w, bool left)
         {
             g.over = true;
-            this.games.Remove(g.p[0].userid);
-            this.games.Remove(g.p[1].userid);
+            foreach (Account a in g.p)
+            {
+                this.games.Remove(a.userid);
+                this.Seated.Remove(a.userid);
+            }
             if (w < 0)
             {
                 return;
@@ -259,21 +265,19 @@ namespace GameServer
             lose.moneys -= stake;
             lose.winconsec = 0;
             lose.giveup += left ? 1 : 0;
+            lose.xp += 30;
             win.moneys += stake;
             win.win++;
             win.winconsec++;
+            win.xp += 100;
             win.bestmoney = Math.Max(win.bestmoney, stake);
             win.moneyearn += stake;
             win.moneymax = Math.Max(win.moneymax, win.moneys);
             for (int s = 0; s < 2; s++)
             {
                 Account a = g.p[s];
-                long xp = s == w ? g.money / 2 : g.money / 10;
-                a.total++;
-                a.totalball += g.balls[s];
-                a.xp += xp;
                 this.Send(g, s, Money(a));
-                this.Send(g, s, Msg(MessageId.RECORD, a.win, a.total, a.giveup, a.winconsec, a.xp, a.totalball, a.bestmoney, a.moneyearn, a.moneymax, (int)xp));
+                this.Send(g, s, Msg(MessageId.RECORD, a.win, a.total, a.winconsec, a.xp, a.totalball, a.bestmoney, a.moneyearn, a.moneymax));
             }
             this.server.Accounts.Save();
             this.server.Log("game at table " + g.tableId + " won by " + win.nick);
@@ -323,20 +327,6 @@ namespace GameServer
                 Array.ConvertAll(r.ingame, b => b ? 1 : 0), g.rule.getsmallballcol(), g.rule.getbigballcol(), hand, r.n, bih,
                 g.grouped && !g.hostsolids, g.grouped && g.hostsolids, g.eg[0], g.eg[1], g.grouped, r.first, r.firstwall, r.newbih, r.ball0, r.b8, r.nwall,
                 r.small, r.big, r.sel, r.selbig, r.selsmall, table.ToArray(), shot, g.hole, false, g.p[0].vip, g.p[1].vip);
-        }
-
-        /// <summary>The operator's "game HOST GUEST TOURID STAKE": seats two accounts at a new table, the host to break; each is taken into the game at his next login.</summary>
-        private bool SeatGame(string[] w)
-        {
-            Account host = this.server.Accounts.ByNick(w[1]), guest = this.server.Accounts.ByNick(w[2]);
-            int tourid;
-            long stake;
-            if (host == null || guest == null || host == guest || !int.TryParse(w[3], out tourid) || !long.TryParse(w[4], out stake))
-            {
-                return false;
-            }
-            this.Begin(new Match(host, guest, ++this.tables, tourid, stake, 0));
-            return true;
         }
 
         /// <summary>The id of the cue in use ("id&amp;1" in shopstick).</summary>

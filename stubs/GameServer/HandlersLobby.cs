@@ -120,10 +120,6 @@ namespace GameServer
         internal bool Operator(string line)
         {
             string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length == 5 && w[0] == "game")
-            {
-                return this.SeatGame(w);
-            }
             long[] n = new long[w.Length];
             for (int i = 1; i < w.Length; i++)
             {

@@ -26,8 +26,8 @@ namespace GameServer
         /// <summary>The pocket called for this turn (1..6), -1 for none.</summary>
         public int hole = -1;
 
-        /// <summary>Each seat's total clock (s) and the balls it pocketed.</summary>
-        public readonly int[] clock = { 180, 180 }, balls = new int[2];
+        /// <summary>Each seat's total clock (s).</summary>
+        public readonly int[] clock = { 180, 180 };
 
         public readonly OfflineVirUserEightBallGameRule rule = new OfflineVirUserEightBallGameRule(EightBallShotType.FIRST_SHOT);
 
@@ -92,7 +92,6 @@ namespace GameServer
             int ost = this.rule.getshottype();
             int dec = this.rule.getDecision(this.eg[k], this.Solids(k));
             int ac = this.rule.getActionAfterDecision(dec, this.eg[k]);
-            this.balls[k] += Array.FindAll(r.bih, b => b != 0).Length;
             if (ost == EightBallShotType.SHOT_BALL_HAS_SPEC)
             {
                 for (int s = 0; s < 2; s++)
