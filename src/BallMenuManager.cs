@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The two group menus once the groups are settled, slot 1 the local player's and slot 2 the opponent's: seven ball
-/// icons each (menu1ball0..6, menu2ball0..6), showing the group's balls still on the table, and the 8 (menu1eight,
-/// menu2eight) once that player is on it.
+/// The two group menus once the groups are settled, online slot 1 the opponent's and slot 2 the local player's (the
+/// game against the virtual user has them the other way round): seven ball icons each (menu1ball0..6, menu2ball0..6),
+/// showing the group's balls still on the table, and the 8 (menu1eight, menu2eight) once that player is on it.
 /// </summary>
 public class BallMenuManager : MonoBehaviour
 {
@@ -29,13 +29,13 @@ public class BallMenuManager : MonoBehaviour
 		menu2.SetActive(true);
 	}
 
-	/// <summary>The slot's icons are the stripes (9..15) or the solids (1..7).</summary>
-	public void setrightpos(bool stripes, int slot)
+	/// <summary>The slot's icons are the solids (1..7) or the stripes (9..15).</summary>
+	public virtual void setrightpos(bool solids, int slot)
 	{
 		GameObject[] icons = slot == 1 ? menu1ball : menu2ball;
 		for (int i = 0; i < 7; i++)
 		{
-			icons[i].GetComponent<UISprite>().spriteName = "ball" + (stripes ? i + 9 : i + 1);
+			icons[i].GetComponent<UISprite>().spriteName = "ball" + (solids ? i + 1 : i + 9);
 		}
 	}
 
@@ -50,12 +50,12 @@ public class BallMenuManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The 8 joins the menu of slot 2 (b) or slot 1 (!b): each caller passes the slot of the player now on the 8 so,
+	/// The 8 joins the menu of slot 1 (b) or slot 2 (!b): each caller passes the slot of the player now on the 8 so,
 	/// the host's and the guest's view alike.
 	/// </summary>
-	public void setVisibleFirstBallMenu8(bool b)
+	public virtual void setVisibleFirstBallMenu8(bool b)
 	{
-		(b ? menu2eight : menu1eight).SetActive(true);
+		(b ? menu1eight : menu2eight).SetActive(true);
 	}
 
 	public void setVisibleSecondBallMenu8(bool b)

@@ -126,6 +126,28 @@ namespace Tests
         }
 
         [Fact]
+        public void APocketCallIsShownOnBothTables()
+        {
+            using (Harness h = new Harness())
+            using (Opponent bob = Seat(h))
+            {
+                if (!EightBallClientGamePlay.isshootable)
+                {
+                    Shoot(h, bob, false, 90, 0.3);
+                    Assert.True(Ruled(h, 1));
+                }
+                // The table asks alice for a call, as it does on the 8 where it should (the pockets shown, her touch open): she
+                // taps pocket 4, the server echoes it.
+                PlayerLoop.sceneObjects.First(o => o.name == "poker").SetActive(true);
+                CallHole.cantouch = true;
+                h.Do("pocket 4");
+                Assert.True(Live(h, () => h.Active("callpoker4")));
+                Assert.Equal(4, CallHole.hasselectedhole);
+                Assert.True(bob.Until(h, s => s.Contains("callpoker4")));
+            }
+        }
+
+        [Fact]
         public void ATurnRunsOutToTheOtherPlayerWithTheCueBallInHandAndSixEndTheGame()
         {
             using (Harness h = new Harness())
@@ -194,6 +216,39 @@ namespace Tests
                 Assert.True(Ruled(h, 2));
                 table = Balls(h.Screen);
                 Assert.True(bob.Until(h, s => Balls(s) == table));
+            }
+        }
+
+        [Fact]
+        public void APlayerWhoseAppClosesDuringHisShotReplaysItWhenHeComesBack()
+        {
+            using (Harness h = new Harness())
+            {
+                Opponent bob = Seat(h);
+                try
+                {
+                    if (EightBallClientGamePlay.isshootable)
+                    {
+                        Shoot(h, bob, true, 90, 0.3);
+                        Assert.True(Ruled(h, 1));
+                    }
+                    int turnnum = EightBallClientGamePlay.turnnum;
+                    Assert.True(bob.Until(h, s => s.Contains("guideline")));
+                    // Bob shoots and his app is closed at once; alice's table stands still, so the shot stays under way.
+                    Shoot(h, bob, false, 90, 0.5);
+                    Assert.True(SpinWait.SpinUntil(() => Messenger.isrecvforshootball, 10000));
+                    bob.Dispose();
+                    bob = new Opponent(h);
+                    Assert.True(SpinWait.SpinUntil(() => bob.Screen.Contains("tvtimeline"), 30000));
+                    // Back at the table he replays his shot, alice hers, and both are ruled alike.
+                    Assert.True(Ruled(h, turnnum + 1));
+                    string table = Balls(h.Screen);
+                    Assert.True(bob.Until(h, s => Balls(s) == table));
+                }
+                finally
+                {
+                    bob.Dispose();
+                }
             }
         }
 
