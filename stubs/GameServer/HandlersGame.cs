@@ -6,8 +6,8 @@
 // (the end of one ends the game: DONEREQENDGAME), echoes the pocket call (msg 101 -> CALLHOLE), and ends the game for a
 // player who leaves (msg 10 "True" or a dropped connection) and is not back within the grace (DONEXINTHUA with his
 // nick). At the end the stake moves and both records change (MONEY, RECORD); an award on the way counts in the record
-// (msg 49). A player who logs in during his game is
-// taken back into it (DONEVAOLAI, GAMECOUNT, then DONERECONNECTSTARTGAME, or its case 2 while the balls are racked).
+// (msg 49). A player who logs in during his game is taken back into it (DONEVAOLAI, GAMECOUNT, then
+// DONERECONNECTSTARTGAME, or its case 2 while the balls are racked).
 // The game's messages go to the players' connections, which outlast their datagram sockets.
 using System;
 using System.Collections;
