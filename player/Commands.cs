@@ -31,10 +31,20 @@ namespace Host
                         Click(rest.Trim());
                         return 0;
                     case "key":
-                        Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), rest.Trim()));
-                        return 0;
+                        KeyCode key;
+                        if (Enum.TryParse(rest.Trim(), out key))
+                        {
+                            Input.Press(key);
+                            return 0;
+                        }
+                        break;
                     case "wait":
-                        return float.Parse(rest.Trim(), CultureInfo.InvariantCulture);
+                        float seconds;
+                        if (float.TryParse(rest.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                        {
+                            return seconds;
+                        }
+                        break;
                     case "pause":
                         PlayerLoop.Pause(true);
                         return 0;
@@ -56,7 +66,8 @@ namespace Host
                     case "place":
                     case "pocket":
                     case "shoot":
-                        if (Shot(words[0], Array.ConvertAll(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries), w => double.Parse(w, CultureInfo.InvariantCulture))))
+                        double[] numbers = Numbers(rest);
+                        if (numbers != null && numbers.Length >= (words[0] == "spin" || words[0] == "place" ? 2 : words[0] == "shoot" ? 0 : 1) && Shot(words[0], numbers))
                         {
                             return 0;
                         }
@@ -65,6 +76,21 @@ namespace Host
             }
             Console.WriteLine("? " + line);
             return 0;
+        }
+
+        /// <summary>The numbers of a shot command, or null when one is not a number.</summary>
+        private static double[] Numbers(string text)
+        {
+            string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            double[] numbers = new double[words.Length];
+            for (int i = 0; i < words.Length; i++)
+            {
+                if (!double.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i]))
+                {
+                    return null;
+                }
+            }
+            return numbers;
         }
 
         /// <summary>Sets the value of the input on the active object of that name.</summary>
