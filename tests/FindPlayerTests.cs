@@ -1,9 +1,6 @@
 extern alias server;
 using System;
-using System.Collections.Concurrent;
 using System.Diagnostics;
-using System.IO;
-using System.Text;
 using UnityEngine;
 using UnityPluginForWindowsPhone;
 using Xunit;
@@ -14,85 +11,6 @@ namespace Tests
     /// <summary>Finding an opponent (FindPlayerControl) and the invitations to a waiting game, against the stand-in server's tables.</summary>
     public class FindPlayerTests
     {
-        /// <summary>A second player: the start (player.dll) as a child process on the harness's server, fed commands on stdin.</summary>
-        private sealed class Child : IDisposable
-        {
-            private readonly Process p;
-
-            private readonly BlockingCollection<string> lines = new BlockingCollection<string>();
-
-            private readonly string prefs = Path.GetTempFileName();
-
-            /// <summary>Starts it on the harness's server and logs in as the guest of that device.</summary>
-            public Child(Harness h, string device)
-            {
-                h.MapAddress();
-                File.WriteAllText(this.prefs, "chaygamelandau\t1\n");
-                ProcessStartInfo si = new ProcessStartInfo("dotnet", "player.dll")
-                {
-                    WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
-                };
-                si.Environment["PLAYERPREFS_FILE"] = this.prefs;
-                si.Environment["DEVICE_ID"] = device;
-                this.p = Process.Start(si);
-                this.p.OutputDataReceived += (s, e) => { if (e.Data != null) this.lines.Add(e.Data); };
-                this.p.ErrorDataReceived += (s, e) => { };
-                this.p.BeginOutputReadLine();
-                this.p.BeginErrorReadLine();
-                this.Do("wait 2", "click CallLoginQuest");
-            }
-
-            public void Do(params string[] commands)
-            {
-                foreach (string c in commands)
-                {
-                    this.p.StandardInput.WriteLine(c);
-                }
-            }
-
-            /// <summary>What its `show` prints once the commands sent so far have run.</summary>
-            public string Show()
-            {
-                this.Do("show", "end");
-                StringBuilder sb = new StringBuilder();
-                string line;
-                while (this.lines.TryTake(out line, 30000) && line != "? end")
-                {
-                    sb.Append(line).Append('\n');
-                }
-                return sb.ToString();
-            }
-
-            /// <summary>Waits (up to 30 s) until what it shows holds the text.</summary>
-            public bool Until(string text)
-            {
-                for (int i = 0; i < 150; i++)
-                {
-                    if (this.Show().Contains(text))
-                    {
-                        return true;
-                    }
-                    System.Threading.Thread.Sleep(200);
-                }
-                return false;
-            }
-
-            /// <summary>From the menu to the table Toronto, on to that scene.</summary>
-            public void ToToronto(string scene = "FindPlayer")
-            {
-                Assert.True(this.Until("FrameMenu"));
-                this.Do("click CallPlayWin", "wait 1", "click CallToronto");
-                Assert.True(this.Until("== " + scene + "\n"));
-            }
-
-            public void Dispose()
-            {
-                this.p.Kill();
-                this.p.WaitForExit();
-                File.Delete(this.prefs);
-            }
-        }
-
         /// <summary>A guest who has seen the help, in the menu.</summary>
         private static void Menu(Harness h)
         {
@@ -150,7 +68,7 @@ namespace Tests
             using (Harness h = new Harness())
             {
                 h.server.Settings.VirtualWait = 600;
-                using (Child b = new Child(h, "device-b"))
+                using (Opponent b = new Opponent(h, "device-b"))
                 {
                     b.ToToronto();
                     ToTheTables(h);
@@ -165,7 +83,7 @@ namespace Tests
                     // The one who waited is the host (seat 1); one of the two breaks.
                     Assert.Equal(2, playcontrol.hostplayer);
                     string welcome = EightBallClientGamePlay.isshootable ? VN.chaomungbanthamgiachoidoithuphabong : VN.chaomungbanthamgiachoibanphabong;
-                    Assert.Contains("stvMessage: " + welcome, b.Show());
+                    Assert.Contains("stvMessage: " + welcome, b.Screen);
                 }
             }
         }
@@ -177,7 +95,7 @@ namespace Tests
             {
                 h.server.Settings.VirtualWait = 600;
                 Menu(h);
-                using (Child b = new Child(h, "device-b"))
+                using (Opponent b = new Opponent(h, "device-b"))
                 {
                     b.ToToronto();
                     Assert.True(h.RunUntil(() => !string.IsNullOrEmpty(h.Label("tvnamemoidau"))));
@@ -200,7 +118,7 @@ namespace Tests
             {
                 h.server.Settings.VirtualWait = 1;
                 Menu(h);
-                using (Child b = new Child(h, "device-b"))
+                using (Opponent b = new Opponent(h, "device-b"))
                 {
                     b.ToToronto("GamePlayVirUserComputerScene");
                     Assert.True(h.RunUntil(() => !string.IsNullOrEmpty(h.Label("tvnamemoidau"))));

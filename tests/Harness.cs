@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using System.Diagnostics;
 using Host;
 using UnityEngine;
 using UnityPluginForWindowsPhone;
@@ -52,6 +53,22 @@ namespace Tests
             PlayerLoop.sceneTable = Scenes.Build;
             PlayerLoop.LoadScene("Game");
             RunUntil(() => ShareNetWork.isdoccongxong);
+        }
+
+        /// <summary>Runs this process's frames at the clock's pace until the condition holds.</summary>
+        public bool Live(Func<bool> condition, double seconds = 30)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < seconds)
+            {
+                PlayerLoop.Frame();
+                if (condition())
+                {
+                    return true;
+                }
+                Thread.Sleep((int)(PlayerLoop.frameSeconds * 1000));
+            }
+            return false;
         }
 
         /// <summary>Points the code's fixed address of the server at this harness's server.</summary>

@@ -1,9 +1,6 @@
 extern alias server;
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using AssemblyCSharp;
 using UnityEngine;
@@ -43,27 +40,11 @@ namespace Tests
             bob.Do("click CallPlayWin", "wait 1", "click CallToronto");
             Assert.True(bob.Until(h, s => s.Contains("== FindPlayer")));
             h.Do("click CallPlayWin");
-            Live(h, () => false, 0.5);
+            h.Live(() => false, 0.5);
             h.Do("click CallToronto");
             Assert.True(bob.Until(h, s => s.Contains("tvtimeline")));
-            Assert.True(Live(h, () => EightBallTimeLine.initsafetime));
+            Assert.True(h.Live(() => EightBallTimeLine.initsafetime));
             return bob;
-        }
-
-        /// <summary>Runs this process's frames at the clock's pace until the condition holds.</summary>
-        private static bool Live(Harness h, Func<bool> condition, double seconds = 30)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < seconds)
-            {
-                PlayerLoop.Frame();
-                if (condition())
-                {
-                    return true;
-                }
-                Thread.Sleep((int)(PlayerLoop.frameSeconds * 1000));
-            }
-            return false;
         }
 
         /// <summary>The table of a screen: each ball's place.</summary>
@@ -97,7 +78,7 @@ namespace Tests
         /// <summary>The turn is ruled on alice's table.</summary>
         private static bool Ruled(Harness h, int turnnum)
         {
-            return Live(h, () => EightBallClientGamePlay.turnnum == turnnum && EightBallClientGamePlay.isnewshot && !EightBallClientGamePlay.isrecv);
+            return h.Live(() => EightBallClientGamePlay.turnnum == turnnum && EightBallClientGamePlay.isnewshot && !EightBallClientGamePlay.isrecv);
         }
 
         [Fact]
@@ -141,7 +122,7 @@ namespace Tests
                 PlayerLoop.sceneObjects.First(o => o.name == "poker").SetActive(true);
                 CallHole.cantouch = true;
                 h.Do("pocket 4");
-                Assert.True(Live(h, () => h.Active("callpoker4")));
+                Assert.True(h.Live(() => h.Active("callpoker4")));
                 Assert.Equal(4, CallHole.hasselectedhole);
                 Assert.True(bob.Until(h, s => s.Contains("callpoker4")));
             }
@@ -156,11 +137,11 @@ namespace Tests
                 h.server.Settings.TurnSeconds = 1;
                 bool alice = EightBallClientGamePlay.isshootable;
                 Shoot(h, bob, alice, 90, 0.3);
-                Assert.True(Live(h, () => EightBallClientGamePlay.turnnum == 2 && EightBallClientGamePlay.isshootable == alice));
+                Assert.True(h.Live(() => EightBallClientGamePlay.turnnum == 2 && EightBallClientGamePlay.isshootable == alice));
                 // The second player's turn ran out: the breaker's, with the cue ball in hand behind the head string.
                 Assert.Equal(StatusOfCodeAction.END_TURN_INTIMELINE, EightBallClientGamePlay.actioncode);
                 Assert.Equal(StatusOfEightBallTimeLine.ALWAYS_TIMELINE, alice ? EightBallMoveCueBall.firstmove : EightBallClientGamePlay.firstmoveadv);
-                Assert.True(Live(h, () => Said(h, VN.ketthucbando6luotkodanh), 15));
+                Assert.True(h.Live(() => Said(h, VN.ketthucbando6luotkodanh), 15));
                 Assert.Equal(6, EightBallClientGamePlay.turnnum);
                 Assert.True(bob.Until(h, s => s.Contains(VN.ketthucbando6luotkodanh)));
                 Assert.Equal(GameServer.Accounts.StartMoney, h.server.Accounts.ByDevice("device-1").moneys);
@@ -175,10 +156,10 @@ namespace Tests
             {
                 h.server.Settings.Grace = 1;
                 bob.Dispose();
-                Assert.True(Live(h, () => h.Active("bgwinmes")));
+                Assert.True(h.Live(() => h.Active("bgwinmes")));
                 Assert.True(Said(h, "Bob" + VN.cachdabocuoc));
                 // Three seconds later, back in Game: the win took alice up a level, then the game-over frame.
-                Assert.True(Live(h, () => PlayerLoop.loadedScene == "Game" && h.Active("FrameLevelUp")));
+                Assert.True(h.Live(() => PlayerLoop.loadedScene == "Game" && h.Active("FrameLevelUp")));
                 h.Do("click CallCloseDialogLevelUp");
                 Assert.Equal(StatusOfStartGame.GAMEOVER_ERROR, ShareNetWork.iGameOver);
                 Assert.Equal(VN.banthangcuoc, h.Label("tvgameoverresult"));
@@ -204,7 +185,7 @@ namespace Tests
                 int[] tray = EightBallClientGamePlay.localbih.Take(EightBallClientGamePlay.nbih).ToArray();
                 h.Start();
                 h.Do("click CallLoginQuest");
-                Assert.True(Live(h, () => PlayerLoop.loadedScene == "GamePlayScene" && EightBallClientGamePlay.initflag && EightBallTimeLine.initsafetime));
+                Assert.True(h.Live(() => PlayerLoop.loadedScene == "GamePlayScene" && EightBallClientGamePlay.initflag && EightBallTimeLine.initsafetime));
                 Assert.Equal(table, Balls(h.Screen));
                 Assert.Equal((1, 1, alice, true), (EightBallClientGamePlay.turnnum, EightBallClientGamePlay.hitnum, EightBallClientGamePlay.isshootable, EightBallClientGamePlay.isnewshot));
                 Assert.Equal(tray, EightBallClientGamePlay.localbih.Take(EightBallClientGamePlay.nbih));
@@ -270,7 +251,7 @@ namespace Tests
                 Shoot(h, bob, false, 90, 0.5);
                 Assert.True(Ruled(h, turnnum + 1));
                 string table = Balls(bob.Screen);
-                Live(h, () => Balls(h.Screen) == table, 5);
+                h.Live(() => Balls(h.Screen) == table, 5);
                 Assert.Equal(table, Balls(h.Screen));
             }
         }
@@ -307,102 +288,6 @@ namespace Tests
             {
                 first = first, n = bih.Length, bih = bih, nwall = 4, newbih = bih.Any(b => b != 0), ball0 = bih.Contains(0), b8 = bih.Contains(8),
             };
-        }
-
-        /// <summary>The other player: the player program in a process of its own, fed commands, its screen read back with show.</summary>
-        private sealed class Opponent : IDisposable
-        {
-            private readonly Process process;
-
-            private readonly StringBuilder output = new StringBuilder();
-
-            private readonly string prefs = Path.GetTempFileName();
-
-            private int marks;
-
-            public Opponent(Harness h)
-            {
-                File.WriteAllText(this.prefs, "chaygamelandau\t1\n");
-                ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "player.dll"))
-                {
-                    RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
-                };
-                start.Environment["WWW_URL_MAP"] = "http://203.0.113.10:8080=http://127.0.0.1:" + h.server.HttpPort;
-                start.Environment["PLAYERPREFS_FILE"] = this.prefs;
-                start.Environment["DEVICE_ID"] = "device-2";
-                this.process = Process.Start(start);
-                this.process.OutputDataReceived += (s, e) =>
-                {
-                    lock (this.output)
-                    {
-                        this.output.Append(e.Data).Append('\n');
-                    }
-                };
-                this.process.ErrorDataReceived += (s, e) => { };
-                this.process.BeginOutputReadLine();
-                this.process.BeginErrorReadLine();
-                this.Do("wait 2", "click CallLoginQuest");
-            }
-
-            public void Do(params string[] commands)
-            {
-                foreach (string c in commands)
-                {
-                    this.process.StandardInput.WriteLine(c);
-                }
-            }
-
-            /// <summary>The screen now (its show, up to the mark after it).</summary>
-            public string Screen
-            {
-                get
-                {
-                    string mark = "? mark" + ++this.marks + "\n";
-                    this.Do("show");
-                    this.Do(mark.Substring(2).Trim());
-                    Stopwatch clock = Stopwatch.StartNew();
-                    while (clock.Elapsed.TotalSeconds < 10)
-                    {
-                        lock (this.output)
-                        {
-                            string o = this.output.ToString();
-                            int end = o.IndexOf(mark, StringComparison.Ordinal);
-                            if (end >= 0)
-                            {
-                                this.output.Clear();
-                                return o.Substring(0, end);
-                            }
-                        }
-                        Thread.Sleep(10);
-                    }
-                    return string.Empty;
-                }
-            }
-
-            /// <summary>Runs this process's frames at the clock's pace until the other's screen shows what is asked.</summary>
-            public bool Until(Harness h, Func<string, bool> condition, double seconds = 30)
-            {
-                Stopwatch since = Stopwatch.StartNew();
-                return Live(h, () =>
-                {
-                    if (since.Elapsed.TotalSeconds < 0.5)
-                    {
-                        return false;
-                    }
-                    since.Restart();
-                    return condition(this.Screen);
-                }, seconds);
-            }
-
-            public void Dispose()
-            {
-                if (!this.process.HasExited)
-                {
-                    this.process.Kill();
-                    this.process.WaitForExit();
-                }
-                File.Delete(this.prefs);
-            }
         }
     }
 }
