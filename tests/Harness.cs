@@ -1,10 +1,10 @@
 extern alias server;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
-using System.Diagnostics;
 using Host;
 using UnityEngine;
 using UnityPluginForWindowsPhone;
