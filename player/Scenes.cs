@@ -108,7 +108,7 @@ sFrameMoiDauFriend: tvcoinmoidaufriend tvmoidaufriend
 sDialogLevelup=FrameLevelUp FrameGameover=FrameGameOver FrameGameoverTatTay=FrameGameOverTatTay
 FrameGameOver: tvgameoverresult tvgameovermoney tvgameovertotal tvgameoverrecord
 -FrameDialogDisconnect -FrameDialogReconnect -FrameDialogSimpleTour -FrameDialogQuitGame -FrameUpdateVersion -FrameRate -FrameBaoTri
--FrameRecon30s -FrameTour -FrameNotification -Framequangcao -FrameReconnect -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
+-FrameRecon30s -FrameTour -FrameNotification -Framequangcao FrameReconnect=FrameLogin -sBgReconnect -PanelInvite -FrameLoadding -FrameDialogInvite -sFrameSynInviteFriend
 -PanelLoading -sFrameDialogReconnect -sDialogQuit -sDialogUpdate -DialogInvite -DialogInviteTatTay -ackcontrol
 PanelInvite: tvFind
 " },

@@ -6,7 +6,7 @@ using UnityPluginForWindowsPhone;
 /// how an online game ended): won or lost (the table's iwin, which the game sets to 0 with its win banner and 1 with its
 /// losing text), the stake won or lost, and the money and record as the server gave them at the end. Its button goes on
 /// to the menu. When the game's experience (ShareNetWork.addxp) took the player up a level, the level-up dialog comes
-/// first, and closing it opens this frame.
+/// first, and closing it opens this frame. Each finished game counts towards the rate prompt (prefs rateapp).
 /// </summary>
 public class GameOverControl : MonoBehaviour
 {
@@ -27,6 +27,7 @@ public class GameOverControl : MonoBehaviour
 			gameObject.SetActive(false);
 			return;
 		}
+		PlayerPrefs.SetInt("rateapp", PlayerPrefs.GetInt("rateapp", 0) + 1);
 		bool won = p.table.iwin == 0;
 		tvgameoverresult.GetComponent<UILabel>().text = won ? VN.banthangcuoc : VN.banthuacuoc;
 		tvgameovermoney.GetComponent<UILabel>().text = (won ? "+" : "-") + p.table.money;

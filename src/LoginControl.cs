@@ -529,6 +529,7 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
                     this.isloginuser = false;
                     PlayerPrefs.SetInt("stylelogin", 3);
                 }
+                ShareNetWork.isshowinvitefriend = this.isLoginFace;
                 if (ShareNetWork.moneyusingplayoffline > 0)
                 {
                     ShareNetWork.player.moneys -= ShareNetWork.moneyusingplayoffline;

@@ -73,11 +73,40 @@ namespace Tests
                 Assert.InRange(ShareNetWork.gui105 - ShareNetWork.nhan105, 0, 1);
                 Assert.False(ShareNetWork.disconnectudp);
 
+                // The lost connection leads to the login screen, whose login (after its reconnect dialog) brings the menu back.
                 h.server.Stop();
-                Assert.True(h.RunUntil(() => h.Active("FrameReconnect")));
+                Assert.True(h.RunUntil(() => h.Active("FrameLogin")));
                 Assert.False(h.Active("FrameMenu"));
                 Assert.True(h.Active("LogoPublic"));
                 Assert.False(ShareNetWork.isLogin);
+                h.server = Harness.StartServer();
+                h.MapAddress();
+                h.Do("click CallLoginQuest");
+                Assert.True(h.Active("sFrameDialogReconnect"));
+                h.Do("click CallYesReconnect");
+                InMenu(h);
+                Assert.False(h.Active("FrameLogin"));
+            }
+        }
+
+        [Fact]
+        public void TheMenuShowsGoldAndDiamondsOnEachEntryAndTheTablePickerThePlayer()
+        {
+            using (Harness h = Menu())
+            {
+                Assert.Equal(("5000", "0"), (h.Label("tvMoney"), h.Label("tvJewel")));
+                h.Do("click CallPlayWin");
+                h.Run(0.1f);
+                Assert.Equal(("Guest 1", "1"), (h.Label("tvName"), h.Label("tvLevel")));
+                h.Do("click CallBack");
+                // The daily reward brings a diamond too; the menu shows it on the way back from the profile.
+                h.Do("click CallFaceInviteFriend");
+                Assert.True(h.RunUntil(() => h.Label("tvMoney") == "6000"));
+                h.Do("click CallInfo");
+                Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "Info"));
+                h.Do("click CallBack");
+                Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "Game" && h.Active("FrameMenu")));
+                Assert.Equal(("6000", "1"), (h.Label("tvMoney"), h.Label("tvJewel")));
             }
         }
 
@@ -144,20 +173,28 @@ namespace Tests
         }
 
         [Fact]
-        public void AFacebookInviteOfFriendsBringsTheBonusAndNoFriendsSendNothing()
+        public void AFacebookPlayersInviteOfFriendsBringsTheBonusAndNoFriendsSendNothing()
         {
             using (Harness h = Menu())
             {
                 try
                 {
+                    // A guest is not offered the invite; a player signed in with Facebook is, on the rotating button.
+                    Assert.False(h.Active("scontentInviteFriend"));
+                    PlayerPrefs.SetInt("stylelogin", 0);
+                    h.Start(faceIdentity: "100042:Erin Fb");
+                    h.Do("click CallLoginFace");
+                    InMenu(h);
+                    Assert.True(h.Active("scontentInviteFriend"));
+                    h.Do("click CallFaceInviteFriend");
+                    Assert.True(h.Active("FrameDialogInvite"));
                     h.Do("click CallFaceRequest");
                     h.Run(1);
-                    Assert.NotNull(ShareNative.face);
-                    h.Do("click CallFaceRequest");
-                    h.Run(1);
+                    Assert.False(h.Active("FrameDialogInvite"));
                     Assert.Equal(5000, Account(h).moneys);
 
                     Environment.SetEnvironmentVariable("FACE_FRIENDS", "f1,f2,f3,f4,f5");
+                    h.Do("click CallFaceInviteFriend");
                     h.Do("click CallFaceRequest");
                     Assert.True(h.RunUntil(() => h.Label("tvMoney") == "5500"));
                     Assert.Equal(5500, Account(h).moneys);
@@ -313,7 +350,7 @@ namespace Tests
                 h.Do("click CallToronto");
                 Assert.True(h.RunUntil(() => ShareNetWork.baotri == 0));
                 Assert.Equal("127.0.0.1", ShareNetWork.defIP);
-                Assert.True(h.RunUntil(() => h.Active("FrameReconnect")));
+                Assert.True(h.RunUntil(() => h.Active("FrameLogin")));
                 Assert.Equal("Game", PlayerLoop.loadedScene);
             }
         }
@@ -323,7 +360,10 @@ namespace Tests
         {
             using (Harness h = Menu())
             {
-                PlayerPrefs.SetInt("rateapp", 1);
+                // A finished game counts: after the first, the table picker asks for a rating.
+                ShareNetWork.player.table = new Table();
+                Object("FrameGameOver").SetActive(true);
+                h.Do("click CallCloseGameOver");
                 h.Do("click CallPlayWin");
                 h.Run(0.1f);
                 Assert.True(h.Active("sDialogRate"));

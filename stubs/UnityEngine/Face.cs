@@ -2,7 +2,7 @@
 // the setting FACE_IDENTITY ("uid:name"); with none set the sign-in is cancelled. As the SDK's callbacks
 // would, the result reaches the calling script by method name a frame later: CallLoginFaceToServer(uid, name)
 // after a plain sign-in, CallCancelLoginFace() on a cancel. A post only prints. The friend selector picks the friends
-// named in FACE_FRIENDS.
+// named in FACE_FRIENDS, and is cancelled when nobody is signed in.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -57,6 +57,11 @@ public class Face
     /// reads it (ShareNetWork.datainvitefriend {"to":[...]}, isinvitecommit). With none chosen nothing is sent.</summary>
     public void CallAppRequestAsFriendSelector()
     {
+        if (Identity() == null)
+        {
+            Console.WriteLine("[facebook] friend selector cancelled: not signed in");
+            return;
+        }
         string[] to = (Environment.GetEnvironmentVariable("FACE_FRIENDS") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
         Console.WriteLine("[facebook] friend selector: " + (to.Length == 0 ? "no friends chosen" : string.Join(", ", to)));
         if (to.Length > 0)
