@@ -360,9 +360,11 @@ namespace Tests
         {
             using (Harness h = Menu())
             {
-                // A finished game counts: after the first, the table picker asks for a rating.
+                // A finished game counts once: back from the first, the table picker asks for a rating.
                 ShareNetWork.player.table = new Table();
-                Object("FrameGameOver").SetActive(true);
+                ShareNetWork.iGameOver = 1;
+                h.Do("scene Game");
+                h.Run(0.1f);
                 h.Do("click CallCloseGameOver");
                 h.Do("click CallPlayWin");
                 h.Run(0.1f);

@@ -104,7 +104,11 @@ namespace UnityEngine
                 built.Clear();
                 foreach (Component c in all)
                 {
-                    Wake(c);
+                    // One woken already (an earlier script's Awake turned its object on) had its Awake and OnEnable then.
+                    if (!(c is MonoBehaviour m) || !m.awoken)
+                    {
+                        Wake(c);
+                    }
                 }
             }
         }
