@@ -25,7 +25,7 @@ namespace Host
             { "GamePlayScene", new[] { "GamePlay=EightBallClientGamePlay", "GamePlay=ClientMoveBall", "GamePlay=MainListAudio", "GamePlay=ChatInGameControl",
                 "table=ClientClickManager", "ball0=EightBallMoveCueBall", "StickScene=Stick", "HitPoint=HitPoint", "poker=CallHole",
                 "Clocks=TotalTimer", "Clocks=EightBallTimeLine", "Messages=MessageManager", "BallMenuScript=BallMenuManager", "GoiY=GoiYChat",
-                "loadingObject=LoadingControl", "GamePlay=OfflineDisConnectManager" } },
+                "loadingObject=LoadingControl", "GamePlay=OfflineDisConnectManager", "GamePlay=ClientControl" } },
             { "GamePlayVirUserComputerScene", new[] { "GamePlay=OfflineVirUserControl", "GamePlay=OfflineVirUserEightBallClientGamePlay",
                 "GamePlay=OfflineVirUserClientMoveBall", "GamePlay=OfflineVirUserCallHoleAI", "GamePlay=OfflineVirUserListAudio", "GamePlay=ChatInGameControl",
                 "GamePlay=WindownControl", "table=OfflineVirUserClientClickManager", "ball0=OfflineVirUserEightBallMoveCueBall", "StickScene=OfflineVirUserStick",

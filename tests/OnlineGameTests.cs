@@ -37,6 +37,13 @@ namespace Tests
             PlayerPrefs.SetInt("chaygamelandau", 1);
             h.Do("click CallLoginQuest");
             Assert.True(bob.Until(h, s => s.Contains("FrameMenu")) && h.Active("FrameMenu"));
+            Join(h, bob);
+            return bob;
+        }
+
+        /// <summary>Both players, in the menu, join Toronto (bob first) and are at the table.</summary>
+        private static void Join(Harness h, Opponent bob)
+        {
             bob.Do("click CallPlayWin", "wait 1", "click CallToronto");
             Assert.True(bob.Until(h, s => s.Contains("== FindPlayer")));
             h.Do("click CallPlayWin");
@@ -44,7 +51,6 @@ namespace Tests
             h.Do("click CallToronto");
             Assert.True(bob.Until(h, s => s.Contains("tvtimeline")));
             Assert.True(h.Live(() => EightBallTimeLine.initsafetime));
-            return bob;
         }
 
         /// <summary>The table of a screen: each ball's place.</summary>
@@ -129,7 +135,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ATurnRunsOutToTheOtherPlayerWithTheCueBallInHandAndSixEndTheGame()
+        public void ATurnRunsOutToTheOtherPlayerWithTheCueBallInHandAndSixTakeBothBackToTheMenu()
         {
             using (Harness h = new Harness())
             using (Opponent bob = Seat(h))
@@ -143,8 +149,12 @@ namespace Tests
                 Assert.Equal(StatusOfEightBallTimeLine.ALWAYS_TIMELINE, alice ? EightBallMoveCueBall.firstmove : EightBallClientGamePlay.firstmoveadv);
                 Assert.True(h.Live(() => Said(h, VN.ketthucbando6luotkodanh), 15));
                 Assert.Equal(6, EightBallClientGamePlay.turnnum);
-                Assert.True(bob.Until(h, s => s.Contains(VN.ketthucbando6luotkodanh)));
                 Assert.Equal(GameServer.Accounts.StartMoney, h.server.Accounts.ByDevice("device-1").moneys);
+                // Eight seconds on the link to the game drops: both are back in Game's menu and play again.
+                Assert.True(h.Live(() => PlayerLoop.loadedScene == "Game" && h.Active("FrameMenu"), 15));
+                Assert.True(bob.Until(h, s => s.Contains("== Game") && s.Contains("FrameMenu")));
+                Join(h, bob);
+                Assert.False(h.Live(() => PlayerLoop.loadedScene != "GamePlayScene", 3));
             }
         }
 
