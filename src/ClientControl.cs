@@ -10,12 +10,6 @@ public class ClientControl : MonoBehaviour
 {
 	public GameObject loadingObject, totalObject;
 
-	/// <summary>A new game: a link an earlier game dropped opens again with this game's next message.</summary>
-	private void OnEnable()
-	{
-		ShareNetWork.disconnectudp = false;
-	}
-
 	private void Update()
 	{
 		if (!ShareNetWork.disconnectudp || EightBallClientGamePlay.isfinished)

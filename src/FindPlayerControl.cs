@@ -17,6 +17,9 @@ public class FindPlayerControl : MonoBehaviour, findplayerListener
 
 	void OnEnable () {
 		table = null;
+		// The game asked for starts with its link up: a UDP link that an earlier game or a pause dropped opens again
+		// with the game's next message.
+		ShareNetWork.disconnectudp = false;
 		tvFind.GetComponent<UILabel> ().text = VN.dangchodoithu;
 		ShareNetWork.session.itsMessenger.setFindPlayerListener (this);
 		Message m = new Message (MessageId.FINDGAME);

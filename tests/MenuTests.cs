@@ -418,7 +418,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PauseTellsTheServerAndItsNoticesReachTheConnectionManager()
+        public void PauseTellsTheServerItsNoticesReachTheConnectionManagerAndTheNextGameHasItsLink()
         {
             using (Harness h = Menu())
             {
@@ -431,6 +431,15 @@ namespace Tests
                 Assert.Contains("away " + ShareNetWork.player.userid, log);
                 Assert.True(h.RunUntil(() => manager.reconnect, 6));
                 Assert.Contains("back " + ShareNetWork.player.userid, log);
+
+                // The UDP link the pause dropped is up again for the next game.
+                h.server.Settings.VirtualWait = 0.2;
+                h.Do("click CallPlayWin");
+                h.Run(0.1f);
+                h.Do("click CallToronto");
+                Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "GamePlayVirUserComputerScene" && OfflineVirUserEightBallTimeLine.initflag, 60));
+                h.Run(3);
+                Assert.Equal("GamePlayVirUserComputerScene", PlayerLoop.loadedScene);
             }
         }
     }
