@@ -1,5 +1,5 @@
 // Stand-in game server: its settings, from GAMESERVER_* environment variables, overridden by "--key value"
-// arguments (--port, --http-port, --data, --min-version, --maintenance, --gift-codes, --virtual-wait, --turn-seconds, --grace).
+// arguments (--port, --http-port, --data, --min-version, --maintenance, --gift-codes, --virtual-wait, --grace).
 using System;
 using System.Globalization;
 
@@ -28,7 +28,7 @@ namespace GameServer
         /// <summary>Seconds a player waits alone at a table before the virtual user takes the other seat.</summary>
         public double VirtualWait = 15;
 
-        /// <summary>Seconds a turn of the online game lasts.</summary>
+        /// <summary>Seconds a turn of the online game lasts, as the table's clock shows it (EightBallTimeLine.TURN).</summary>
         public double TurnSeconds = 30;
 
         /// <summary>Seconds a player who left an online game has to come back before he loses it.</summary>
@@ -44,7 +44,6 @@ namespace GameServer
             s.Maintenance = Int(Get(args, "maintenance"), s.Maintenance);
             s.GiftCodes = Get(args, "gift-codes") ?? s.GiftCodes;
             s.VirtualWait = double.Parse(Get(args, "virtual-wait") ?? "15", CultureInfo.InvariantCulture);
-            s.TurnSeconds = double.Parse(Get(args, "turn-seconds") ?? "30", CultureInfo.InvariantCulture);
             s.Grace = double.Parse(Get(args, "grace") ?? "30", CultureInfo.InvariantCulture);
             return s;
         }
