@@ -131,7 +131,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AGiftCodeFromEitherPanelAddsItsGoldOrDiamondsAndTheHiddenCodesSetCheatGame()
+        public void AGiftCodeAddsItsGoldOrDiamondsOnlyInThePanelShowingThemAndTheHiddenCodesSetCheatGame()
         {
             using (Harness h = new Harness())
             {
@@ -143,10 +143,10 @@ namespace Tests
                 SendGiftCode(h, "@@@1");
                 Assert.True(CheatGame.ischeatcode);
                 Assert.Equal("@@@1", CheatGame.smesscheatcode);
-                SendGiftCode(h, "WELCOME");
-                Assert.True(h.RunUntil(() => h.Message == "Gift code WELCOME: +10000 gold."));
-                Assert.Equal("15000", h.Label("tvTotalMoney"));
-                Assert.Equal(15000, Account(h).moneys);
+                // A code of the other panel is refused there, not granted.
+                SendGiftCode(h, "SHINY");
+                Assert.True(h.RunUntil(() => h.Message == "The gift code SHINY gives diamonds: enter it in the Buy Diamond panel."));
+                Assert.Equal(0, Account(h).jewel);
                 h.Do("click CallCloseDialogGiftCode");
                 Assert.False(h.Active("FrameGiftCodeDialog"));
                 Assert.True(GameObject.Find("Button099").GetComponent<BoxCollider>().enabled);
@@ -158,6 +158,15 @@ namespace Tests
                 Assert.Equal(20, ShareNetWork.player.jewel);
                 Assert.Equal("20", h.Label("totalJewel"));
                 Assert.Equal(20, Account(h).jewel);
+                SendGiftCode(h, "WELCOME");
+                Assert.True(h.RunUntil(() => h.Message == "The gift code WELCOME gives gold: enter it in the Buy Golds panel."));
+                h.Do("click CallCloseDialogGiftCode");
+                h.Do("click CallMuaGold");
+                h.Do("click CallGiftCode");
+                SendGiftCode(h, "WELCOME");
+                Assert.True(h.RunUntil(() => h.Message == "Gift code WELCOME: +10000 gold."));
+                Assert.Equal("15000", h.Label("tvTotalMoney"));
+                Assert.Equal(15000, Account(h).moneys);
             }
         }
 

@@ -26,6 +26,9 @@ namespace GameServer
 
         private static readonly string[] Currency = { "gold", "diamonds" };
 
+        /// <summary>The shop's panels that show gold and diamonds, as they are titled.</summary>
+        private static readonly string[] Panels = { "Buy Golds", "Buy Diamond" };
+
         /// <summary>Msg 58: str nick, int userid, str language, int login type, str name, byte 0, 4 ints. The account
         /// is logged in again on this connection, answered as a login with no game to rejoin.</summary>
         private void Relogin(Conn c, Message m)
@@ -67,7 +70,7 @@ namespace GameServer
             }
             else if (!Prices.TryGetValue(product, out price))
             {
-                this.server.SendUdp(from, Text(MessageId.EXCEPTIONNAPTHE, "Unknown product " + product + "."));
+                this.Refuse(from, a, "Purchase", "Unknown product " + product + ".");
             }
             else
             {
@@ -79,7 +82,7 @@ namespace GameServer
         }
 
         /// <summary>UDP 117 from the gold panel: int userid, byte 0, str nick, str code; the diamond panel sends it without
-        /// the userid. A code of the settings gives its gold or diamonds once per player.</summary>
+        /// the userid. A code of the settings gives its gold or diamonds once per player, in the panel that shows them.</summary>
         private void GiftCode(IPEndPoint from, Message m)
         {
             byte[] bytes = m.getBuffer().toArray();
@@ -99,18 +102,31 @@ namespace GameServer
                 string[] kv = entry.Trim().Split('=', ':');
                 if (kv.Length == 3 && kv[0] == code)
                 {
+                    int style = kv[1] == "jewel" ? 1 : 0;
+                    if (style != (withUserid ? 0 : 1))
+                    {
+                        this.Refuse(from, a, "Gift code " + code, "The gift code " + code + " gives " + Currency[style] + ": enter it in the " + Panels[style] + " panel.");
+                        return;
+                    }
                     if (a.giftcodes.Contains(code))
                     {
-                        this.server.SendUdp(from, Text(MessageId.EXCEPTIONNAPTHE, "You have already used the gift code " + code + "."));
+                        this.Refuse(from, a, "Gift code " + code, "You have already used the gift code " + code + ".");
                         return;
                     }
                     a.giftcodes.Add(code);
-                    this.Grant(from, a, kv[1] == "jewel" ? 1 : 0, long.Parse(kv[2]), "Gift code " + code);
+                    this.Grant(from, a, style, long.Parse(kv[2]), "Gift code " + code);
                     this.server.Accounts.Save();
                     return;
                 }
             }
-            this.server.SendUdp(from, Text(MessageId.EXCEPTIONNAPTHE, "The gift code " + code + " is not valid."));
+            this.Refuse(from, a, "Gift code " + code, "The gift code " + code + " is not valid.");
+        }
+
+        /// <summary>Refuses a purchase or a gift code (exceptionnapthe), logged as a grant is.</summary>
+        private void Refuse(IPEndPoint to, Account a, string what, string why)
+        {
+            this.server.Log(what + " refused: " + a.nick + " (" + why + ")");
+            this.server.SendUdp(to, Text(MessageId.EXCEPTIONNAPTHE, why));
         }
 
         /// <summary>Adds the gold (style 0) or diamonds (1) to the account and answers donenapthe.</summary>
