@@ -145,6 +145,8 @@ namespace Tests
                 Assert.Equal(6, EightBallClientGamePlay.turnnum);
                 Assert.True(bob.Until(h, s => s.Contains(VN.ketthucbando6luotkodanh)));
                 Assert.Equal(GameServer.Accounts.StartMoney, h.server.Accounts.ByDevice("device-1").moneys);
+                // No stake moved, but the records were saved and sent: the game counts in alice's.
+                Assert.Equal(1, ShareNetWork.player.record.getTotal());
             }
         }
 
@@ -166,6 +168,7 @@ namespace Tests
                 Assert.Equal("+" + Stake, h.Label("tvgameovermoney"));
                 Assert.Equal((GameServer.Accounts.StartMoney + Stake).ToString(), h.Label("tvgameovertotal"));
                 Assert.Equal((1, 1, 1050L), (ShareNetWork.player.record.getWin(), ShareNetWork.player.record.getTotal(), ShareNetWork.player.record.getXp()));
+                Assert.Equal((1L, 1L), (ShareNetWork.player.jewel, h.server.Accounts.ByDevice("device-1").jewel));
                 GameServer.Account b = h.server.Accounts.ByDevice("device-2");
                 Assert.Equal((GameServer.Accounts.StartMoney - Stake, 0, 1, 1), (b.moneys, b.win, b.total, b.giveup));
             }

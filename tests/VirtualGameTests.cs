@@ -233,6 +233,8 @@ namespace Tests
                 Assert.Equal(table.Substring(0, table.IndexOf("cue:")), h.Screen.Substring(h.Screen.IndexOf("ball 0:"), table.IndexOf("cue:")));
                 Assert.Equal((turn, OfflineVirUserEightBallShotType.SHOT_BALL_NOT_SPEC), (GP.player1, GP.gamerule.getshottype()));
                 Assert.Equal(0, a.virtualgame.outcome);
+                // The break's award (four balls in one shot, msg 49) was kept on her account.
+                Assert.Equal(1, ShareNetWork.player.record.getNumballinhit4());
             }
         }
     }

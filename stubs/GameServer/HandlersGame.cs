@@ -5,9 +5,9 @@
 // (DONEENDTIMELINE; DONEXULY6TIMELINE after six turns in a row without a shot, which ends the game) and the total clocks
 // (the end of one ends the game: DONEREQENDGAME), echoes the pocket call (msg 101 -> CALLHOLE), and ends the game for a
 // player who leaves (msg 10 "True" or a dropped connection) and is not back within the grace (DONEXINTHUA with his
-// nick). At the end the stake moves and both records change (MONEY, RECORD); an award on the way counts in the record
-// (msg 49). A player who logs in during his game is taken back into it (DONEVAOLAI, GAMECOUNT, then
-// DONERECONNECTSTARTGAME, or its case 2 while the balls are racked).
+// nick). At the end the stake moves (not after six idle turns) and both records change (MONEY, RECORD; each level gained
+// brings a diamond); an award on the way counts in the record (msg 49). A player who logs in during his game is taken
+// back into it (DONEVAOLAI, GAMECOUNT, then DONERECONNECTSTARTGAME, or its case 2 while the balls are racked).
 // The game's messages go to the players' connections, which outlast their datagram sockets.
 using System;
 using System.Collections;
@@ -257,23 +257,22 @@ namespace GameServer
                 this.games.Remove(a.userid);
                 this.Seated.Remove(a.userid);
             }
-            if (w < 0)
+            if (w >= 0)
             {
-                return;
+                Account win = g.p[w], lose = g.p[1 - w];
+                long stake = Math.Min(g.money, lose.moneys);
+                lose.moneys -= stake;
+                lose.winconsec = 0;
+                lose.giveup += left ? 1 : 0;
+                Gain(lose, 30);
+                win.moneys += stake;
+                win.win++;
+                win.winconsec++;
+                Gain(win, 100);
+                win.bestmoney = Math.Max(win.bestmoney, stake);
+                win.moneyearn += stake;
+                win.moneymax = Math.Max(win.moneymax, win.moneys);
             }
-            Account win = g.p[w], lose = g.p[1 - w];
-            long stake = Math.Min(g.money, lose.moneys);
-            lose.moneys -= stake;
-            lose.winconsec = 0;
-            lose.giveup += left ? 1 : 0;
-            lose.xp += 30;
-            win.moneys += stake;
-            win.win++;
-            win.winconsec++;
-            win.xp += 100;
-            win.bestmoney = Math.Max(win.bestmoney, stake);
-            win.moneyearn += stake;
-            win.moneymax = Math.Max(win.moneymax, win.moneys);
             for (int s = 0; s < 2; s++)
             {
                 Account a = g.p[s];
@@ -281,7 +280,25 @@ namespace GameServer
                 this.Send(g, s, Msg(MessageId.RECORD, a.win, a.total, a.winconsec, a.xp, a.totalball, a.bestmoney, a.moneyearn, a.moneymax));
             }
             this.server.Accounts.Save();
-            this.server.Log("game at table " + g.tableId + " won by " + win.nick);
+            this.server.Log("game at table " + g.tableId + (w < 0 ? " ended with no winner" : " won by " + g.p[w].nick));
+        }
+
+        /// <summary>A game's experience: each level it takes the player up brings him one diamond (the level-up dialog's reward).</summary>
+        private static void Gain(Account a, long xp)
+        {
+            a.jewel += Level(a.xp + xp) - Level(a.xp);
+            a.xp += xp;
+        }
+
+        /// <summary>The level of that much experience, as the game's Player.getLevel works it out.</summary>
+        private static int Level(long xp)
+        {
+            int level = 1;
+            for (long max = 1000; xp > max; max = (level * 5 + level * (level + 1) / 2 - 1) * 200L)
+            {
+                level++;
+            }
+            return level;
         }
 
         /// <summary>At login: a player whose game is under way goes back into it; false when he has none.</summary>

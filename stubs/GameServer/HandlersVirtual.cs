@@ -129,8 +129,8 @@ namespace GameServer
                 loser.moneys -= stake;
                 winner.moneyearn += stake;
                 winner.bestmoney = Math.Max(winner.bestmoney, stake);
-                winner.xp += 100;
-                loser.xp += 30;
+                Gain(winner, 100);
+                Gain(loser, 30);
                 foreach (Account p in new[] { a, v })
                 {
                     p.moneymax = Math.Max(p.moneymax, p.moneys);
