@@ -72,6 +72,8 @@ namespace Tests
                 {
                     b.ToToronto();
                     ToTheTables(h);
+                    // The login answer counted the one waiting under the city.
+                    Assert.Equal("1", h.Label("NumPlayer0"));
                     h.Do("click CallToronto");
                     Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "GamePlayScene" && EightBallClientGamePlay.initflag, 60));
                     Assert.True(b.Until("== GamePlayScene"));

@@ -194,6 +194,8 @@ namespace Tests
                 Assert.Equal(tray, EightBallClientGamePlay.localbih.Take(EightBallClientGamePlay.nbih));
                 Assert.Equal(tray.Length, Enumerable.Range(0, 6).Count(i => h.Active("ballmenu" + i)));
                 Assert.Equal(Array.ConvertAll(new[] { 1, 2, 3, 4, 5, 6, 7 }, b => !tray.Contains(b)), EightBallClientGamePlay.smallball);
+                // The login's table counts: both playing at Toronto.
+                Assert.Equal(2, ShareNetWork.player._simplenumberplayer[0]);
 
                 // The game goes on: the breaker's next shot is ruled on both tables.
                 Shoot(h, bob, alice, 60, 0.6);

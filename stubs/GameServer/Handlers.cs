@@ -233,7 +233,7 @@ namespace GameServer
             myIO.writeLong(a.moneymax, m);
             myIO.writeString(a.thanhtich, m);
             myIO.writeArrayInt(a.numwin, m);
-            myIO.writeArrayInt(new int[8], m);
+            myIO.writeArrayInt(this.TablePlayers(), m);
             myIO.writeArrayInt(new int[5], m);
             myIO.writeShort(a.isdcchoichungkettour.Length, m);
             foreach (bool b in a.isdcchoichungkettour)

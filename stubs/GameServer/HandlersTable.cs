@@ -160,6 +160,21 @@ namespace GameServer
             }
         }
 
+        /// <summary>The players waiting (still online) and seated at each table 0..7, as the login answer counts them.</summary>
+        private int[] TablePlayers()
+        {
+            int[] n = new int[AllIn + 1];
+            foreach (Waiter w in this.waiting.FindAll(x => this.server.Online.ContainsKey(x.a.userid)))
+            {
+                n[w.tourid]++;
+            }
+            foreach (GameTable t in this.Seated.Values)
+            {
+                n[t.tourid]++;
+            }
+            return n;
+        }
+
         private static Message StartGame(GameTable t, int seat)
         {
             Message m = new Message(MessageId.DONEFINDPLAYER);
