@@ -21,27 +21,28 @@ namespace Tests
         private const long Stake = 500;
 
         /// <summary>
-        /// alice (this process, device-1, with that much experience) and bob (device-2), each in the menu, join Toronto
-        /// and are seated together, as the finding of a game does.
+        /// alice (this process, device-1, with that much experience) and bob (device-2), each in the menu with that much
+        /// gold, join Toronto (or the table asked for) and are seated together, as the finding of a game does.
         /// </summary>
-        private static Opponent Seat(Harness h, long xp = 0)
+        private static Opponent Seat(Harness h, long xp = 0, string table = "CallToronto", long gold = GameServer.Accounts.StartMoney)
         {
             foreach ((string device, string name) in new[] { ("device-1", "Alice"), ("device-2", "Bob") })
             {
                 GameServer.Account a = h.server.Accounts.Create(2, null, name);
                 a.deviceId = device;
                 a.xp = device == "device-1" ? xp : 0;
+                a.moneys = gold;
             }
             Opponent bob = new Opponent(h);
             h.Start();
             PlayerPrefs.SetInt("chaygamelandau", 1);
             h.Do("click CallLoginQuest");
             Assert.True(bob.Until(h, s => s.Contains("FrameMenu")) && h.Active("FrameMenu"));
-            bob.Do("click CallPlayWin", "wait 1", "click CallToronto");
+            bob.Do("click CallPlayWin", "wait 1", "click " + table);
             Assert.True(bob.Until(h, s => s.Contains("== FindPlayer")));
             h.Do("click CallPlayWin");
             h.Live(() => false, 0.5);
-            h.Do("click CallToronto");
+            h.Do("click " + table);
             Assert.True(bob.Until(h, s => s.Contains("tvtimeline")));
             Assert.True(h.Live(() => EightBallTimeLine.initsafetime));
             return bob;
@@ -171,6 +172,23 @@ namespace Tests
                 Assert.Equal((1L, 1L), (ShareNetWork.player.jewel, h.server.Accounts.ByDevice("device-1").jewel));
                 GameServer.Account b = h.server.Accounts.ByDevice("device-2");
                 Assert.Equal((GameServer.Accounts.StartMoney - Stake, 0, 1, 1), (b.moneys, b.win, b.total, b.giveup));
+            }
+        }
+
+        [Fact]
+        public void AtTheAllInTableTheGameEndsOnBothGameOverFramesWithTheRoundCountedOnTheMatchSoFar()
+        {
+            using (Harness h = new Harness())
+            using (Opponent bob = Seat(h, 0, "CallHoChiMinh", 20000))
+            {
+                // Bob leaves the app and is not back in time: the round and his 20000 go to alice, who had none of the match.
+                h.server.Settings.Grace = 1;
+                bob.Do("pause");
+                Assert.True(h.Live(() => PlayerLoop.loadedScene == "Game" && h.Active("FrameGameOver")));
+                Assert.Equal(StatusOfStartGame.GAMEOVER_INROUND, ShareNetWork.iGameOver);
+                Assert.Equal((1, 0), (ShareNetWork.player.table.iwintattay1, ShareNetWork.player.table.iwintattay2));
+                Assert.Equal(("+20000", "40000"), (h.Label("tvgameovermoney"), h.Label("tvgameovertotal")));
+                Assert.True(bob.Until(h, s => s.Contains("tvgameovermoney: -20000\n") && s.Contains("tvgameovertotal: 0\n")));
             }
         }
 

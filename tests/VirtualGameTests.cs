@@ -14,10 +14,10 @@ namespace Tests
     public class VirtualGameTests
     {
         /// <summary>
-        /// Registers "tina", who goes from the menu to the table Toronto (stake 500), where the server seats her against the
-        /// virtual user after its wait; she breaks (the server draws lots for it: the lot is set aside).
+        /// Registers "tina", who goes from the menu to the table Toronto (stake 500; or, with that much gold, the all-in
+        /// table), where the server seats her against the virtual user after its wait.
         /// </summary>
-        private static Account Seat(Harness h)
+        private static Account Seat(Harness h, long gold = 0)
         {
             h.server.Settings.VirtualWait = 0.2;
             h.Start();
@@ -25,9 +25,19 @@ namespace Tests
             Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "GamePlayHelpScene"));
             h.Do("scene Game");
             Assert.True(h.InMenu());
+            if (gold > 0)
+            {
+                h.server.Accounts.ById(ShareNetWork.player.userid).moneys = ShareNetWork.player.moneys = gold;
+            }
+            return Join(h, gold > 0 ? "CallHoChiMinh" : "CallToronto");
+        }
+
+        /// <summary>From the menu to the table, seated against the virtual user; tina breaks (the server draws lots for it: the lot is set aside).</summary>
+        private static Account Join(Harness h, string table)
+        {
             h.Do("click CallPlayWin");
             h.Run(0.1f);
-            h.Do("click CallToronto");
+            h.Do("click " + table);
             Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "GamePlayVirUserComputerScene" && OfflineVirUserEightBallTimeLine.initflag, 300));
             if (GP.player2)
             {
@@ -130,13 +140,15 @@ namespace Tests
         }
 
         [Fact]
-        public void TheComputerPlacesTheBallInHandPotsItsBallThenCallsThePocketOfThe8AndWins()
+        public void TheComputerPlacesTheBallInHandPotsItsBallThenCallsThePocketOfThe8AndWinsTheRoundOfTheAllInMatch()
         {
             using (Harness h = new Harness())
             {
-                // A table with calls (tourid 2), groups set: tina on the solids 1 and 2, the virtual user on the stripe 9, and the 8.
-                Account a = Seat(h);
+                // At the all-in table, their match 0 : 0 on tina's score line; a table with calls (tourid 2), groups set: tina on
+                // the solids 1 and 2, the virtual user on the stripe 9, and the 8.
+                Account a = Seat(h, 20000);
                 Account v = h.server.Accounts.ById(a.virtualgame.virtualid);
+                Assert.Equal("0 : 0", h.Label("tvRatio"));
                 GP.tourid = 2;
                 GP.isselectball = GP.selectballforfirstplayer = true;
                 GP.selectballforsecondplayer = false;
@@ -176,7 +188,12 @@ namespace Tests
                 Assert.True(h.RunUntil(() => ClientMoveBall.shotdeal, 30));
                 Assert.Equal(call, EightBallClientGamePlay.hamchuyendoilo(B(8).lobivuavao));
                 Assert.True(h.RunUntil(() => PlayerLoop.loadedScene == "Game" && h.Active("tvgameoverresult")));
-                Assert.Equal((0, 1, 4500L), (a.win, v.win, a.moneys));
+                Assert.Equal((0, 1, 0L), (a.win, v.win, a.moneys));
+                // With gold again, the next game there is against the same virtual user, one round up.
+                a.moneys = ShareNetWork.player.moneys = 20000;
+                h.Do("click CallCloseGameOver");
+                Join(h, "CallHoChiMinh");
+                Assert.Equal((v.userid, "0 : 1"), (a.virtualgame.virtualid, h.Label("tvRatio")));
             }
         }
 

@@ -89,6 +89,9 @@ namespace GameServer
         /// <summary>The userids of the account's friends, in the order they were added.</summary>
         public List<int> friends = new List<int>();
 
+        /// <summary>The rounds this account has won of each all-in match under way, by the opponent's userid.</summary>
+        public Dictionary<string, int> rounds = new Dictionary<string, int>();
+
         /// <summary>The gift codes this account has used.</summary>
         public List<string> giftcodes = new List<string>();
 

@@ -6,8 +6,9 @@
 // (the end of one ends the game: DONEREQENDGAME), echoes the pocket call (msg 101 -> CALLHOLE), and ends the game for a
 // player who leaves (msg 10 "True" or a dropped connection) and is not back within the grace (DONEXINTHUA with his
 // nick). At the end the stake moves (not after six idle turns) and both records change (MONEY, RECORD; each level gained
-// brings a diamond); an award on the way counts in the record (msg 49). A player who logs in during his game is taken
-// back into it (DONEVAOLAI, GAMECOUNT, then DONERECONNECTSTARTGAME, or its case 2 while the balls are racked).
+// brings a diamond), and at the all-in table the winner takes a round of the match; an award on the way counts in the
+// record (msg 49). A player who logs in during his game is taken back into it (MATCHINFO, DONEVAOLAI, GAMECOUNT, then
+// DONERECONNECTSTARTGAME, or its case 2 while the balls are racked).
 // The game's messages go to the players' connections, which outlast their datagram sockets.
 using System;
 using System.Collections;
@@ -272,6 +273,7 @@ namespace GameServer
                 win.bestmoney = Math.Max(win.bestmoney, stake);
                 win.moneyearn += stake;
                 win.moneymax = Math.Max(win.moneymax, win.moneys);
+                this.Round(g.tourid, win, lose);
             }
             for (int s = 0; s < 2; s++)
             {
@@ -311,6 +313,7 @@ namespace GameServer
             }
             int s = g.Seat(a.userid);
             g.gone[s] = null;
+            c.Send(MatchInfo(g.tourid, a, g.p[1 - s]));
             c.Send(new Message(MessageId.DONEVAOLAI));
             c.Send(Msg(MessageId.GAMECOUNT, g.turnnum, g.hitnum - (g.shot != null ? 1 : 0), (byte)g.clock[0], (byte)g.clock[1]));
             c.Send(this.Resume(g, s));

@@ -1,7 +1,8 @@
 // Stand-in game server: the tables. A player asking for a game at a table (msg 102) takes the seat of the one waiting
 // there, or waits: the idle players in the menu are invited (DONEMOIDAU; DONEMOIDAUTATTAY for the all-in table 7) and,
 // after the wait setting, the virtual user takes the other seat. An accepted invitation (msg 120) holds the waiting
-// player's table for the invited player, whose own request then takes the seat.
+// player's table for the invited player, whose own request then takes the seat. Each seated player is told the score of
+// the pair's all-in match (MATCHINFO), which ends when a side has won two rounds.
 using System;
 using System.Collections.Generic;
 using UnityPluginForWindowsPhone;
@@ -110,18 +111,26 @@ namespace GameServer
             {
                 if (w.wait == wait && this.waiting.Remove(w))
                 {
-                    this.Seat(w.tourid, w.a, this.VirtualUser(w.a));
+                    this.Seat(w.tourid, w.a, this.VirtualUser(w.a, w.tourid));
                 }
             });
         }
 
-        /// <summary>An opponent of about the player's level: a name, experience and a cue (ids 1..4) of the server's choosing.</summary>
-        private Account VirtualUser(Account a)
+        /// <summary>An opponent of about the player's level: a name, experience and a cue (ids 1..4) of the server's choosing;
+        /// at the all-in table, the one of the player's match under way there.</summary>
+        private Account VirtualUser(Account a, int tourid)
         {
             int i = this.random.Next(VirtualNames.Length);
             if (a.nick == "vu" + (i + 1))
             {
                 i = (i + 1) % VirtualNames.Length;
+            }
+            foreach (string o in a.rounds.Keys)
+            {
+                if (tourid == AllIn && int.Parse(o) < 0)
+                {
+                    i = -1 - int.Parse(o);
+                }
             }
             return this.Keep(new Account
             {
@@ -155,8 +164,40 @@ namespace GameServer
                 if (this.server.Online.TryGetValue(t.players[seat - 1].userid, out c))
                 {
                     this.Seated[t.players[seat - 1].userid] = t;
+                    c.Send(MatchInfo(tourid, t.players[seat - 1], t.players[2 - seat]));
                     c.Send(StartGame(t, seat));
                 }
+            }
+        }
+
+        /// <summary>MATCHINFO for the player against the other: "nick:a:b" with the rounds each has won of their all-in match, then a and b; 0:0 at the other tables.</summary>
+        private static Message MatchInfo(int tourid, Account p, Account o)
+        {
+            int a = tourid == AllIn ? Rounds(p, o) : 0, b = tourid == AllIn ? Rounds(o, p) : 0;
+            return Msg(MessageId.MATCHINFO, p.nick + ":" + a + ":" + b, a, b);
+        }
+
+        private static int Rounds(Account p, Account o)
+        {
+            int n;
+            return p.rounds.TryGetValue(o.userid.ToString(), out n) ? n : 0;
+        }
+
+        /// <summary>The winner of a game at the all-in table takes a round of the pair's match; two end it.</summary>
+        private void Round(int tourid, Account win, Account lose)
+        {
+            if (tourid != AllIn)
+            {
+                return;
+            }
+            string w = win.userid.ToString(), l = lose.userid.ToString();
+            win.rounds[l] = Rounds(win, lose) + 1;
+            lose.rounds[w] = Rounds(lose, win);
+            this.server.Log("all-in match " + win.nick + " " + win.rounds[l] + " : " + lose.rounds[w] + " " + lose.nick);
+            if (win.rounds[l] == 2)
+            {
+                win.rounds.Remove(l);
+                lose.rounds.Remove(w);
             }
         }
 

@@ -131,6 +131,7 @@ namespace GameServer
                 winner.bestmoney = Math.Max(winner.bestmoney, stake);
                 Gain(winner, 100);
                 Gain(loser, 30);
+                this.Round(g.tourid, winner, loser);
                 foreach (Account p in new[] { a, v })
                 {
                     p.moneymax = Math.Max(p.moneymax, p.moneys);
