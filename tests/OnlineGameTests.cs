@@ -21,34 +21,35 @@ namespace Tests
         private const long Stake = 500;
 
         /// <summary>
-        /// alice (this process, device-1, with that much experience) and bob (device-2), each in the menu, join Toronto
-        /// and are seated together, as the finding of a game does.
+        /// alice (this process, device-1, with that much experience) and bob (device-2), each in the menu with that much
+        /// gold, join Toronto (or the table asked for) and are seated together, as the finding of a game does.
         /// </summary>
-        private static Opponent Seat(Harness h, long xp = 0)
+        private static Opponent Seat(Harness h, long xp = 0, string table = "CallToronto", long gold = GameServer.Accounts.StartMoney)
         {
             foreach ((string device, string name) in new[] { ("device-1", "Alice"), ("device-2", "Bob") })
             {
                 GameServer.Account a = h.server.Accounts.Create(2, null, name);
                 a.deviceId = device;
                 a.xp = device == "device-1" ? xp : 0;
+                a.moneys = gold;
             }
             Opponent bob = new Opponent(h);
             h.Start();
             PlayerPrefs.SetInt("chaygamelandau", 1);
             h.Do("click CallLoginQuest");
             Assert.True(bob.Until(h, s => s.Contains("FrameMenu")) && h.Active("FrameMenu"));
-            Join(h, bob);
+            Join(h, bob, table);
             return bob;
         }
 
-        /// <summary>Both players, in the menu, join Toronto (bob first) and are at the table.</summary>
-        private static void Join(Harness h, Opponent bob)
+        /// <summary>Both players, in the menu, join Toronto (or the table asked for; bob first) and are at the table.</summary>
+        private static void Join(Harness h, Opponent bob, string table = "CallToronto")
         {
-            bob.Do("click CallPlayWin", "wait 1", "click CallToronto");
+            bob.Do("click CallPlayWin", "wait 1", "click " + table);
             Assert.True(bob.Until(h, s => s.Contains("== FindPlayer")));
             h.Do("click CallPlayWin");
             h.Live(() => false, 0.5);
-            h.Do("click CallToronto");
+            h.Do("click " + table);
             Assert.True(bob.Until(h, s => s.Contains("tvtimeline")));
             Assert.True(h.Live(() => EightBallTimeLine.initsafetime));
         }
@@ -150,6 +151,8 @@ namespace Tests
                 Assert.True(h.Live(() => Said(h, VN.ketthucbando6luotkodanh), 15));
                 Assert.Equal(6, EightBallClientGamePlay.turnnum);
                 Assert.Equal(GameServer.Accounts.StartMoney, h.server.Accounts.ByDevice("device-1").moneys);
+                // No stake moved, but the records were saved and sent: the game counts in alice's.
+                Assert.Equal(1, ShareNetWork.player.record.getTotal());
                 // Eight seconds on the link to the game drops: both are back in Game's menu and play again.
                 Assert.True(h.Live(() => PlayerLoop.loadedScene == "Game" && h.Active("FrameMenu"), 15));
                 Assert.True(bob.Until(h, s => s.Contains("== Game") && s.Contains("FrameMenu")));
@@ -176,8 +179,28 @@ namespace Tests
                 Assert.Equal("+" + Stake, h.Label("tvgameovermoney"));
                 Assert.Equal((GameServer.Accounts.StartMoney + Stake).ToString(), h.Label("tvgameovertotal"));
                 Assert.Equal((1, 1, 1050L), (ShareNetWork.player.record.getWin(), ShareNetWork.player.record.getTotal(), ShareNetWork.player.record.getXp()));
+                Assert.Equal((1L, 1L), (ShareNetWork.player.jewel, h.server.Accounts.ByDevice("device-1").jewel));
                 GameServer.Account b = h.server.Accounts.ByDevice("device-2");
                 Assert.Equal((GameServer.Accounts.StartMoney - Stake, 0, 1, 1), (b.moneys, b.win, b.total, b.giveup));
+            }
+        }
+
+        [Fact]
+        public void AtTheAllInTableTheGameEndsOnBothGameOverFramesWithTheRoundCountedOnTheMatchSoFar()
+        {
+            using (Harness h = new Harness())
+            using (Opponent bob = Seat(h, 0, "CallHoChiMinh", 20000))
+            {
+                // Bob leaves the app and is not back in time: the round and his 20000 go to alice, who had none of the match.
+                h.server.Settings.Grace = 1;
+                bob.Do("pause");
+                Assert.True(h.Live(() => PlayerLoop.loadedScene == "Game" && h.Active("FrameGameOver")));
+                Assert.Equal(StatusOfStartGame.GAMEOVER_INROUND, ShareNetWork.iGameOver);
+                Assert.Equal((1, 0), (ShareNetWork.player.table.iwintattay1, ShareNetWork.player.table.iwintattay2));
+                Assert.Equal(("+20000", "40000"), (h.Label("tvgameovermoney"), h.Label("tvgameovertotal")));
+                // Bob, whose pause took him back to the menu, lost his stake.
+                Assert.True(bob.Until(h, s => s.Contains("== Game") && s.Contains("FrameMenu")));
+                Assert.Equal(0, h.server.Accounts.ByDevice("device-2").moneys);
             }
         }
 
@@ -201,6 +224,8 @@ namespace Tests
                 Assert.Equal(tray, EightBallClientGamePlay.localbih.Take(EightBallClientGamePlay.nbih));
                 Assert.Equal(tray.Length, Enumerable.Range(0, 6).Count(i => h.Active("ballmenu" + i)));
                 Assert.Equal(Array.ConvertAll(new[] { 1, 2, 3, 4, 5, 6, 7 }, b => !tray.Contains(b)), EightBallClientGamePlay.smallball);
+                // The login's table counts: both playing at Toronto.
+                Assert.Equal(2, ShareNetWork.player._simplenumberplayer[0]);
 
                 // The game goes on: the breaker's next shot is ruled on both tables.
                 Shoot(h, bob, alice, 60, 0.6);
