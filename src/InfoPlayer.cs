@@ -250,6 +250,8 @@ public class InfoPlayer : MonoBehaviour {
     IEnumerator LoadAvatar (string uid)  {
         WWW url = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
         yield return url;
+		if (url.error != null)
+			yield break;
 		// The texture is created and assigned to the sprite before the image is loaded into it, so
 		// the sprite shows the pixels once LoadImageIntoTexture fills that same texture.
 		ShareNative.textFb2 = new Texture2D(145, 145, TextureFormat.DXT1, false);

@@ -372,6 +372,7 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
         }
         if (this.last_autologin > 0 && UnityEngine.Time.time - this.last_autologin > 12)
         {
+            this.last_autologin = -1;
             this.PanelLoading.SetActive(false);
             this.EnableButton();
         }
@@ -835,8 +836,11 @@ public class LoginControl : MonoBehaviour, dangnhaptrungListener, disvaolaiListn
     {
         WWW url = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
         yield return url;
-        ShareNative.textFb2 = new Texture2D(w, h, TextureFormat.DXT1, false);
-        url.LoadImageIntoTexture(ShareNative.textFb2);
+        if (url.error == null)
+        {
+            ShareNative.textFb2 = new Texture2D(w, h, TextureFormat.DXT1, false);
+            url.LoadImageIntoTexture(ShareNative.textFb2);
+        }
         this.isLoginSucess = true;
     }
     public void CallLogin()

@@ -19,15 +19,13 @@ public class OfflineControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// && binds tighter than ||, so once five seconds pass this branch runs even without a
-		// session or after a disconnect.
-		if(ShareNetWork.session != null && !ShareNetWork.disconnect && lasttimetcpsyn < 0 || Time.time - lasttimetcpsyn > 5){
+		// Only with a live session: at once, then every five seconds.
+		if(ShareNetWork.session != null && !ShareNetWork.disconnect && (lasttimetcpsyn < 0 || Time.time - lasttimetcpsyn > 5)){
 			lasttimetcpsyn = Time.time;
 			Message message = new Message((byte)105);
 
 			myIO.writeByte(1,message);
 		
-			// Checked again because the timed branch above can run with no session.
 			if(ShareNetWork.session != null){
 				ShareNetWork.session.sendMessageTCP(message);
 			}

@@ -227,11 +227,12 @@ public class OfflineVirUserControl : MonoBehaviour, addfriendListener,profilegam
 		tiencuoc = ""+ShareNetWork.player.table.money;
 		// Stake formatting: from 10,000 up to under 1,000,000 the value is shown in thousands, and
 		// from 1,000,000 up in millions. If the decimal text is longer than 4 characters it is cut
-		// to 3. Example: 12500 becomes "12.5K", and 123456 becomes "123.456", then "123K".
+		// to 3, without a trailing point. Example: 12500 becomes "12.5K", 12345 becomes "12K", and
+		// 123456 becomes "123.456", then "123K".
 		if (ShareNetWork.player.table.money >= 10000 && ShareNetWork.player.table.money < 1000000){
 			tiencuoc = ""+(ShareNetWork.player.table.money / 1000.0);
 			if(tiencuoc.Length >4){
-				tiencuoc=tiencuoc.Substring(0,3)+"K";
+				tiencuoc=tiencuoc.Substring(0,3).TrimEnd('.')+"K";
 			}else{
 				tiencuoc+="K";
 			}
@@ -239,7 +240,7 @@ public class OfflineVirUserControl : MonoBehaviour, addfriendListener,profilegam
 		}else if (ShareNetWork.player.table.money >= 1000000){
 			tiencuoc = ""+(ShareNetWork.player.table.money / 1000000.0);
 			if(tiencuoc.Length >4){
-				tiencuoc=tiencuoc.Substring(0,3)+"M";
+				tiencuoc=tiencuoc.Substring(0,3).TrimEnd('.')+"M";
 			}else{
 				tiencuoc+="M";
 			}
@@ -502,6 +503,8 @@ public class OfflineVirUserControl : MonoBehaviour, addfriendListener,profilegam
 	{
 		WWW url = new WWW("https://graph.facebook.com/"+uid+"/picture?height=145&type=normal&width=145");
 		yield return url;
+		if (url.error != null)
+			yield break;
 		ShareNative.textFb2 = new Texture2D(145, 145, TextureFormat.DXT1, false);
 		url.LoadImageIntoTexture(ShareNative.textFb2);
 		UI2DSprite spriteRenderer =avatar.GetComponent<UI2DSprite>();
@@ -733,7 +736,6 @@ public class OfflineVirUserControl : MonoBehaviour, addfriendListener,profilegam
 		// which is caught by the zero check.
 		numtotal = total-1;
 		numwinconsec = winconsec;
-		isviewprofile = true;
 		numwintour = wtour;
 		numtotaltour =ttour;
 		this.vip= vip;
@@ -742,6 +744,7 @@ public class OfflineVirUserControl : MonoBehaviour, addfriendListener,profilegam
 		numdanhhieuindia = ShareNetWork.getsohuyhieumodeplayer(2,numwinindia);
 		numdanhhieugerman = ShareNetWork.getsohuyhieumodeplayer(3,numwingerman);
 		numdanhhieuamerica = ShareNetWork.getsohuyhieumodeplayer(4,numwinamerica);
+		isviewprofile = true;
 	}
 	/// <summary>
 	/// Callback for the add-friend reply; Update hides the button and queues the message, following

@@ -474,8 +474,8 @@ public class OfflineVirUserEightBallClientGamePlay : MonoBehaviour, goitin74List
 					player2 = true;
 					if (5f * num - gameplay_timeRemaining - 115f >= 0f)
 					{
-						gameplay_timeRemaining = 35f;
 						timeplayer1giuturn = 2f * (5f * num - gameplay_timeRemaining - 115f) / 3f;
+						gameplay_timeRemaining = 35f;
 					}
 					else
 					{
@@ -2532,6 +2532,7 @@ public class OfflineVirUserEightBallClientGamePlay : MonoBehaviour, goitin74List
 		{
 			return false;
 		}
+		flag = false;
 		for (int j = 1; j < 16; j++)
 		{
 			if (Math.Sqrt(OfflineVirUserAssemblyCSharp.myProgram.balls.ball[j].r.x * OfflineVirUserAssemblyCSharp.myProgram.balls.ball[j].r.x + (OfflineVirUserAssemblyCSharp.myProgram.balls.ball[j].r.y - 0.533) * (OfflineVirUserAssemblyCSharp.myProgram.balls.ball[j].r.y - 0.533)) < 0.017145)
@@ -2543,6 +2544,7 @@ public class OfflineVirUserEightBallClientGamePlay : MonoBehaviour, goitin74List
 		{
 			return false;
 		}
+		flag = false;
 		for (int k = 1; k < 16; k++)
 		{
 			if (Math.Sqrt(OfflineVirUserAssemblyCSharp.myProgram.balls.ball[k].r.x * OfflineVirUserAssemblyCSharp.myProgram.balls.ball[k].r.x + (OfflineVirUserAssemblyCSharp.myProgram.balls.ball[k].r.y - 0.774) * (OfflineVirUserAssemblyCSharp.myProgram.balls.ball[k].r.y - 0.774)) < 0.017145)

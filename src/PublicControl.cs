@@ -582,13 +582,15 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 		ShareNetWork.isshowdialogpublic = true;
 
 		// Shop opens only when not already in the gold purchase, not on the all-in game-over
-		// screen and not in game-over state 5. Otherwise the lock stays taken and later public
-		// taps are ignored.
+		// screen and not in game-over state 5. Otherwise the lock is given back, so later public
+		// taps still work.
 		if (!MuaGoldControl.inmuagold && !ShareNetWork.isdangogameovertattay && ShareNetWork.iGameOver != 5) {
 
 			ShareNetWork.iCallShop = 1;
 			Resources.UnloadUnusedAssets ();
 			AutoFade.LoadLevel ("Shop", 0.5f, 0.2f, Color.clear);
+		} else {
+			ShareNetWork.isshowdialogpublic = false;
 		}
 	}
 	public void CallMuaKimCuong(){
@@ -603,6 +605,8 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 			ShareNetWork.iCallShop = 2;
 			Resources.UnloadUnusedAssets ();
 			AutoFade.LoadLevel ("Shop", 0.5f, 0.2f, Color.clear);
+		} else {
+			ShareNetWork.isshowdialogpublic = false;
 		}
 	}
 #endregion
@@ -718,16 +722,16 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 
 	private void CallCloseInvite(){
 		/* invite binh thuong */
-		StopCoroutine (CallInvite ());
+		StopCoroutine ("CallInvite");
 		iTween.MoveTo (sFrameMoiDau, new Vector3 (spivotoffmoidau.transform.position.x, spivotoffmoidau.transform.position.y, spivotoffmoidau.transform.position.z), 1.0f);
 	}
 	private void CallCloseInviteTatTay(){
 		/* invite tat tay */
-		StopCoroutine (CallInviteTatTay ());
+		StopCoroutine ("CallInviteTatTay");
 		iTween.MoveTo (sFrameMoiDauTatTay, new Vector3 (spivotoffmoidautaytay.transform.position.x, spivotoffmoidautaytay.transform.position.y, spivotoffmoidautaytay.transform.position.z), 1.0f);
 	}
 	private void CallCloseInviteTour(){
-		StopCoroutine (CallInviteTour ());
+		StopCoroutine ("CallInviteTour");
 		iTween.MoveTo (sFrameMoiDauTour, new Vector3 (spivotoffmoidautaytay.transform.position.x, spivotoffmoidautaytay.transform.position.y, spivotoffmoidautaytay.transform.position.z), 1.0f);
 	}
 
@@ -802,7 +806,7 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 		} else if (ShareNetWork.player.vThuong != null && ShareNetWork.player.vThuong.Count > 0) {
 			int beginindex = 0;
 			if (ShareNetWork.player.vThuong.Count > 1)
-				beginindex = UnityEngine.Random.Range (0, (ShareNetWork.player.vThuong.Count - 1));
+				beginindex = UnityEngine.Random.Range (0, ShareNetWork.player.vThuong.Count);
 
 			ShareNetWork.numbuttonanimetion = 1;
 			ShareNetWork.numthuonganimation = beginindex;
@@ -1139,11 +1143,14 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 			StopCoroutine ("CallMessage");
 			StartCoroutine ("CallMessage");
 		} else if (isconguoimoidau) {
-			// −1 marks an invite without a stake table entry. The flag is left set, so this and
-			// the later branches are skipped on every frame while it stays.
-			if (touridmoidau == -1)
-				return;
 			isconguoimoidau = false;
+			// −1 marks an invite without a stake table entry: it is dropped, and the next invite
+			// may come.
+			if (touridmoidau == -1) {
+				istatusmoi = 0;
+				iscompletemoidau = true;
+				return;
+			}
 			last_timemoidau = Time.time;
 			tvnamemoidau.GetComponent<UILabel> ().text = namemoidau;
 			tvchipmoidau.GetComponent<UILabel> ().text = "" + ShareNetWork.moneysimple [touridmoidau];
@@ -1255,7 +1262,7 @@ public class PublicControl : MonoBehaviour, moidauListener, moidautattayListener
 	/// style 0 is a gold qualifying-round invite; any other value is a jewel final-round invite.
 	/// </summary>
 	public virtual void donemoidautour (byte style, long moeny, int tourid){
-		if (!iscompletemoidau || istatusmoi != 0 || ShareNetWork.isdangmanhinhdongbodoithu)
+		if (!iscompletemoidautour || istatusmoi != 0 || ShareNetWork.isdangmanhinhdongbodoithu)
 			return;
 		istatusmoi = 3;
 		moneytournament = moeny;

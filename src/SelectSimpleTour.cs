@@ -58,7 +58,7 @@ public class SelectSimpleTour : MonoBehaviour {
 	bool islondon;
 	bool ismonaco;
 	bool isshowdialog;
-	bool isinsimple;
+	bool isinsimple = true;
 	
 	int currView = 1;
 	
@@ -69,7 +69,6 @@ public class SelectSimpleTour : MonoBehaviour {
 		ishochiminh = true;
 		isjakata = true;
 		ismoscow = true;
-		isinsimple = true;
 		islasvegas = true;
 		istokyo = true;
 		islondon = true;
@@ -433,8 +432,8 @@ public class SelectSimpleTour : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// With a dialog open, Back (also the Escape key) only closes the requirement frame instead of
-	/// leaving the screen.
+	/// With a dialog open, Back (also the Escape key) only closes the requirement frame or the rate
+	/// dialog instead of leaving the screen.
 	/// </summary>
 	public void CallBack(){
 		ListAudio.numsound.Add ("3");
@@ -863,7 +862,7 @@ public class SelectSimpleTour : MonoBehaviour {
 			} else {
 				isshowdialog = true;
 				tvReqMoney.GetComponent<UILabel>().text = "" + UnityPluginForWindowsPhone.ShareNetWork.moneysimple [5];
-				tvReqStar.GetComponent<UILabel>().text = "18";
+				tvReqStar.GetComponent<UILabel>().text = "16";
 				ScrollTour.SetActive (false);
 				sFrofile.SetActive(false);
 				sFrameReq.SetActive(true);
@@ -996,6 +995,8 @@ public class SelectSimpleTour : MonoBehaviour {
 	public void CallNo(){
 		isshowdialog = false;
 		sFrameReq.SetActive (false);
+		sDialogRate.SetActive (false);
+		scrollsimple.SetActive (true);
 		ScrollTour.SetActive (true);
 		sFrofile.SetActive(true);
 	}

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityPluginForWindowsPhone;
 using Xunit;
 using GameServer = server::GameServer;
+using Wire = server::UnityPluginForWindowsPhone;
 
 namespace Tests
 {
@@ -97,6 +98,13 @@ namespace Tests
             {
                 h.server.Settings.VirtualWait = 600;
                 Menu(h);
+                // An invitation to table -1 has no stake to show: it is dropped, and the next one comes.
+                Wire.Message none = new Wire.Message(Wire.MessageId.DONEMOIDAU);
+                Wire.myIO.writeString("nobody", none);
+                Wire.myIO.writeString("Nobody", none);
+                Wire.myIO.writeInt(-1, none);
+                h.server.Online[ShareNetWork.player.userid].Send(none);
+                h.Run(1);
                 using (Opponent b = new Opponent(h, "device-b"))
                 {
                     b.ToToronto();

@@ -218,6 +218,8 @@ namespace Tests
                 Assert.Equal("thanhtich_german", Object("sicontour").GetComponent<UISprite>().spriteName);
                 Assert.True(h.Active("schiptourjewel"));
                 h.Do("click CallNoInviteTour");
+                // Tournament invitations come at least 30 s apart.
+                h.Run(31);
                 Assert.True(h.server.Operator("tour 0 5000 1"));
                 Assert.True(h.RunUntil(() => h.Label("tvtitleinvitetour") == LanguageScene.tournamentinvitation));
                 h.Do("click CallYesInviteTour");

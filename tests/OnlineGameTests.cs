@@ -201,6 +201,9 @@ namespace Tests
                 // Bob, whose pause took him back to the menu, lost his stake.
                 Assert.True(bob.Until(h, s => s.Contains("== Game") && s.Contains("FrameMenu")));
                 Assert.Equal(0, h.server.Accounts.ByDevice("device-2").moneys);
+                // There the gold button opens no shop, and the shop button still does.
+                bob.Do("click CallMuaGold", "click CallShop");
+                Assert.True(bob.Until(h, s => s.Contains("== Shop")));
             }
         }
 
